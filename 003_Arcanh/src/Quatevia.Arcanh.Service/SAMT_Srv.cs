@@ -669,14 +669,14 @@ namespace Quatevia.Arcanh.Service
                 sa.NatureUO = Convert.ToString(donnees[i++]);
 
                 string typeSamt = Convert.ToString(donnees[i++]);
-                if (typeSamt == "1") sa.TypeSAMT = SAMT.EnumTypeSAMT.Radiotherapie;
-                else if (typeSamt == "2") sa.TypeSAMT = SAMT.EnumTypeSAMT.Dialyse;
-                else if (typeSamt == "0") sa.TypeSAMT = SAMT.EnumTypeSAMT.Standard;
+                if (typeSamt == "1") sa.TypeSAMT = SAMT.EnumTypeSAMT.Ambulatoire;
+                else if (typeSamt == "2") sa.TypeSAMT = SAMT.EnumTypeSAMT.NonAmbulatoire;
+                else if (typeSamt == "0") sa.TypeSAMT = SAMT.EnumTypeSAMT.NonConcerne;
 
                 string modeSamt = Convert.ToString(donnees[i++]);
-                if (modeSamt == "1") sa.ModeSAMT = SAMT.EnumModeSAMT.Standard;
-                else if (modeSamt == "2") sa.ModeSAMT = SAMT.EnumModeSAMT.Groupement;
-                else if (modeSamt == "3") sa.ModeSAMT = SAMT.EnumModeSAMT.SousTraitance;
+                if (modeSamt == "1") sa.ModeSAMT = SAMT.EnumModeSAMT.Interne;
+                else if (modeSamt == "2") sa.ModeSAMT = SAMT.EnumModeSAMT.SousTraitance;
+                else if (modeSamt == "3") sa.ModeSAMT = SAMT.EnumModeSAMT.Groupements;
 
                 LibelleOfficiel libOffi = ObtenirLibelleOfficiel(sa.RacineSA);
                 if (libOffi != null)

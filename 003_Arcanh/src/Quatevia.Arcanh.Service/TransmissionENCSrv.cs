@@ -165,7 +165,7 @@ namespace Quatevia.Arcanh.Service
 
 				IWorksheet wsDA = (IWorksheet)_workBook.Sheets["1-DA"];
 				FeuilleARC feuilleARC = _classeurSrv.FeuillesARC["1-DA"];
-				Dictionary<string, int> repLigneTab = ClasseurBaseSrv.RepertorierLignes(wsDA, feuilleARC.ColCodeImport, feuilleARC.TabLigneDeb, feuilleARC.TabLigneFin);
+				Dictionary<string, int> repLigneTab = ClasseurBaseSrv.RepertorierLignes(wsDA, feuilleARC.ColCodeImport, feuilleARC.TabLigneDeb, feuilleARC.TabLigneFin, null);
 				QuateviaList<SAMT> listeSAMT = _samtSrv.ObtenirLesSAMT();
 
 				// recherche les SA remplies dans le classeur
@@ -554,7 +554,7 @@ namespace Quatevia.Arcanh.Service
 				// Fichier Act_Spe_MCO
 				if (Etat.Etablissement.EncMCO == true || Etat.Etablissement.EncHAD == true)
 				{
-					SABAseSrv saBaseSrv = new SABAseSrv(SABase.enumTypeSA.ActSpecifiqueMCO);
+					SABAseSrv saBaseSrv = new SABAseSrv(SABase.enumTypeSA.ACTSPE_MCO);
 					saBaseSrv.GenererFichierExportParam(repFic + "Param_Act_Spec_MCO.txt", streamW);
 				}				
 
@@ -570,7 +570,7 @@ namespace Quatevia.Arcanh.Service
 				// Fichier de migration SSR
 				if (Etat.Etablissement.SanitaireSSR == true)
 				{
-					SABAseSrv saBaseSrv = new SABAseSrv(SABase.enumTypeSA.MigrationSSR);
+					SABAseSrv saBaseSrv = new SABAseSrv(SABase.enumTypeSA.MIG_SSR);
 					saBaseSrv.GenererFichierExportParam(repFic + "Param_MIG_SSR.txt", streamW);
 				}
 
@@ -581,9 +581,9 @@ namespace Quatevia.Arcanh.Service
                 }
 
 				_samtSrv.GenererFichierExportParam(repFic + "Param_SAMT.txt", streamW);
-				SABAseSrv saBasesSrv = new SABAseSrv(SABase.enumTypeSA.BudgetAnnexe);
+				SABAseSrv saBasesSrv = new SABAseSrv(SABase.enumTypeSA.BudgetsAnnexes);
 				saBasesSrv.GenererFichierExportParam(repFic + "Param_Budget_Annexe.txt", streamW);
-                saBasesSrv = new SABAseSrv(SABase.enumTypeSA.CES);
+                saBasesSrv = new SABAseSrv(SABase.enumTypeSA.Consult);
 				saBasesSrv.GenererFichierExportParam(repFic + "Param_Consult_Externe.txt", streamW);
 
 				// Fichier des données saisies dans le classeur

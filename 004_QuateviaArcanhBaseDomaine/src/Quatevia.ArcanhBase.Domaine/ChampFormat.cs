@@ -71,7 +71,7 @@ namespace Quatevia.ArcanhBase.Domaine
             set { _valeur = value; }
         }
 
-        public ChampFormat(string nom, int position, int longueur, DbType typedonnees, object valeur, string controle)
+        public ChampFormat(string nom, int position, int longueur, DbType typedonnees, object valeur = null, string controle = null)
         {
             this._nom = nom;
             this._position = position;

@@ -8,6 +8,7 @@ using Quatevia.ArcanhBase.Service;
 using Quatevia.ArcanhBase.Common;
 using Quatevia.ArcanhBase.Domaine;
 using System.Globalization;
+using ImportFichier = Quatevia.ArcanhBase.Service.ImportFichier;
 
 namespace Quatevia.Arcanh.Service
 {
@@ -114,11 +115,11 @@ namespace Quatevia.Arcanh.Service
         List<SABase> _listeActSpecSSR_Parc = new List<SABase>();
         List<SABase> _listeActSpecSSR_Atel = new List<SABase>();
 
-        List<SABase> _listeConsult = new SABAseSrv(SABase.enumTypeSA.Prestation).ObtenirLesSA();
-        List<SABase> _listeLOG = new SABAseSrv(SABase.enumTypeSA.LibelleOfficielLog).ObtenirLesSA();
-        List<SABase> _listeActSubs = new SABAseSrv(SABase.enumTypeSA.Racine).ObtenirLesSA();
-        List<LibelleOfficiel> _listeLOGOfficiel = new SABAseSrv(SABase.enumTypeSA.LibelleOfficielLog).ObtenirLibellesSAOfficiel();
-        List<SABase> _listeBudget = new SABAseSrv(SABase.enumTypeSA.SABudget).ObtenirLesSA();
+        List<SABase> _listeConsult = new SABAseSrv(SABase.enumTypeSA.Consult).ObtenirLesSA();
+        List<SABase> _listeLOG = new SABAseSrv(SABase.enumTypeSA.LGG).ObtenirLesSA();
+        List<SABase> _listeActSubs = new SABAseSrv(SABase.enumTypeSA.ActSubs).ObtenirLesSA();
+        List<LibelleOfficiel> _listeLOGOfficiel = new SABAseSrv(SABase.enumTypeSA.LGG).ObtenirLibellesSAOfficiel();
+        List<SABase> _listeBudget = new SABAseSrv(SABase.enumTypeSA.BudgetsAnnexes).ObtenirLesSA();
 
         bool _ActSpecSSR_PREP;
         #endregion
@@ -212,7 +213,7 @@ namespace Quatevia.Arcanh.Service
                 foreach (SABase item in _listeInterBase)
                 {
                     SABase t = new SABase(item.RacineSA, item.SuffixeSaisi + "T", item.LibelleSaisi);
-                    t.TypeSA = SABase.enumTypeSA.SAIntervenantTransport;
+                    t.TypeSA = SABase.enumTypeSA.INTERVENANT;
                     t.LibOfficiel = item.LibOfficiel;
                     _listeInterTransportBase.Add(t);
                 }
@@ -253,7 +254,7 @@ namespace Quatevia.Arcanh.Service
                 _listeSamtSMURBase = _listeSamtSMUR.Convertir<SABase>(SABAseSrv.ConvertirEnSABase);
 
 
-                foreach (SABase item in new SABAseSrv(SABase.enumTypeSA.SAMigMCO).ObtenirLesSA())
+                foreach (SABase item in new SABAseSrv(SABase.enumTypeSA.ACTSPE_MCO).ObtenirLesSA())
                 {
                     if (item.LibOfficiel.InfoENC.ToUpper().Contains(C_INFO_ENC_MIG_SANS_IMPUT))
                     {
@@ -265,7 +266,7 @@ namespace Quatevia.Arcanh.Service
                     }
                 }
 
-                foreach (SABase item in new SABAseSrv(SABase.enumTypeSA.SAMigSSR).ObtenirLesSA())
+                foreach (SABase item in new SABAseSrv(SABase.enumTypeSA.MIG_SSR).ObtenirLesSA())
                 {
                     if (item.LibOfficiel.InfoENC.ToUpper().Contains(C_INFO_ENC_MIG_SANS_IMPUT))
                     {
@@ -447,13 +448,13 @@ namespace Quatevia.Arcanh.Service
                 feuille.Cells["O7"].Value = Etat.Etablissement.Finess;
 
                 string r = "O8";
-                if (_etab.StatutEtab == EtablissementENC.EnumStatutEtab.PRIVE_NON_LUCRATIF) //-DG / DAF
+                if (_etab.StatutEtab == EtablissementENC.EnumStatutEtab.EXDG_PRIVE_NON_LUCRATIF) //-DG / DAF
                 { feuille.Cells[r].Value = "Privé non lucratif ex-DG / DAF"; }
-                else if (_etab.StatutEtab == EtablissementENC.EnumStatutEtab.PUBLIC) //-DG / DAF
+                else if (_etab.StatutEtab == EtablissementENC.EnumStatutEtab.EXDG_PUBLIC) //-DG / DAF
                 { feuille.Cells[r].Value = "Public ex-DG / DAF"; }
-                else if (_etab.StatutEtab == EtablissementENC.EnumStatutEtab.PRIVE_LUCRATIF) //-OQN / OQN
+                else if (_etab.StatutEtab == EtablissementENC.EnumStatutEtab.OQN_LUCRATIF) //-OQN / OQN
                 { feuille.Cells[r].Value = "Privé lucratif ex-OQN / OQN"; }
-                else if (_etab.StatutEtab == EtablissementENC.EnumStatutEtab.PRIVE_NON_LUCRATIF_CLCC) //-OQN / OQN
+                else if (_etab.StatutEtab == EtablissementENC.EnumStatutEtab.OQN_PRIVE_NON_LUCRATIF) //-OQN / OQN
                 { feuille.Cells[r].Value = "Privé non lucratif ex-OQN / OQN"; }
 
                 if (_etab.SanitaireMCO == true) { feuille.Cells["O10"].Value = "OUI"; }
@@ -639,8 +640,8 @@ namespace Quatevia.Arcanh.Service
                     else if (item.TypeSAMT == SAMT.EnumTypeSAMT.NonAmbulatoire) feuille.Cells[LIGNE_0_REGLES, indexColImportSAMT].Value = SAMT_NON_AMBU;
                     else feuille.Cells[LIGNE_0_REGLES, indexColImportSAMT].Value = SAMT_NON_CONCERNE;
 
-                    if (item.ModeSAMT == SAMT.EnumModeSAMT.SAMT_interne) feuille.Cells[LIGNE_TYPEA_MODE, indexColImportSAMT].Value = SAMT_INTERNE;
-                    else if (item.ModeSAMT == SAMT.EnumModeSAMT.SAMT_sous_traitee) feuille.Cells[LIGNE_TYPEA_MODE, indexColImportSAMT].Value = SAMT_SOUSTRAITANCE;
+                    if (item.ModeSAMT == SAMT.EnumModeSAMT.Interne) feuille.Cells[LIGNE_TYPEA_MODE, indexColImportSAMT].Value = SAMT_INTERNE;
+                    else if (item.ModeSAMT == SAMT.EnumModeSAMT.SousTraitance) feuille.Cells[LIGNE_TYPEA_MODE, indexColImportSAMT].Value = SAMT_SOUSTRAITANCE;
                     else feuille.Cells[LIGNE_TYPEA_MODE, indexColImportSAMT].Value = SAMT_GROUPEMENT;
 
                     feuille.Cells[LIGNE_NATURE_UO, indexColImportSAMT].Value = item.NatureUO;
@@ -664,8 +665,8 @@ namespace Quatevia.Arcanh.Service
                     else if (item.TypeSAMT == SAMT.EnumTypeSAMT.NonAmbulatoire) feuille.Cells[LIGNE_0_REGLES, indexColSMUR].Value = SAMT_NON_AMBU;
                     else feuille.Cells[LIGNE_0_REGLES, indexColSMUR].Value = SAMT_NON_CONCERNE;
 
-                    if (item.ModeSAMT == SAMT.EnumModeSAMT.SAMT_interne) feuille.Cells[LIGNE_TYPEA_MODE, indexColSMUR].Value = SAMT_INTERNE;
-                    else if (item.ModeSAMT == SAMT.EnumModeSAMT.SAMT_sous_traitee) feuille.Cells[LIGNE_TYPEA_MODE, indexColSMUR].Value = SAMT_SOUSTRAITANCE;
+                    if (item.ModeSAMT == SAMT.EnumModeSAMT.Interne) feuille.Cells[LIGNE_TYPEA_MODE, indexColSMUR].Value = SAMT_INTERNE;
+                    else if (item.ModeSAMT == SAMT.EnumModeSAMT.SousTraitance) feuille.Cells[LIGNE_TYPEA_MODE, indexColSMUR].Value = SAMT_SOUSTRAITANCE;
                     else feuille.Cells[LIGNE_TYPEA_MODE, indexColSMUR].Value = SAMT_GROUPEMENT;
 
                     feuille.Cells[LIGNE_NATURE_UO, indexColSMUR].Value = item.NatureUO;
@@ -687,8 +688,8 @@ namespace Quatevia.Arcanh.Service
                     else if (item.TypeSAMT == SAMT.EnumTypeSAMT.NonAmbulatoire) feuille.Cells[LIGNE_0_REGLES, indexColDialyse].Value = SAMT_NON_AMBU;
                     else feuille.Cells[LIGNE_0_REGLES, indexColDialyse].Value = SAMT_NON_CONCERNE;
 
-                    if (item.ModeSAMT == SAMT.EnumModeSAMT.SAMT_interne) feuille.Cells[LIGNE_TYPEA_MODE, indexColDialyse].Value = SAMT_INTERNE;
-                    else if (item.ModeSAMT == SAMT.EnumModeSAMT.SAMT_sous_traitee) feuille.Cells[LIGNE_TYPEA_MODE, indexColDialyse].Value = SAMT_SOUSTRAITANCE;
+                    if (item.ModeSAMT == SAMT.EnumModeSAMT.Interne) feuille.Cells[LIGNE_TYPEA_MODE, indexColDialyse].Value = SAMT_INTERNE;
+                    else if (item.ModeSAMT == SAMT.EnumModeSAMT.SousTraitance) feuille.Cells[LIGNE_TYPEA_MODE, indexColDialyse].Value = SAMT_SOUSTRAITANCE;
                     else feuille.Cells[LIGNE_TYPEA_MODE, indexColDialyse].Value = SAMT_GROUPEMENT;
 
                     feuille.Cells[LIGNE_NATURE_UO, indexColDialyse].Value = item.NatureUO;
@@ -712,8 +713,8 @@ namespace Quatevia.Arcanh.Service
                     else if (item.TypeSAMT == SAMT.EnumTypeSAMT.NonAmbulatoire) feuille.Cells[LIGNE_0_REGLES, indexcolRadioT].Value = SAMT_NON_AMBU;
                     else feuille.Cells[LIGNE_0_REGLES, indexcolRadioT].Value = SAMT_NON_CONCERNE;
 
-                    if (item.ModeSAMT == SAMT.EnumModeSAMT.SAMT_interne) feuille.Cells[LIGNE_TYPEA_MODE, indexcolRadioT].Value = SAMT_INTERNE;
-                    else if (item.ModeSAMT == SAMT.EnumModeSAMT.SAMT_sous_traitee) feuille.Cells[LIGNE_TYPEA_MODE, indexcolRadioT].Value = SAMT_SOUSTRAITANCE;
+                    if (item.ModeSAMT == SAMT.EnumModeSAMT.Interne) feuille.Cells[LIGNE_TYPEA_MODE, indexcolRadioT].Value = SAMT_INTERNE;
+                    else if (item.ModeSAMT == SAMT.EnumModeSAMT.SousTraitance) feuille.Cells[LIGNE_TYPEA_MODE, indexcolRadioT].Value = SAMT_SOUSTRAITANCE;
                     else feuille.Cells[LIGNE_TYPEA_MODE, indexcolRadioT].Value = SAMT_GROUPEMENT;
 
                     feuille.Cells[LIGNE_NATURE_UO, indexcolRadioT].Value = item.NatureUO;
@@ -1445,7 +1446,7 @@ namespace Quatevia.Arcanh.Service
             {
                 //rep fichier plat
 
-                repFichierPlats = repFichierPlats.TrimEnd(new char[] { '\\' }) + "\\";
+                repFichierPlats = repFichierPlats.TrimEnd(new char[] { '\\', Path.DirectorySeparatorChar }) + Path.DirectorySeparatorChar;
 
                 string currentOnglet = _workbook.ActiveSheet.Name;
 
@@ -1516,7 +1517,7 @@ namespace Quatevia.Arcanh.Service
             IWorkbook tmpWork;
             ClasseurENCSrv srvtmp = new ClasseurENCSrv();
 
-            string repExportTmp = Quatevia.ArcanhBase.Domaine.Etat.CheminFichiersEtab + "Fic_export\\";
+            string repExportTmp = Quatevia.ArcanhBase.Domaine.Etat.CheminFichiersEtab + "Fic_export" + Path.DirectorySeparatorChar;
 
             try
             {
@@ -1627,7 +1628,7 @@ namespace Quatevia.Arcanh.Service
 
             ClasseurENCSrv srvtmp = new ClasseurENCSrv();
 
-            string repExportTmp = Quatevia.ArcanhBase.Domaine.Etat.CheminFichiersEtab + "Fic_export\\";
+            string repExportTmp = Quatevia.ArcanhBase.Domaine.Etat.CheminFichiersEtab + "Fic_export" + Path.DirectorySeparatorChar;
 
             string nomFichierPlat = repExportTmp + "immo_import";
 

@@ -568,10 +568,10 @@ namespace Quatevia.ArcanhBase.IHM
         {
             ParamRepertoire paramRepertoire = new ParamRepertoire();
 
-            if (Etat.CheminTravailArcanh.TrimEnd('\\') + "\\" != paramRepertoire.RepertoireTravail.TrimEnd('\\') + "\\")
+            if (Etat.CheminTravailArcanh.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar != paramRepertoire.RepertoireTravail.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar)
             {
                 _srvParam.EnregistrerUtilEnCours("");
-                Etat.CheminTravailArcanh = paramRepertoire.RepertoireTravail.TrimEnd('\\') + "\\";
+                Etat.CheminTravailArcanh = paramRepertoire.RepertoireTravail.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 Etat.BaseArcanh = null;
 
                 Etat.BaseArcanh.CreationBase();

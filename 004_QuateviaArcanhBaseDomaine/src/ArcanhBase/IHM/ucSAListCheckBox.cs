@@ -223,7 +223,7 @@ namespace Quatevia.ArcanhBase.IHM
                 gbListe.Text = _titreEcran.Trim();
                                
 
-                if (!this.DesignMode && _nomTableSA != Quatevia.ArcanhBase.Domaine.SABase.enumTypeSA.Aucun)
+                if (!this.DesignMode && _nomTableSA != Quatevia.ArcanhBase.Domaine.SABase.enumTypeSA.NULL)
                 {
                     this.ChargerEcran();
                 }

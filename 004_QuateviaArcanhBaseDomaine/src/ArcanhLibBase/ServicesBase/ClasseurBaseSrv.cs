@@ -184,7 +184,7 @@ namespace Quatevia.ArcanhBase.Service
                 _workbook.FullName = "Book1";
 
                 //On exporte les ongles des données saisies, le cas échéant
-                ExporterDonneesSaisies(Etat.CheminTravailEtab + @"\");
+                ExporterDonneesSaisies(Etat.CheminTravailEtab + Path.DirectorySeparatorChar);
 
                 if (File.Exists(stringNomArchive))
                 {
@@ -196,12 +196,12 @@ namespace Quatevia.ArcanhBase.Service
                 {
                     string repSauvegardeDate = Etat.CheminSauvegarde + "Sauve_" + DateTime.Now.Year + "-" + DateTime.Now.Month.ToString("00") + "-" + DateTime.Now.Day.ToString("00") + "-" + DateTime.Now.Hour.ToString("00") + "-" + DateTime.Now.Minute.ToString("00") + "-" + DateTime.Now.Second.ToString("00");
                     #region Sauvegarde des fichiers
-                    ExporterDonneesSaisies(repSauvegardeDate + @"\");
-                    System.IO.File.Copy(Etat.CheminClasseur + ".xlsx", repSauvegardeDate + @"\" + Etat.NomFichierEtapesComptables + ".xlsx", true);
+                    ExporterDonneesSaisies(repSauvegardeDate + Path.DirectorySeparatorChar);
+                    System.IO.File.Copy(Etat.CheminClasseur + ".xlsx", repSauvegardeDate + Path.DirectorySeparatorChar + Etat.NomFichierEtapesComptables + ".xlsx", true);
                     ParamSrv paramSrv = new ParamSrv();
                     string utilEnCours = paramSrv.ObtenirUtilEnCours();
                     paramSrv.EnregistrerUtilEnCours("");
-                    System.IO.File.Copy(Etat.Ficher_BDD_Arcanh, repSauvegardeDate + @"\" + new FileInfo(Etat.Ficher_BDD_Arcanh).Name);
+                    System.IO.File.Copy(Etat.Ficher_BDD_Arcanh, repSauvegardeDate + Path.DirectorySeparatorChar + new FileInfo(Etat.Ficher_BDD_Arcanh).Name);
                     paramSrv.EnregistrerUtilEnCours(utilEnCours);
                     PurgerSousRepertoireAnciens(Etat.CheminSauvegarde, "Sauve_*", 15);
                     #endregion Sauvegarde des fichiers

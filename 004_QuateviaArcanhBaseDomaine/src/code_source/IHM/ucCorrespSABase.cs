@@ -313,15 +313,15 @@ namespace Quatevia.ArcanhBase.IHM
             List<SABase> lstFiltre = new List<SABase>();
             try
             {
-                if (enumTypeSA == SABase.enumTypeSA.NonConcerne)
+                if (enumTypeSA == SABase.enumTypeSA.NULL)
                 {
                     lstFiltre = lstSaAFiltrer;
                 }
                 else
                 {
-                    lstFiltre = lstSaAFiltrer.FindAll(o => (o.TypeSA == enumTypeSA || o.TypeSA == SABase.enumTypeSA.NonConcerne) && o.CodeSASaisi != codeSASel);
+                    lstFiltre = lstSaAFiltrer.FindAll(o => (o.TypeSA == enumTypeSA || o.TypeSA == SABase.enumTypeSA.NULL) && o.CodeSASaisi != codeSASel);
                 }
-                if (!avecNC && lstFiltre[0].TypeSA == SABase.enumTypeSA.NonConcerne)
+                if (!avecNC && lstFiltre[0].TypeSA == SABase.enumTypeSA.NULL)
                 {
                     lstFiltre.RemoveRange(0, 1);
                 }

@@ -675,18 +675,18 @@ namespace Quatevia.Arcanh
                         sa.NatureUO = cbNatureUO.Text;
 
                         if (rbTypeAmbulatoire.Checked)
-                            sa.TypeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.AMBULATOIRE;
+                            sa.TypeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.Ambulatoire;
                         if (rbTypeNonAmbulatoire.Checked)
-                            sa.TypeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.NON_AMBULATOIRE;
+                            sa.TypeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.NonAmbulatoire;
                         if (rbTypeNonConcerne.Checked)
-                            sa.TypeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.NON_CONCERNE;
+                            sa.TypeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.NonConcerne;
 
                         if (rbModeInterne.Checked)
-                            sa.ModeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.INTERNE;
+                            sa.ModeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.Interne;
                         if (rbModeSousTraitance.Checked)
-                            sa.ModeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.SOUS_TRAITANCE;
+                            sa.ModeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.SousTraitance;
                         if (rbModeGroupement.Checked)
-                            sa.ModeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.GROUPEMENT;
+                            sa.ModeSAMT = Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.Groupements;
 
                         _saSrv.Enregistrer(sa);
 
@@ -1191,13 +1191,13 @@ namespace Quatevia.Arcanh
                     else
                         cbNatureUO.Text = samt.NatureUO;
 
-                    rbTypeAmbulatoire.Checked = (samt.TypeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.AMBULATOIRE);
-                    rbTypeNonAmbulatoire.Checked = (samt.TypeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.NON_AMBULATOIRE);
-                    rbTypeNonConcerne.Checked = (samt.TypeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.NON_CONCERNE);
+                    rbTypeAmbulatoire.Checked = (samt.TypeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.Ambulatoire);
+                    rbTypeNonAmbulatoire.Checked = (samt.TypeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.NonAmbulatoire);
+                    rbTypeNonConcerne.Checked = (samt.TypeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumTypeSAMT.NonConcerne);
 
-                    rbModeInterne.Checked = (samt.ModeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.INTERNE);
-                    rbModeSousTraitance.Checked = (samt.ModeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.SOUS_TRAITANCE);
-                    rbModeGroupement.Checked = (samt.ModeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.GROUPEMENT);
+                    rbModeInterne.Checked = (samt.ModeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.Interne);
+                    rbModeSousTraitance.Checked = (samt.ModeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.SousTraitance);
+                    rbModeGroupement.Checked = (samt.ModeSAMT == Quatevia.Arcanh.Domaine.SAMT.EnumModeSAMT.Groupements);
                 }
 
                 //suppression du flag MODIF en cours

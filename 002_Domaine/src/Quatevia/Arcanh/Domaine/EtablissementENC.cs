@@ -63,7 +63,7 @@ namespace Quatevia.Arcanh.Domaine
 
         public SAC_MCO():base("","","")
         {
-            this.TypeSA = SABase.enumTypeSA.Sejour;
+            this.TypeSA = SABase.enumTypeSA.SAC_MCO;
         }
 
         public EnumTypeHospit TypeHospit
@@ -103,14 +103,14 @@ namespace Quatevia.Arcanh.Domaine
     {
         public SAC_PSY() : base("","","") 
         {
-           this.TypeSA = SABase.enumTypeSA.SejourPSY;
+           this.TypeSA = SABase.enumTypeSA.SAC_PSY;
         }
     }
     public class SAC_SSR : SABase
     {
         public SAC_SSR() :base("","","") 
         {
-           this.TypeSA = SABase.enumTypeSA.SejourSSR;
+           this.TypeSA = SABase.enumTypeSA.SAC_SSR;
         }
     }
 
@@ -130,7 +130,7 @@ namespace Quatevia.Arcanh.Domaine
             _nbPassages = 0;
             _nbETPDomicile = 0;
             _nbETPTotal = 0;
-            this.TypeSA = SABase.enumTypeSA.Intervenant;
+            this.TypeSA = SABase.enumTypeSA.INTERVENANT;
         }
 
         public Nullable<Int64> NbMinutes
@@ -198,7 +198,7 @@ namespace Quatevia.Arcanh.Domaine
             _natureUO = String.Empty;
             _nbETPInternes = 0;
             _nbETPEtudiants = 0;  
-            this.TypeSA = SABase.enumTypeSA.Samt;
+            this.TypeSA = SABase.enumTypeSA.SAMT;
         }
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace Quatevia.Arcanh.Domaine
     {
         public ActSpe_SSR() : base()
         {
-            this.TypeSA = SABase.enumTypeSA.ActSpe;
+            this.TypeSA = SABase.enumTypeSA.ACTSPE_SSR;
         }
 
 
@@ -328,7 +328,7 @@ namespace Quatevia.Arcanh.Domaine
     {
         public SAMTMetier():base()
         {
-            this.TypeSA = SABase.enumTypeSA.SamtMetier;
+            this.TypeSA = SABase.enumTypeSA.SAMT_MET;
         }
     }
 
@@ -336,7 +336,7 @@ namespace Quatevia.Arcanh.Domaine
     {
         public SAMTPlateaux() : base()
         {
-            this.TypeSA = SABase.enumTypeSA.SamtPlateaux;
+            this.TypeSA = SABase.enumTypeSA.SAMT_PRR;
         }
         public const string RACINE_SA_BALNEO_NA = "9327176";
         

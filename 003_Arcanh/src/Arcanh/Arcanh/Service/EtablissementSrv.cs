@@ -220,19 +220,19 @@ namespace Quatevia.Arcanh.Service
 
         if (System.IO.File.Exists(Path.Combine( cheminUnzip,@"Param_Act_Spec_MCO.txt")))
         {
-          dsTemp = new SABAseSrv(SABase.enumTypeSA.ActSpe_MCO).ImporterSABaseListCheckBox(Path.Combine( cheminUnzip,@"Param_Act_Spec_MCO.txt"), true);
+          dsTemp = new SABAseSrv(SABase.enumTypeSA.ACTSPE_MCO).ImporterSABaseListCheckBox(Path.Combine( cheminUnzip,@"Param_Act_Spec_MCO.txt"), true);
           GererRapportsImportParam("Activités spécifiques MCO", dsTemp, ref dtRapportSynthPara, ref dtRapportDetailsPara);
 
         }
         if (System.IO.File.Exists(Path.Combine( cheminUnzip,@"Param_Consult_Externe.txt")))
         {
-          dsTemp = new SABAseSrv(SABase.enumTypeSA.ConsultExt).ImporterSABaseListCheckBox(Path.Combine( cheminUnzip,@"Param_Consult_Externe.txt"), true);
+          dsTemp = new SABAseSrv(SABase.enumTypeSA.Consult).ImporterSABaseListCheckBox(Path.Combine( cheminUnzip,@"Param_Consult_Externe.txt"), true);
           GererRapportsImportParam("Consultations et soins externes", dsTemp, ref dtRapportSynthPara, ref dtRapportDetailsPara);
         }
 
         if (System.IO.File.Exists(Path.Combine( cheminUnzip,@"Param_Budget_Annexe.txt")) && Etat.Etablissement.EtablissementPublic)
         {
-          dsTemp = new SABAseSrv(SABase.enumTypeSA.BudgetAnnexe).ImporterSABaseListCheckBox(Path.Combine( cheminUnzip,@"Param_Budget_Annexe.txt"), true);
+          dsTemp = new SABAseSrv(SABase.enumTypeSA.BudgetsAnnexes).ImporterSABaseListCheckBox(Path.Combine( cheminUnzip,@"Param_Budget_Annexe.txt"), true);
           GererRapportsImportParam("Budgets annexes", dsTemp, ref dtRapportSynthPara, ref dtRapportDetailsPara);
         }
 
@@ -443,9 +443,9 @@ namespace Quatevia.Arcanh.Service
         {
           new SABAseSrv(SABase.enumTypeSA.MIG_SSR).SupprimerParIdEtablissement(etab.Id);
         }
-        if (forcerTousChamp || SABAseSrv.ListeActSpeMCOFiltre_ENC((new LibelleOfficielSrv(SABase.enumTypeSA.ActSpe_MCO)).ObtenirLibellesOfficiels(), etab).Count < new SABAseSrv(SABase.enumTypeSA.ActSpe_MCO).ObtenirLibellesSAOfficiel().Count)
+        if (forcerTousChamp || SABAseSrv.ListeActSpeMCOFiltre_ENC((new LibelleOfficielSrv(SABase.enumTypeSA.ACTSPE_MCO)).ObtenirLibellesOfficiels(), etab).Count < new SABAseSrv(SABase.enumTypeSA.ACTSPE_MCO).ObtenirLibellesSAOfficiel().Count)
         {
-          new SABAseSrv(SABase.enumTypeSA.ActSpe_MCO).SupprimerParIdEtablissement(etab.Id);
+          new SABAseSrv(SABase.enumTypeSA.ACTSPE_MCO).SupprimerParIdEtablissement(etab.Id);
         }
         if (forcerTousChamp || (etab.EncSSR == false && etab.EncHAD == false && etab.EncMCO == false))
         {
@@ -453,11 +453,11 @@ namespace Quatevia.Arcanh.Service
         }
         if (forcerTousChamp || !etab.EtablissementPublic)
         {
-          new SABAseSrv(SABase.enumTypeSA.BudgetAnnexe).SupprimerParIdEtablissement(etab.Id);
+          new SABAseSrv(SABase.enumTypeSA.BudgetsAnnexes).SupprimerParIdEtablissement(etab.Id);
         }
         if (forcerTousChamp)
         {
-          new SABAseSrv(SABase.enumTypeSA.ConsultExt).SupprimerParIdEtablissement(etab.Id);
+          new SABAseSrv(SABase.enumTypeSA.Consult).SupprimerParIdEtablissement(etab.Id);
         }
         if (forcerTousChamp || (Etat.Etablissement.EncMCO == true && etab.EncMCO == false) || (Etat.Etablissement.EncSSR == true && etab.EncSSR == false) || (Etat.Etablissement.EncHAD == true && etab.EncHAD == false))
         {
@@ -562,7 +562,7 @@ namespace Quatevia.Arcanh.Service
         }
 
         //ACTSPE MCO
-        SABAseSrv sABaseSrvActSpeMCO = new SABAseSrv(SABase.enumTypeSA.ActSpe_MCO);
+        SABAseSrv sABaseSrvActSpeMCO = new SABAseSrv(SABase.enumTypeSA.ACTSPE_MCO);
         foreach (SABase sab in sABaseSrvActSpeMCO.ObtenirLesSA(etabSource))
         {
           sab.Id = -1;
@@ -580,7 +580,7 @@ namespace Quatevia.Arcanh.Service
         }
 
         //CONSULTEXT
-        SABAseSrv sABaseSrvConsultExt = new SABAseSrv(SABase.enumTypeSA.ConsultExt);
+        SABAseSrv sABaseSrvConsultExt = new SABAseSrv(SABase.enumTypeSA.Consult);
         foreach (SABase sab in sABaseSrvConsultExt.ObtenirLesSA(etabSource))
         {
           sab.Id = -1;
@@ -589,7 +589,7 @@ namespace Quatevia.Arcanh.Service
         }
 
         //BUDGET ANNEXE
-        SABAseSrv sABaseSrvBudgetAnnexe = new SABAseSrv(SABase.enumTypeSA.BudgetAnnexe);
+        SABAseSrv sABaseSrvBudgetAnnexe = new SABAseSrv(SABase.enumTypeSA.BudgetsAnnexes);
         foreach (SABase sab in sABaseSrvBudgetAnnexe.ObtenirLesSA(etabSource))
         {
           sab.Id = -1;

@@ -70,7 +70,7 @@ namespace Quatevia.Arcanh.Service
         /// <returns>la liste des SAC</returns>
         public QuateviaList<SAC_MCO> ObtenirLesSAC()
         {
-            return ObtenirLesSAC(Domaine.Etat.Etablissement.Id);
+            return ObtenirLesSAC(Etat.Etablissement.Id);
         }
 
         /// <summary>
@@ -84,8 +84,8 @@ namespace Quatevia.Arcanh.Service
 
             try
             {
-                if (!Domaine.Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE))
-                    Domaine.Etat.BaseArcanh.CreationNouvelleTable(RequetesArcanh.SAC_CREATE_TABLE);
+                if (!Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE))
+                    Etat.BaseArcanh.CreationNouvelleTable(RequetesArcanh.SAC_CREATE_TABLE);
 
                 if (_listeSAOfficiel == null)
                     _listeSAOfficiel = _libelleSrv.ObtenirLibellesOfficiels();
@@ -93,7 +93,7 @@ namespace Quatevia.Arcanh.Service
                 FormatFichier ff = new FormatFichier();
                 ff.ChampsFormat.Add(new ChampFormat("IdEtab", 0, 0, System.Data.DbType.Int64, idEtab));
 
-                List<List<object>> listesac = Domaine.Etat.BaseArcanh.Selection(RequetesArcanh.SAC_SELECT, ff);
+                List<List<object>> listesac = Etat.BaseArcanh.Selection(RequetesArcanh.SAC_SELECT, ff);
                 res = TransformationListObjetMetier(listesac);
             }
             catch (Exception ex)
@@ -153,7 +153,7 @@ namespace Quatevia.Arcanh.Service
         /// <returns>le dernier numéro incrementé</returns>
         public long DerniereSequence()
         {
-            return (long)Domaine.Etat.BaseArcanh.SelectionScalar(string.Format(Requetes.SELECT_SEQUENCE_TABLE, RequetesArcanh.SAC_TABLE));
+            return (long)Etat.BaseArcanh.SelectionScalar(string.Format(Requetes.SELECT_SEQUENCE_TABLE, RequetesArcanh.SAC_TABLE));
         }
         #endregion
 
@@ -176,7 +176,7 @@ namespace Quatevia.Arcanh.Service
                 if (fInfo != null)
                 {
                     FormatFichier ff = new FormatFichier(); int cpt = 0;
-                    ff.ChampsFormat.Add(new ChampFormat("idEtab", -1, 0, DbType.Int64, Domaine.Etat.Etablissement.Id));
+                    ff.ChampsFormat.Add(new ChampFormat("idEtab", -1, 0, DbType.Int64, Etat.Etablissement.Id));
                     ff.ChampsFormat.Add(new ChampFormat("Code", cpt++, 0, DbType.String));
                     ff.ChampsFormat.Add(new ChampFormat("Suffixe", cpt++, 0, DbType.String));
                     ff.ChampsFormat.Add(new ChampFormat("Libelle_Saisi", cpt++, 0, DbType.String));
@@ -186,25 +186,25 @@ namespace Quatevia.Arcanh.Service
                     StreamReader sr = null; bool transExterne = false;
                     try
                     {
-                        transExterne = !Domaine.Etat.BaseArcanh.TransactionExiste();
+                        transExterne = !Etat.BaseArcanh.TransactionExiste();
                         if (transExterne)
-                            Domaine.Etat.BaseArcanh.DemarrerTransaction();
+                            Etat.BaseArcanh.DemarrerTransaction();
 
                         CreationTable();
-                        if (ecraserDonnees && Domaine.Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE))
-                            SupprimerSACParIdEtablissement(Domaine.Etat.Etablissement.Id);
+                        if (ecraserDonnees && Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE))
+                            SupprimerSACParIdEtablissement(Etat.Etablissement.Id);
 
                         sr = new StreamReader(fInfo.FullName, Encoding.Default);
-                        if (!Domaine.Etat.BaseArcanh.InsertionParFichierParFormat(RequetesArcanh.SAC_INSERT, sr, ff))
+                        if (!Etat.BaseArcanh.InsertionParFichierParFormat(RequetesArcanh.SAC_INSERT, sr, ff))
                             throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.SAC_INSERT));
 
                         if (transExterne)
-                            Domaine.Etat.BaseArcanh.ValiderTransaction();
+                            Etat.BaseArcanh.ValiderTransaction();
                     }
                     catch (Exception e)
                     {
                         if (transExterne)
-                            Domaine.Etat.BaseArcanh.AnnulerTransaction();
+                            Etat.BaseArcanh.AnnulerTransaction();
                         throw e;
                     }
                     finally
@@ -246,10 +246,10 @@ namespace Quatevia.Arcanh.Service
             StreamReader sr = null;
 
             //Pour eviter les erreurs, fichier d'écriture temporaire
-            string nomFichierTemp = Domaine.Etat.CheminTravailEtab + "SAC_IMPORT_TEMP.txt";
+            string nomFichierTemp = Etat.CheminTravailEtab + "SAC_IMPORT_TEMP.txt";
             StreamWriter content;
-            if (!System.IO.Directory.Exists(Domaine.Etat.CheminTravailEtab))
-                System.IO.Directory.CreateDirectory(Domaine.Etat.CheminTravailEtab);
+            if (!System.IO.Directory.Exists(Etat.CheminTravailEtab))
+                System.IO.Directory.CreateDirectory(Etat.CheminTravailEtab);
             content = new StreamWriter(nomFichierTemp, false, Encoding.Default);
 
             //Pour les possitions des champs dans la ligne
@@ -321,7 +321,7 @@ namespace Quatevia.Arcanh.Service
                         {
                             if (importNmoins1)
                             {
-                                AjouterErreurDsControl(ref datasetRapport, "CC02", "Cette section n'existe plus dans l'arbre analytique " + Domaine.Etat.Annee, ligne, true, nbLigne);
+                                AjouterErreurDsControl(ref datasetRapport, "CC02", "Cette section n'existe plus dans l'arbre analytique " + Etat.Annee, ligne, true, nbLigne);
                                 isError = true;
                             }
                             else
@@ -348,6 +348,7 @@ namespace Quatevia.Arcanh.Service
                                     AjouterErreurDsControl(ref datasetRapport, "CC04b", "Le n° de SA+suffixe correspond à un n° de SA officiel. Ce suffixe n’est pas autorisé.", ligne, true, nbLigne);
                                     isError = true;
                                 }
+                            }
                                 if (codesSACs.Contains(ligneChaine[CODE_SA] + ligneChaine[SUFFIXE]))
                                 {
                                     AjouterErreurDsControl(ref datasetRapport, "CC04", "Code SA déjà existante", ligne, true, nbLigne);
@@ -358,7 +359,6 @@ namespace Quatevia.Arcanh.Service
                                     codesSACs.Add(ligneChaine[CODE_SA] + ligneChaine[SUFFIXE]);
                                 }
 
-                            }
                         }
 
                         if (!controlChampNonNull(ligneChaine[LIB_SA]))
@@ -467,7 +467,7 @@ namespace Quatevia.Arcanh.Service
 
                         if (swAll != null)
                         {
-                            swAll.WriteLine(Domaine.Etat.Etablissement.Finess + ";" + sac.CodeSASaisi + ";" + sac.LibelleSaisi + ";" + SABase.enumTypeSA.SAC_MCO.ToString());
+                            swAll.WriteLine(Etat.Etablissement.Finess + ";" + sac.CodeSASaisi + ";" + sac.LibelleSaisi + ";" + SABase.enumTypeSA.SAC_MCO.ToString());
                         }
                     }
                 }                
@@ -520,7 +520,7 @@ namespace Quatevia.Arcanh.Service
                 ff.ChampsFormat.Add(new ChampFormat("Libelle_saisi", 0, 255, System.Data.DbType.String, sa.LibelleSaisi));
                 ff.ChampsFormat.Add(new ChampFormat("Type_hospit", 0, 0, System.Data.DbType.Int32, (int)sa.TypeHospit));
 
-                if (!Domaine.Etat.BaseArcanh.Insertion(requete, ff))
+                if (!Etat.BaseArcanh.Insertion(requete, ff))
                     throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, requete));
             }
             catch (Exception ex)
@@ -537,12 +537,12 @@ namespace Quatevia.Arcanh.Service
         {
             try
             {
-                if (Domaine.Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE))
+                if (Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE))
                 {
                     FormatFichier ff = new FormatFichier();
                     ff.ChampsFormat.Add(new ChampFormat("ID", 0, 0, System.Data.DbType.Int32, id));
 
-                    if (!Domaine.Etat.BaseArcanh.ExecuterRequete(RequetesArcanh.SAC_DELETE, ff))
+                    if (!Etat.BaseArcanh.ExecuterRequete(RequetesArcanh.SAC_DELETE, ff))
                         throw new Exception(RequetesArcanh.SAC_DELETE);
                 }
             }
@@ -560,8 +560,8 @@ namespace Quatevia.Arcanh.Service
         {
             try
             {
-                if (Domaine.Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE) &&
-                    !Domaine.Etat.BaseArcanh.ExecuterRequete("delete from " + RequetesArcanh.SAC_TABLE + " where IdEtab=" + idEtab))
+                if (Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE) &&
+                    !Etat.BaseArcanh.ExecuterRequete("delete from " + RequetesArcanh.SAC_TABLE + " where IdEtab=" + idEtab))
                     throw new Exception(string.Format(MessageErreur.ERR_DROP_TABLE, RequetesArcanh.SAC_TABLE));
             }
             catch (Exception ex)
@@ -577,8 +577,8 @@ namespace Quatevia.Arcanh.Service
         {
             try
             {
-                if (!Domaine.Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE) &&
-                    !Domaine.Etat.BaseArcanh.CreationNouvelleTable(RequetesArcanh.SAC_CREATE_TABLE))
+                if (!Etat.BaseArcanh.VerificationTableExist(RequetesArcanh.SAC_TABLE) &&
+                    !Etat.BaseArcanh.CreationNouvelleTable(RequetesArcanh.SAC_CREATE_TABLE))
                     throw new Exception(string.Format(MessageErreur.ERR_CREATION_TABLE, RequetesArcanh.SAC_TABLE));
             }
             catch (Exception ex)

@@ -15,7 +15,7 @@ namespace Quatevia.Arcanh.Service
     public class SAMTPlateauxSrv : ControlerSrv
     {
         #region Variables
-        LibelleOfficielSrv _libelleSrv = new LibelleOfficielSrv(SABase.enumTypeSA.SAMTPlateaux);
+        LibelleOfficielSrv _libelleSrv = new LibelleOfficielSrv(SABase.enumTypeSA.SAMT_PRR);
         #endregion
         #region Variables de classe
         List<LibelleOfficiel> _listeSAOfficiel;
@@ -560,7 +560,7 @@ namespace Quatevia.Arcanh.Service
                     if (swAll != null)
                     {
                         swAll.WriteLine(Etat.Etablissement.Finess + ";" + sampRR.CodeSASaisi + ";" +
-                                        sampRR.LibelleSaisi + ";" + SABase.enumTypeSA.SAMTPlateaux);
+                                        sampRR.LibelleSaisi + ";" + SABase.enumTypeSA.SAMT_PRR);
                     }
                 }
             }

@@ -545,7 +545,7 @@ namespace Quatevia.ArcanhBase.Service
         /// </summary>
         public void ExporterSaisiesFichier(IWorksheet feuille, FeuilleARC feuilleARC, string repExport, TYPE_FIC typeFic, Dictionary<string, int> listeComptes, Dictionary<string, int> listeSA, bool ExportCellVide)
         {
-            System.IO.StreamWriter sw = new System.IO.StreamWriter(repExport.TrimEnd('\\') + "\\Onglet_" + feuille.Name + ".txt", false, System.Text.Encoding.Default);
+            System.IO.StreamWriter sw = new System.IO.StreamWriter(Path.Combine(repExport.TrimEnd('\\'), "Onglet_" + feuille.Name + ".txt"), false, System.Text.Encoding.Default);
 
             try
             {

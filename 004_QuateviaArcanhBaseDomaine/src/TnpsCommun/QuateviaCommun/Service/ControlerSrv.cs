@@ -442,7 +442,7 @@ namespace Quatevia.ArcanhBase.Service
 
                     if (dsctrl.ERREUR.Rows.Count == 65000)
                     {
-                        if (MessageEnc.MessageAsk("Import", "Le fichier contient plus de 65000 erreurs.\n\nVoulez vous poursuivre l'import ?\n\nNb : Les erreurs supplémentaires ne seront pas affichées dans le rapport des erreurs."))
+                        if (!MessageEnc.MessageAsk("Import", "Le fichier contient plus de 65000 erreurs.\n\nVoulez vous poursuivre l'import ?\n\nNb : Les erreurs supplémentaires ne seront pas affichées dans le rapport des erreurs."))
                         {
                             er = dsctrl.ERREUR.NewERREURRow();
                             er.CodeControle = "";

@@ -33,19 +33,19 @@ namespace Quatevia.Arcanh
                 lblTitre.Text = "Autres sections";
 
                 // Structure
-                _sabaseStructSrv = new SABAseSrv(SABase.enumTypeSA.SabaseStructure);
+                _sabaseStructSrv = new SABAseSrv(SABase.enumTypeSA.Structure);
                 ChargerListe(_sabaseStructSrv.ObtenirLibellesSAOfficiel(), lvStruct);
 
                 // Activités subsidiaires
-                _sabaseActSubsSrv = new SABAseSrv(SABase.enumTypeSA.SabaseActSubs);
+                _sabaseActSubsSrv = new SABAseSrv(SABase.enumTypeSA.ActSubs);
                 ChargerListe(_sabaseActSubsSrv.ObtenirLibellesSAOfficiel(), lvActSubs);
 
                 // Logistiques médicales
-                _sabaseLMSrv = new SABAseSrv(SABase.enumTypeSA.SabaseLm);
+                _sabaseLMSrv = new SABAseSrv(SABase.enumTypeSA.LM);
                 ChargerListe(_sabaseLMSrv.ObtenirLibellesSAOfficiel(), lvLM);
 
                 // Logistiques et gestion générale
-                _sabaseLGGSrv = new SABAseSrv(SABase.enumTypeSA.SabaseLgg);
+                _sabaseLGGSrv = new SABAseSrv(SABase.enumTypeSA.LGG);
                 ChargerListe(_sabaseLGGSrv.ObtenirLibellesSAOfficiel(), lvLGG);
             }
             catch (Exception ex)

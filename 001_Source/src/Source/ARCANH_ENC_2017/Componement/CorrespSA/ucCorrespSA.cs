@@ -75,14 +75,14 @@ namespace Quatevia.Arcanh
                 }
 
                 // MIG MCO
-                List<SABase> listeSABAse = new SABAseSrv(SABase.enumTypeSA.SabaseMigMco).ObtenirLesSA();
+                List<SABase> listeSABAse = new SABAseSrv(SABase.enumTypeSA.ACTSPE_MCO).ObtenirLesSA();
                 foreach (SABase elt in listeSABAse)
                 {
                     ListeNouveauCodesSA.Add(elt);
                 }
 
                 // MIG SSR
-                listeSABAse = new SABAseSrv(SABase.enumTypeSA.SabaseMigSsr).ObtenirLesSA();
+                listeSABAse = new SABAseSrv(SABase.enumTypeSA.MIG_SSR).ObtenirLesSA();
                 foreach (SABase elt in listeSABAse)
                 {
                     ListeNouveauCodesSA.Add(elt);

@@ -12,7 +12,7 @@ namespace Quatevia.Arcanh
         #region Constructeurs
 
         public ucMIG_SSR()
-            : base(SABase.enumTypeSA.SabaseMigSsr, "MIG SSR")
+            : base(SABase.enumTypeSA.MIG_SSR, "MIG SSR")
         {
             TexteMessageInfo = "Cocher les MIG SSR de votre établissement.";
             BoutonImporterDispo = true;
@@ -25,7 +25,7 @@ namespace Quatevia.Arcanh
 
         protected override List<LibelleOfficiel> ObtenirLibelleOfficielAAfficher()
         {
-            SABAseSrv _srvLibOff = new SABAseSrv(SABase.enumTypeSA.SabaseMigSsr);
+            SABAseSrv _srvLibOff = new SABAseSrv(SABase.enumTypeSA.MIG_SSR);
             return _srvLibOff.ObtenirLibellesSAOfficiel();
         }
 

@@ -477,7 +477,7 @@ namespace Quatevia.Arcanh.Service
                 }
             }
 
-            if (erreur)
+            if (erreur && !importNmoins1)
             {
                 return null;
             }

@@ -742,7 +742,7 @@ namespace Quatevia.ArcanhBase.IHM
         }
 
         private const int WM_MOUSEWHEEL = 0x020A;
-        protected override void WndProc(ref Message m)
+        protected override void WndProc(ref System.Windows.Forms.Message m)
         {
             if (m.Msg == WM_MOUSEWHEEL)
             {

@@ -1,0 +1,15 @@
+using System;
+
+namespace Quatevia.ArcanhBase.Common
+{
+    /// <summary>
+    /// Information à présenter à l'utilisateur (affichée par MessageInfo, pas comme une erreur).
+    /// </summary>
+    public class ArcanhInfoException : Exception
+    {
+        public ArcanhInfoException(string message, string titre)
+            : base(message)
+        {
+        }
+    }
+}

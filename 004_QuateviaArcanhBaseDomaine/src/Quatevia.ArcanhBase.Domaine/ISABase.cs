@@ -1,0 +1,9 @@
+namespace Quatevia.ArcanhBase.Domaine
+{
+    /// <summary>
+    /// Section d'analyse (SA).
+    /// </summary>
+    public interface ISABase
+    {
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using Quatevia.Arcanh;
+using Quatevia.Arcanh.Domaine;
+using Quatevia.Arcanh.Service;
+using Quatevia.ArcanhBase.Domaine;
+using Quatevia.ArcanhBase.Service;
+using Xunit;
+
+namespace Arcanh.Tests
+{
+    /// <summary>
+    /// Démarrage : la routine d'initialisation de la base passée à frmPrincipale.
+    /// </summary>
+    [Collection("Etat")]
+    public class DemarrageTests : IDisposable
+    {
+        private readonly string _dossier;
+
+        public DemarrageTests()
+        {
+            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_demarrage_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_dossier);
+            Etat.BaseArcanh = null;
+            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
+            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
+            Etat.VersionProduit = "2017.4.1.1";
+            Etat.Etablissement = null;
+        }
+
+        public void Dispose()
+        {
+            Etat.BaseArcanh.FermetureBase();
+            Etat.BaseArcanh = null;
+            Etat.Etablissement = null;
+            try { Directory.Delete(_dossier, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void RoutineInit_RestaureLEtablissementCourantEnregistre()
+        {
+            EtablissementSrv srv = new EtablissementSrv();
+            srv.Enregistrer(new EtablissementENC { Finess = "010000024", RaisonSociale = "CH de Bourg", Annee = 2017, SanitaireMCO = true, EncMCO = true });
+            srv.Enregistrer(new EtablissementENC { Finess = "020000015", RaisonSociale = "CH de Laon", Annee = 2017, SanitaireSSR = true, EncSSR = true });
+            srv.Enregistrer(new EtablissementENC { Finess = "020000015", RaisonSociale = "CH de Laon", Annee = 2018, SanitaireSSR = true, EncSSR = true });
+            new ParamSrv().EnregistrerFinessEtabCourant("020000015_2018");
+
+            bool resultat = Program.InitialiserBase(new PatcheurENCSrv(), null);
+
+            Assert.True(resultat);
+            Assert.NotNull(Etat.Etablissement);
+            Assert.Equal("020000015", Etat.Etablissement.Finess);
+            Assert.Equal(2018, Etat.Etablissement.Annee);
+        }
+    }
+}
