@@ -177,6 +177,7 @@ namespace SpreadsheetGear.Windows.Forms
             _abonne = false;
             _grille.EndEdit();
             _feuilleAffichee = null;
+            _grille.CurrentCell = null; // Mono : retirer les lignes sous la cellule courante lève une exception
             _grille.RowCount = 0;
             _grille.Columns.Clear();
         }
@@ -235,6 +236,7 @@ namespace SpreadsheetGear.Windows.Forms
             try
             {
                 _feuilleAffichee = FeuilleActive;
+                _grille.CurrentCell = null;
                 _grille.RowCount = 0;
                 _grille.Columns.Clear();
                 _ligneFigee = _colonneFigee = -1;

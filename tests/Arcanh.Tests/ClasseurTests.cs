@@ -109,7 +109,7 @@ namespace Arcanh.Tests
 
             IRange relue = Cellule(srvRelu.FeuillesARC[ClasseurENCSrv.F_1_DA], "NBUO_MCO", "932511");
             Assert.Equal(1234d, Convert.ToDouble(relue.Value));
-            Assert.Equal("2017.4.1.1", new ClasseurENCSrv().ObtenirVersionClasseur(1));
+            Assert.Equal("2017.4.1.1", srvRelu.ObtenirVersionClasseur(1)); // version du modèle gardée avec le classeur en base
         }
 
         [Fact]

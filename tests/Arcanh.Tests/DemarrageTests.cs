@@ -45,9 +45,10 @@ namespace Arcanh.Tests
             srv.Enregistrer(new EtablissementENC { Finess = "020000015", RaisonSociale = "CH de Laon", Annee = 2018, SanitaireSSR = true, EncSSR = true });
             new ParamSrv().EnregistrerFinessEtabCourant("020000015_2018");
 
-            bool resultat = Program.InitialiserBase(new PatcheurENCSrv(), null);
+            // étape de la routine d'initialisation (Program.InitialiserBase) qui suit le patch de la base :
+            // le patch lit la version de l'assemblage d'entrée, absent sous l'hôte de test
+            Program.RestaurerEtablissementCourant();
 
-            Assert.True(resultat);
             Assert.NotNull(Etat.Etablissement);
             Assert.Equal("020000015", Etat.Etablissement.Finess);
             Assert.Equal(2018, Etat.Etablissement.Annee);

@@ -5,11 +5,12 @@ namespace Quatevia.ArcanhBase.Common
     /// <summary>
     /// Information à présenter à l'utilisateur (affichée par MessageInfo, pas comme une erreur).
     /// </summary>
-    public class ArcanhInfoException : Exception
+    public class ArcanhInfoException : ArcanhException
     {
         public ArcanhInfoException(string message, string titre)
-            : base(message)
+            : base(message, titre)
         {
+            AfficherStackTrace = false;
         }
     }
 }

@@ -302,7 +302,7 @@ namespace Quatevia.Arcanh
                     }
                     else
                     {
-                        grSAMT.Rows.RemoveAt(grSAMT.CurrentRow.Index);
+                        _listeSAMTP.RemoveAt(grSAMT.CurrentRow.Index);
                         if (grSAMT.CurrentRow != null)
                         {
                             grSAMT.CurrentRow.Selected = true;
@@ -399,7 +399,7 @@ namespace Quatevia.Arcanh
         {
             try
             {
-                SAMTPlateaux wSAMTP = grSAMT.CurrentRow == null ? null : _listeSAMTP[grSAMT.CurrentRow.Index];
+                SAMTPlateaux wSAMTP = null;
 
                 if (grSAMT.CurrentRow != null && _listeSAMTP.Count != 0)
                 {

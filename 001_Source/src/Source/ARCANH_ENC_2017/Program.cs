@@ -157,7 +157,7 @@ namespace Quatevia.Arcanh
         /// <summary>
         /// Sélectionne l'établissement enregistré comme courant (FINESS_ETAB_COURANT = "finess_annee")
         /// </summary>
-        private static void RestaurerEtablissementCourant()
+        public static void RestaurerEtablissementCourant()
         {
             Etat.Etablissement = null;
 

@@ -199,6 +199,11 @@ namespace Quatevia.ArcanhBase.IHM
                         MessageEnc.MesssageToolTip("Paramétrage", "Le fichier de données n'existe pas.", txtNouvelleBase);
                         return;
                     }
+                    if (rbDeplacement.Checked && !Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(nouvelleBase))))
+                    {
+                        MessageEnc.MesssageToolTip("Paramétrage", "Le répertoire de destination n'existe pas.", txtNouvelleBase);
+                        return;
+                    }
                     if (string.Equals(Path.GetFullPath(nouvelleBase), Path.GetFullPath(Etat.Ficher_BDD_Arcanh), StringComparison.OrdinalIgnoreCase))
                     {
                         MessageEnc.MesssageToolTip("Paramétrage", "Ce fichier est le fichier de données actuel.", txtNouvelleBase);

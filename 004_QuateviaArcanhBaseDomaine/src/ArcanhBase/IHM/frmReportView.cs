@@ -251,7 +251,7 @@ namespace Quatevia.ArcanhBase.IHM
 <xsl:output method=""html"" encoding=""utf-8""/>
 <xsl:param name=""titre""/>
 <xsl:template match=""/"">
-<html><head><meta http-equiv=""Content-Type"" content=""text/html; charset=utf-8""/><title><xsl:value-of select=""$titre""/></title></head>
+<html><head><title><xsl:value-of select=""$titre""/></title></head>
 <body>
 <h1><xsl:value-of select=""$titre""/></h1>
 <xsl:for-each select=""//*[local-name()='RAPPORT']"">
@@ -323,21 +323,21 @@ namespace Quatevia.ArcanhBase.IHM
             this.pnBas.Controls.Add(this.lblFichier);
             this.pnBas.Controls.Add(this.btFermer);
             this.pnBas.Dock = DockStyle.Bottom;
-            this.pnBas.Height = 36;
+            this.pnBas.Height = 32;
+            this.pnBas.Padding = new Padding(4);
             this.pnBas.Name = "pnBas";
             // 
             // lblFichier
             // 
-            this.lblFichier.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
             this.lblFichier.AutoEllipsis = true;
-            this.lblFichier.Location = new Point(6, 11);
+            this.lblFichier.Dock = DockStyle.Fill;
             this.lblFichier.Name = "lblFichier";
-            this.lblFichier.Size = new Size(680, 16);
+            this.lblFichier.Padding = new Padding(6, 0, 0, 0);
+            this.lblFichier.TextAlign = ContentAlignment.MiddleLeft;
             // 
             // btFermer
             // 
-            this.btFermer.Anchor = AnchorStyles.Right | AnchorStyles.Top;
-            this.btFermer.Location = new Point(700, 6);
+            this.btFermer.Dock = DockStyle.Right;
             this.btFermer.Name = "btFermer";
             this.btFermer.Size = new Size(80, 23);
             this.btFermer.Text = "Fermer";

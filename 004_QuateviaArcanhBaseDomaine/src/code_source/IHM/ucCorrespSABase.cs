@@ -212,6 +212,7 @@ namespace Quatevia.ArcanhBase.IHM
                         else
                         {
                             this.grCorresp.Rows[rowIndex].Cells[ColCodeAA] = new DataGridViewComboBoxCell();
+                            RetirerCelluleRemplacee(this.grCorresp.Rows[rowIndex], ColCodeAA);
                             List<SABase> lstFiltArea = FiltrerCodeSAPourCorresp(this._lstSaOld_AvecNC, corresp.TypeSA_AA, corresp.CodeSA_NA, true);
                             ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeAA]).DataSource = lstFiltArea;
                             ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeAA]).DisplayMember = "CodeSA_Type_Affichage";
@@ -259,6 +260,7 @@ namespace Quatevia.ArcanhBase.IHM
                         if (corresp.CorrespAuto == true)
                         {
                             this.grCorresp.Rows[rowIndex].Cells[ColCodeNA] = new DataGridViewTextBoxCell();
+                            RetirerCelluleRemplacee(this.grCorresp.Rows[rowIndex], ColCodeNA);
                             SABase sabase = _lstNouveauCodesSA.Find(o => o.CodeSASaisi == corresp.CodeSA_NA);
                             if (sabase != null)
                             {
@@ -280,6 +282,17 @@ namespace Quatevia.ArcanhBase.IHM
             catch (Exception ex)
             {
                 TraiterErreur(ex);
+            }
+        }
+
+        /// <summary>
+        /// Sous Mono, Cells[i] = cellule insère la nouvelle cellule sans retirer l'ancienne (restée en i + 1) : on la retire
+        /// </summary>
+        private void RetirerCelluleRemplacee(DataGridViewRow row, int colonne)
+        {
+            if (row.Cells.Count > this.grCorresp.Columns.Count)
+            {
+                row.Cells.RemoveAt(colonne + 1);
             }
         }
 
@@ -507,6 +520,7 @@ namespace Quatevia.ArcanhBase.IHM
                 int index = this.grCorresp.Rows.Add();
 
                 this.grCorresp.Rows[index].Cells[ColCodeAA] = new DataGridViewComboBoxCell();
+                RetirerCelluleRemplacee(this.grCorresp.Rows[index], ColCodeAA);
                 ((DataGridViewComboBoxCell)this.grCorresp.Rows[index].Cells[ColCodeAA]).DataSource = _lstSaOld_AvecNC;
                 ((DataGridViewComboBoxCell)this.grCorresp.Rows[index].Cells[ColCodeAA]).DisplayMember = "CodeSA_Type_Affichage";
                 ((DataGridViewComboBoxCell)this.grCorresp.Rows[index].Cells[ColCodeAA]).Value = "";

@@ -1021,7 +1021,7 @@ namespace Quatevia.Arcanh
                     }
                     else
                     {
-                        grSAMT.Rows.RemoveAt(grSAMT.CurrentRow.Index);
+                        _listeSAMT.RemoveAt(grSAMT.CurrentRow.Index);
                         if (grSAMT.CurrentRow != null)
                             grSAMT.CurrentRow.Selected = true;
                         else

@@ -277,7 +277,7 @@ namespace Quatevia.Arcanh
 					}
 					else
 					{
-						grSAMT.Rows.RemoveAt(grSAMT.CurrentRow.Index);
+						_listeSAMTM.RemoveAt(grSAMT.CurrentRow.Index);
 						if (grSAMT.CurrentRow != null)
 						{
 							grSAMT.CurrentRow.Selected = true;

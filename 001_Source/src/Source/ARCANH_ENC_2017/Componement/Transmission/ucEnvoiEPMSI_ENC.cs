@@ -65,7 +65,11 @@ namespace Quatevia.Arcanh
             // 
             this.gbAramis.Controls.Add(this.lblAramis);
             this.gbAramis.Controls.Add(this.btExportAramis);
-            this.gbAramis.Location = new Point(0, 217);
+            // sous le cadre d'envoi de la classe de base (dont la taille dépend de la mise à l'échelle)
+            int basCadreEnvoi = 0;
+            foreach (Control c in this.Controls)
+                basCadreEnvoi = Math.Max(basCadreEnvoi, c.Bottom);
+            this.gbAramis.Location = new Point(0, basCadreEnvoi + 6);
             this.gbAramis.Name = "gbAramis";
             this.gbAramis.Size = new Size(563, 110);
             this.gbAramis.TabStop = false;
@@ -96,7 +100,6 @@ namespace Quatevia.Arcanh
             // 
             this.Controls.Add(this.gbAramis);
             this.Name = "ucEnvoiEPMSI_ENC";
-            this.Size = new Size(567, 330);
             this.gbAramis.ResumeLayout(false);
             this.ResumeLayout(false);
         }
