@@ -50,8 +50,19 @@ namespace SpreadsheetGear.Windows.Forms
         private Worksheet _feuilleAffichee;
         private FormulaBar _barre;
         private bool _synchro, _majPrevue, _abonne;
-        private int _ligneEdition = -1, _colonneEdition = -1, _ligneFigee = -1, _colonneFigee = -1;
+        private int _ligneEdition = -1, _colonneEdition = -1, _ligneFigee = -1, _colonneFigee = -1, _zoom = 100;
         private IRange _plageCoupee;
+
+        // La grille ne porte que les lignes et colonnes affichées (la DataGridView de Mono défile mal par-dessus des
+        // lignes ou colonnes masquées, et ignore Frozen) : _lignes / _colonnes donnent, pour chaque ligne / colonne de
+        // la grille, celle de la feuille. Volets figés : la zone figée, puis la partie de la zone libre qui tient dans
+        // la grille, que la vue fait défiler elle-même (barres propres, molette, flèches au bord de la zone).
+        private int[] _lignes = new int[0], _colonnes = new int[0];
+        private readonly Dictionary<int, int> _indexLignes = new Dictionary<int, int>(), _indexColonnes = new Dictionary<int, int>();
+        private int _premiereLigneLibre, _premiereColonneLibre;
+        private readonly int _hauteurLigne;
+        private readonly VScrollBar _defilLignes = new VScrollBar { Dock = DockStyle.Right, Visible = false };
+        private readonly HScrollBar _defilColonnes = new HScrollBar { Dock = DockStyle.Bottom, Visible = false };
 
         public WorkbookView()
         {
@@ -67,18 +78,34 @@ namespace SpreadsheetGear.Windows.Forms
                 RowHeadersWidth = 50,
                 BackgroundColor = Color.White
             };
-            _grille.CellValueNeeded += (s, e) => { if (_feuilleAffichee != null) e.Value = Cellule(e.RowIndex, e.ColumnIndex, e.RowIndex == _ligneEdition && e.ColumnIndex == _colonneEdition); };
-            _grille.CellValuePushed += (s, e) => AppliquerSaisie(e.RowIndex, e.ColumnIndex, Convert.ToString(e.Value));
-            _grille.CellBeginEdit += (s, e) => e.Cancel = !DebuterSaisie(e.RowIndex, e.ColumnIndex);
+            _hauteurLigne = _grille.RowTemplate.Height;
+            _grille.CellValueNeeded += (s, e) =>
+            {
+                if (_feuilleAffichee == null || e.RowIndex >= _lignes.Length || e.ColumnIndex >= _colonnes.Length) return;
+                int l = _lignes[e.RowIndex], c = _colonnes[e.ColumnIndex];
+                e.Value = Cellule(l, c, l == _ligneEdition && c == _colonneEdition);
+            };
+            _grille.CellValuePushed += (s, e) => AppliquerSaisie(_lignes[e.RowIndex], _colonnes[e.ColumnIndex], Convert.ToString(e.Value));
+            _grille.CellBeginEdit += (s, e) => e.Cancel = !DebuterSaisie(_lignes[e.RowIndex], _colonnes[e.ColumnIndex]);
             _grille.CellEndEdit += (s, e) => { _ligneEdition = _colonneEdition = -1; };
             _grille.CurrentCellChanged += (s, e) => SelectionDepuisGrille();
             _grille.SelectionChanged += (s, e) => SelectionDepuisGrille();
-            _grille.KeyDown += (s, e) => OnKeyDown(e);
+            _grille.KeyDown += (s, e) => { DefilerAuClavier(e.KeyCode); OnKeyDown(e); };
+            _grille.MouseWheel += (s, e) => { if (Figee) Defiler(-e.Delta / 40, 0); };
+            _grille.Resize += (s, e) => { if (Figee) PlanifierMiseAJour(); };
+            _defilLignes.Scroll += (s, e) => Defiler(e.NewValue - _premiereLigneLibre, 0);
+            _defilColonnes.Scroll += (s, e) => Defiler(0, e.NewValue - _premiereColonneLibre);
             _grille.CellFormatting += MettreEnForme;
-            _grille.RowPostPaint += (s, e) => TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), _grille.Font,
-                new Rectangle(e.RowBounds.Left, e.RowBounds.Top, _grille.RowHeadersWidth - 4, e.RowBounds.Height),
-                Color.Black, TextFormatFlags.VerticalCenter | TextFormatFlags.Right);
+            _grille.RowPostPaint += (s, e) =>
+            {
+                if (e.RowIndex < _lignes.Length)
+                    TextRenderer.DrawText(e.Graphics, (_lignes[e.RowIndex] + 1).ToString(), _grille.Font,
+                        new Rectangle(e.RowBounds.Left, e.RowBounds.Top, _grille.RowHeadersWidth - 4, e.RowBounds.Height),
+                        Color.Black, TextFormatFlags.VerticalCenter | TextFormatFlags.Right);
+            };
             Controls.Add(_grille);
+            Controls.Add(_defilLignes);
+            Controls.Add(_defilColonnes);
             ActiveCommandManager = new CommandManager(this);
             ContextMenuStrip = MenuParDefaut();
         }
@@ -180,6 +207,7 @@ namespace SpreadsheetGear.Windows.Forms
             _grille.CurrentCell = null; // Mono : retirer les lignes sous la cellule courante lève une exception
             _grille.RowCount = 0;
             _grille.Columns.Clear();
+            _lignes = _colonnes = new int[0];
         }
 
         private void SurChangement(Changement changement)
@@ -192,6 +220,7 @@ namespace SpreadsheetGear.Windows.Forms
                     if (ActiveTabChanged != null) ActiveTabChanged(this, new ActiveTabChangedEventArgs());
                     break;
                 case Changement.Selection:
+                    AmenerEnVue();
                     SelectionVersGrille();
                     if (RangeSelectionChanged != null) RangeSelectionChanged(this, new RangeSelectionChangedEventArgs());
                     break;
@@ -239,7 +268,9 @@ namespace SpreadsheetGear.Windows.Forms
                 _grille.CurrentCell = null;
                 _grille.RowCount = 0;
                 _grille.Columns.Clear();
+                _lignes = _colonnes = new int[0];
                 _ligneFigee = _colonneFigee = -1;
+                _premiereLigneLibre = _premiereColonneLibre = 0;
                 if (_feuilleAffichee == null) return;
                 AppliquerAffichage();
             }
@@ -247,59 +278,164 @@ namespace SpreadsheetGear.Windows.Forms
             SelectionVersGrille();
         }
 
+        /// <summary>Lignes et colonnes affichées (masquées, volets figés, défilement de la zone libre) et zoom.</summary>
         private void AppliquerAffichage()
         {
             Worksheet f = _feuilleAffichee;
             FenetreFeuille fenetre = f.Fenetre;
             int nbColonnes = Math.Max(26, Math.Max(f.DerniereColonne, fenetre.CelluleActive.C1) + 5);
             int nbLignes = Math.Max(50, Math.Max(f.DerniereLigne, fenetre.CelluleActive.L1) + 20);
+            int zoom = Math.Max(10, Math.Min(400, fenetre.Zoom));
+            int hauteur = Math.Max(14, _hauteurLigne * zoom / 100); // plus basse, la ligne ne montre plus son texte sous Mono
+            int colonneFigee = fenetre.FreezePanes ? Math.Min(fenetre.ScrollColumn + fenetre.SplitColumns, nbColonnes) - 1 : -1;
+            int ligneFigee = fenetre.FreezePanes ? Math.Min(fenetre.ScrollRow + fenetre.SplitRows, nbLignes) - 1 : -1;
+            bool figer = colonneFigee >= 0 || ligneFigee >= 0;
+            _ligneFigee = ligneFigee;
+            _colonneFigee = colonneFigee;
+            _premiereLigneLibre = Math.Max(ligneFigee + 1, Math.Min(_premiereLigneLibre, nbLignes - 1));
+            _premiereColonneLibre = Math.Max(colonneFigee + 1, Math.Min(_premiereColonneLibre, nbColonnes - 1));
             bool synchro = _synchro, restaurer = false;
             _synchro = true;
             try
             {
-                if (_grille.ColumnCount < nbColonnes)
+                _grille.ScrollBars = figer ? ScrollBars.None : ScrollBars.Both;
+                _defilLignes.Visible = _defilColonnes.Visible = figer;
+                int[] lignes = Affichees(nbLignes, LigneMontree, figer, ligneFigee, _premiereLigneLibre,
+                    _grille.ClientSize.Height - _grille.ColumnHeadersHeight - 2, l => hauteur);
+                int[] colonnes = Affichees(nbColonnes, ColonneMontree, figer, colonneFigee, _premiereColonneLibre,
+                    _grille.ClientSize.Width - _grille.RowHeadersWidth - 2, c => LargeurColonne(c, zoom));
+                if (!lignes.SequenceEqual(_lignes) || !colonnes.SequenceEqual(_colonnes) || zoom != _zoom)
                 {
-                    List<DataGridViewColumn> colonnes = new List<DataGridViewColumn>();
-                    for (int c = _grille.ColumnCount; c < nbColonnes; c++)
-                    {
-                        colonnes.Add(new DataGridViewTextBoxColumn
-                        {
-                            HeaderText = Plage.NomColonne(c),
-                            FillWeight = 1,
-                            SortMode = DataGridViewColumnSortMode.NotSortable,
-                            Width = c <= f.DerniereColonne ? Math.Max(5, (int)(f.Feuille.Column(c + 1).Width * 7 + 5)) : 64
-                        });
-                    }
-                    _grille.Columns.AddRange(colonnes.ToArray());
-                }
-                if (_grille.RowCount < nbLignes) _grille.RowCount = nbLignes;
-
-                // Lignes et colonnes masquées, volets figés : la cellule courante ne doit pas être cachée pendant le changement.
-                List<int> colonnesChangees = Enumerable.Range(0, Math.Min(f.DerniereColonne + 1, _grille.ColumnCount))
-                    .Where(c => _grille.Columns[c].Visible == f.Feuille.Column(c + 1).Hidden).ToList();
-                List<int> lignesChangees = Enumerable.Range(0, Math.Min(f.DerniereLigne + 1, _grille.RowCount))
-                    .Where(l => _grille.Rows[l].Visible == f.Feuille.Row(l + 1).Hidden).ToList();
-                int colonneFigee = fenetre.FreezePanes ? Math.Min(fenetre.ScrollColumn + fenetre.SplitColumns, _grille.ColumnCount) - 1 : -1;
-                int ligneFigee = fenetre.FreezePanes ? Math.Min(fenetre.ScrollRow + fenetre.SplitRows, _grille.RowCount) - 1 : -1;
-                if (colonnesChangees.Count > 0 || lignesChangees.Count > 0 || colonneFigee != _colonneFigee || ligneFigee != _ligneFigee)
-                {
+                    // La cellule courante ne doit pas être retirée ou déplacée pendant le changement.
                     _grille.CurrentCell = null;
-                    foreach (int c in colonnesChangees) _grille.Columns[c].Visible = !_grille.Columns[c].Visible;
-                    foreach (int l in lignesChangees) _grille.Rows[l].Visible = !_grille.Rows[l].Visible;
-                    _grille.Columns[0].Frozen = false;
-                    _grille.Rows[0].Frozen = false;
-                    if (colonneFigee >= 0) _grille.Columns[colonneFigee].Frozen = true;
-                    if (ligneFigee >= 0) _grille.Rows[ligneFigee].Frozen = true;
-                    _colonneFigee = colonneFigee;
-                    _ligneFigee = ligneFigee;
+                    if (zoom != _zoom) _grille.RowCount = 0;
+                    _zoom = zoom;
+                    _lignes = lignes;
+                    _colonnes = colonnes;
+                    _indexLignes.Clear();
+                    _indexColonnes.Clear();
+                    for (int i = 0; i < lignes.Length; i++) _indexLignes[lignes[i]] = i;
+                    for (int i = 0; i < colonnes.Length; i++) _indexColonnes[colonnes[i]] = i;
+                    while (_grille.ColumnCount > colonnes.Length) _grille.Columns.RemoveAt(_grille.ColumnCount - 1);
+                    if (_grille.ColumnCount < colonnes.Length)
+                        _grille.Columns.AddRange(Enumerable.Range(_grille.ColumnCount, colonnes.Length - _grille.ColumnCount).Select(c => (DataGridViewColumn)new DataGridViewTextBoxColumn
+                        {
+                            CellTemplate = new CelluleGrille(),
+                            FillWeight = 1,
+                            SortMode = DataGridViewColumnSortMode.NotSortable
+                        }).ToArray());
+                    for (int i = 0; i < colonnes.Length; i++)
+                    {
+                        _grille.Columns[i].HeaderText = Plage.NomColonne(colonnes[i]);
+                        _grille.Columns[i].Width = LargeurColonne(colonnes[i], zoom);
+                    }
+                    _grille.RowTemplate.Height = hauteur;
+                    _grille.RowCount = lignes.Length;
+                    // Volets figés : toute la grille tient dans la vue, elle ne doit garder aucun défilement propre.
+                    if (figer && lignes.Length > 0 && colonnes.Length > 0) _grille.CurrentCell = _grille[0, 0];
                     restaurer = true;
                 }
-                float taille = 8.25f * Math.Max(10, Math.Min(400, fenetre.Zoom)) / 100f;
+                if (figer)
+                {
+                    RegleBarre(_defilLignes, ligneFigee + 1, nbLignes - 1, _premiereLigneLibre, lignes.Count(l => l > ligneFigee));
+                    RegleBarre(_defilColonnes, colonneFigee + 1, nbColonnes - 1, _premiereColonneLibre, colonnes.Count(c => c > colonneFigee));
+                }
+                float taille = 8.25f * zoom / 100f;
                 if (_grille.DefaultCellStyle.Font == null || _grille.DefaultCellStyle.Font.Size != taille)
                     _grille.DefaultCellStyle.Font = new Font(Font.FontFamily, taille);
             }
             finally { _synchro = synchro; }
             if (restaurer && !synchro) SelectionVersGrille();
+        }
+
+        /// <summary>
+        /// Lignes (ou colonnes) de la feuille à afficher : celles qu'elle ne masque pas ; avec des volets figés, la zone
+        /// figée puis la zone libre à partir de « premiere », tant qu'elle tient dans la place de la grille.
+        /// </summary>
+        /// <summary>Cellule de la grille : Ctrl+touche (copier, coller…) va à la vue, sans ouvrir la saisie (Mono l'ouvre).</summary>
+        private class CelluleGrille : DataGridViewTextBoxCell
+        {
+            public override bool KeyEntersEditMode(KeyEventArgs e) { return !e.Control && !e.Alt && base.KeyEntersEditMode(e); }
+        }
+
+        private static int[] Affichees(int nombre, Func<int, bool> montree, bool figer, int figee, int premiere, int place, Func<int, int> taille)
+        {
+            List<int> affichees = new List<int>();
+            for (int i = 0; i < nombre; i++)
+            {
+                if (!montree(i) || (figer && i > figee && i < premiere)) continue;
+                if (figer)
+                {
+                    if (i > figee && taille(i) > place) break;
+                    place -= taille(i);
+                }
+                affichees.Add(i);
+            }
+            return affichees.ToArray();
+        }
+
+        private bool LigneMontree(int l) { return l > _feuilleAffichee.DerniereLigne || !_feuilleAffichee.Feuille.Row(l + 1).Hidden; }
+        private bool ColonneMontree(int c) { return c > _feuilleAffichee.DerniereColonne || !_feuilleAffichee.Feuille.Column(c + 1).Hidden; }
+
+        private int LargeurColonne(int c, int zoom)
+        {
+            int largeur = c <= _feuilleAffichee.DerniereColonne ? Math.Max(5, (int)(_feuilleAffichee.Feuille.Column(c + 1).Width * 7 + 5)) : 64;
+            return Math.Max(5, largeur * zoom / 100);
+        }
+
+        private bool Figee { get { return _ligneFigee >= 0 || _colonneFigee >= 0; } }
+
+        private static void RegleBarre(ScrollBar barre, int minimum, int maximum, int valeur, int page)
+        {
+            barre.Minimum = minimum;
+            barre.Maximum = Math.Max(minimum, maximum);
+            barre.LargeChange = Math.Max(1, page);
+            barre.Value = Math.Max(minimum, Math.Min(valeur, barre.Maximum));
+        }
+
+        /// <summary>Volets figés : fait défiler la zone libre de quelques lignes / colonnes de la feuille.</summary>
+        private void Defiler(int lignes, int colonnes)
+        {
+            if (!Figee || (lignes == 0 && colonnes == 0)) return;
+            _premiereLigneLibre += lignes;
+            _premiereColonneLibre += colonnes;
+            MettreAJour();
+        }
+
+        /// <summary>Volets figés : une flèche au bord de la zone libre affichée la fait défiler d'une ligne / colonne.</summary>
+        private void DefilerAuClavier(Keys touche)
+        {
+            DataGridViewCell courante = _grille.CurrentCell;
+            if (!Figee || courante == null || _grille.IsCurrentCellInEditMode) return;
+            int premiereLigne = Array.FindIndex(_lignes, l => l > _ligneFigee), premiereColonne = Array.FindIndex(_colonnes, c => c > _colonneFigee);
+            if (premiereLigne < 0 || premiereColonne < 0) return;
+            if (touche == Keys.Down && courante.RowIndex == _lignes.Length - 1)
+                Defiler(Suivante(_lignes[premiereLigne], 1, LigneMontree) - _premiereLigneLibre, 0);
+            else if (touche == Keys.Up && courante.RowIndex == premiereLigne)
+                Defiler(Suivante(_lignes[premiereLigne], -1, l => l > _ligneFigee && LigneMontree(l)) - _premiereLigneLibre, 0);
+            else if (touche == Keys.Right && courante.ColumnIndex == _colonnes.Length - 1)
+                Defiler(0, Suivante(_colonnes[premiereColonne], 1, ColonneMontree) - _premiereColonneLibre);
+            else if (touche == Keys.Left && courante.ColumnIndex == premiereColonne)
+                Defiler(0, Suivante(_colonnes[premiereColonne], -1, c => c > _colonneFigee && ColonneMontree(c)) - _premiereColonneLibre);
+        }
+
+        private static int Suivante(int depart, int pas, Func<int, bool> montree)
+        {
+            for (int i = depart + pas; i >= 0; i += pas) if (montree(i)) return i;
+            return depart;
+        }
+
+        /// <summary>Volets figés : une cellule sélectionnée par le code hors de la zone libre affichée y est amenée.</summary>
+        private void AmenerEnVue()
+        {
+            Worksheet f = _feuilleAffichee;
+            if (!Figee || f == null) return;
+            Plage active = f.Fenetre.CelluleActive;
+            bool ligne = active.L1 > _ligneFigee && LigneMontree(active.L1) && !_indexLignes.ContainsKey(active.L1);
+            bool colonne = active.C1 > _colonneFigee && ColonneMontree(active.C1) && !_indexColonnes.ContainsKey(active.C1);
+            if (ligne) _premiereLigneLibre = active.L1;
+            if (colonne) _premiereColonneLibre = active.C1;
+            if (ligne || colonne) AppliquerAffichage();
         }
 
         #endregion
@@ -314,10 +450,11 @@ namespace SpreadsheetGear.Windows.Forms
 
         private void MettreEnForme(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (_feuilleAffichee == null || e.RowIndex < 0 || e.ColumnIndex < 0) return;
-            Plage cellule = new Plage(_feuilleAffichee, e.RowIndex, e.ColumnIndex, e.RowIndex, e.ColumnIndex);
+            if (_feuilleAffichee == null || e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= _lignes.Length || e.ColumnIndex >= _colonnes.Length) return;
+            int l = _lignes[e.RowIndex], c = _colonnes[e.ColumnIndex];
+            Plage cellule = new Plage(_feuilleAffichee, l, c, l, c);
             e.CellStyle.BackColor = cellule.Locked ? Color.FromArgb(240, 240, 240) : Color.White;
-            if (cellule.Valeur(e.RowIndex, e.ColumnIndex) is double) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            if (cellule.Valeur(l, c) is double) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
         }
 
         /// <summary>Début de saisie : le gestionnaire peut l'annuler ; une cellule verrouillée d'une feuille protégée la refuse.</summary>
@@ -374,10 +511,12 @@ namespace SpreadsheetGear.Windows.Forms
             Worksheet f = _feuilleAffichee;
             if (_synchro || f == null || _grille.CurrentCell == null) return;
             DataGridViewCell courante = _grille.CurrentCell;
-            f.Fenetre.CelluleActive = new Plage(f, courante.RowIndex, courante.ColumnIndex, courante.RowIndex, courante.ColumnIndex);
+            int l = _lignes[courante.RowIndex], c = _colonnes[courante.ColumnIndex];
+            f.Fenetre.CelluleActive = new Plage(f, l, c, l, c);
             List<DataGridViewCell> cellules = _grille.SelectedCells.Cast<DataGridViewCell>().ToList();
             f.Fenetre.Selection = cellules.Count == 0 ? f.Fenetre.CelluleActive
-                : new Plage(f, cellules.Min(x => x.RowIndex), cellules.Min(x => x.ColumnIndex), cellules.Max(x => x.RowIndex), cellules.Max(x => x.ColumnIndex));
+                : new Plage(f, cellules.Min(x => _lignes[x.RowIndex]), cellules.Min(x => _colonnes[x.ColumnIndex]),
+                    cellules.Max(x => _lignes[x.RowIndex]), cellules.Max(x => _colonnes[x.ColumnIndex]));
             MettreAJourBarre();
             if (RangeSelectionChanged != null) RangeSelectionChanged(this, new RangeSelectionChangedEventArgs());
         }
@@ -387,16 +526,19 @@ namespace SpreadsheetGear.Windows.Forms
             Worksheet f = _feuilleAffichee;
             if (f == null || _grille.ColumnCount == 0) return;
             Plage selection = f.Fenetre.Selection, active = f.Fenetre.CelluleActive;
-            if (active.L1 >= _grille.RowCount || active.C1 >= _grille.ColumnCount) AppliquerAffichage();
+            if (!Figee && (_lignes.Length == 0 || active.L1 > _lignes[_lignes.Length - 1] || _colonnes.Length == 0 || active.C1 > _colonnes[_colonnes.Length - 1]))
+                AppliquerAffichage();
             _synchro = true;
             try
             {
-                if (_grille.Rows[active.L1].Visible && _grille.Columns[active.C1].Visible)
-                    _grille.CurrentCell = _grille[active.C1, active.L1];
+                int ligne, colonne;
+                if (_indexLignes.TryGetValue(active.L1, out ligne) && _indexColonnes.TryGetValue(active.C1, out colonne))
+                    _grille.CurrentCell = _grille[colonne, ligne];
                 _grille.ClearSelection();
-                for (int l = selection.L1; l <= Math.Min(selection.L2, _grille.RowCount - 1); l++)
-                    for (int c = selection.C1; c <= Math.Min(selection.C2, _grille.ColumnCount - 1); c++)
-                        _grille[c, l].Selected = true;
+                for (int i = 0; i < _lignes.Length; i++)
+                    if (_lignes[i] >= selection.L1 && _lignes[i] <= selection.L2)
+                        for (int j = 0; j < _colonnes.Length; j++)
+                            if (_colonnes[j] >= selection.C1 && _colonnes[j] <= selection.C2) _grille[j, i].Selected = true;
             }
             finally { _synchro = false; }
             MettreAJourBarre();

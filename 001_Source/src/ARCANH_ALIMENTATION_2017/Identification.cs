@@ -330,7 +330,7 @@ namespace Quatevia.Arcanh
                     lnkDuplicAnnee.Enabled = anDupli != 0;
                     lnkDuplicAnnee.Visible = true;
                     cbAnnee.Enabled = anDupli != 0;
-                    lnkRapportIdent.Enabled = File.Exists(Etat.CheminTravailArcanh + "etab_" + _etabEnCours.Finess + "\\Fichiers\\ErreurImportParam.html");
+                    lnkRapportIdent.Enabled = File.Exists(Path.Combine(Etat.CheminTravailArcanh + "etab_" + _etabEnCours.Finess, "Fichiers", "ErreurImportParam.html"));
                 }
                 else
                 {

@@ -152,7 +152,6 @@ namespace Quatevia.Arcanh.Service
 				}
 
 				string cheminFichierExport = Etat.CheminTravailEtab + "SA_ARCANH.txt";
-				streamW = new StreamWriter (cheminFichierExport, false, Encoding.Default);
 
 				_classeurSrv = new ClasseurENCSrv ();
 				if (!_classeurSrv.ClasseurExist (Etat.Etablissement.Id))
@@ -161,6 +160,8 @@ namespace Quatevia.Arcanh.Service
 				}
 
 				_workBook = _classeurSrv.GenererClasseur (null);
+				// ouvert après la génération du classeur, qui vide CheminTravailEtab (sous Linux, un fichier ouvert y serait supprimé)
+				streamW = new StreamWriter (cheminFichierExport, false, Encoding.Default);
 				_workBook.WorkbookSet.GetLock();
 
 				IWorksheet wsDA = (IWorksheet)_workBook.Sheets["1-DA"];
@@ -345,8 +346,8 @@ namespace Quatevia.Arcanh.Service
 				streamW2.Close();
 
 				FileInfo zipFile = CreerFichierExportAramis(Etat.CheminExportAramis, cheminDataTxt, cheminFichierExport);
-				zipFile.CopyTo(cheminExportUtil + "\\" + zipFile.Name, true);
-				return new FileInfo(cheminExportUtil + "\\" + zipFile.Name);
+				zipFile.CopyTo(Path.Combine(cheminExportUtil, zipFile.Name), true);
+				return new FileInfo(Path.Combine(cheminExportUtil, zipFile.Name));
 			}
 			catch (ArcanhException ex)
 			{
@@ -531,7 +532,7 @@ namespace Quatevia.Arcanh.Service
 				FileInfo zippedFile = new FileInfo(Etat.CheminEPMSI + _prefixeFichier + EXT_IMPORT_DATA_ZIP);
 				streamW = new StreamWriter(Etat.CheminEPMSI + _prefixeFichier + EXT_IMPORT_PARAM_SA, false, Encoding.Default);
 
-				string repFic = Etat.CheminEPMSI + "Fic_import\\";
+				string repFic = Etat.CheminEPMSI + "Fic_import" + Path.DirectorySeparatorChar;
 
 				// supprimer le répertoire s'il existe
 				if (Directory.Exists(repFic))

@@ -196,6 +196,8 @@ namespace Quatevia.ArcanhBase.IHM
         {
             try
             {
+                // Les écrans construits ici pour tester leur accès ne sont pas des saisies (sous Mono, leur liaison de données remplit déjà leurs champs)
+                bool modifEnCours = Etat.ModifEnCours;
                 foreach (TreeNode node in trvMenu.Nodes)
                 {
                     cadreBase ecran = null;
@@ -245,6 +247,7 @@ namespace Quatevia.ArcanhBase.IHM
                         GererImageMenu(node, ecran != null && ecran.GetType() != typeof(ucMessage));
                     }
                 }
+                Etat.ModifEnCours = modifEnCours;
             }
             catch (System.Exception excpt)
             {
@@ -480,9 +483,13 @@ namespace Quatevia.ArcanhBase.IHM
         private void miManuel_Click(object sender, EventArgs e)
         {
             System.IO.FileInfo fileInfo = new System.IO.FileInfo(Application.ExecutablePath);
-            string filePath = fileInfo.DirectoryName + "\\" + "Manuel_ARCANH_ENC.pdf";
+            string filePath = Path.Combine(fileInfo.DirectoryName, "Manuel_ARCANH_ENC.pdf");
             if (File.Exists(filePath))
             {
+                // Mono sous Linux n'ouvre pas un document par Process.Start(chemin) : xdg-open s'en charge
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start("xdg-open", "\"" + filePath + "\"");
+                else
                 Process.Start(filePath);
             }
         }
@@ -776,6 +783,10 @@ namespace Quatevia.ArcanhBase.IHM
                         DialogResult resultat = MessageBox.Show(strMessage, strNomMessage, buttons, icon);
                         if (resultat == DialogResult.OK)
                         {
+                            // Mono sous Linux n'ouvre pas une adresse par Process.Start(url) : xdg-open s'en charge
+                            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                                Process.Start("xdg-open", "\"http://www.editeur.example/plateformes-de-transmission-et-logiciels/logiciels-espace-de-telechargement#A\"");
+                            else
                             Process.Start("http://www.editeur.example/plateformes-de-transmission-et-logiciels/logiciels-espace-de-telechargement#A");
                             this.Close();
                         }   

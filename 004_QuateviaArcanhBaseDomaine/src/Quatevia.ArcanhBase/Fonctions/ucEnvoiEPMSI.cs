@@ -123,6 +123,10 @@ namespace Quatevia.ArcanhBase.IHM
                                     throw new ArcanhInfoException("La transmission s'est effectuée avec succès. Vous venez de transmettre vos données sur la plateforme.\nL'étape suivante consiste à commander un traitement sur la plateforme.", "Information");
 
                                 if (export && System.IO.Directory.Exists(repTraitement))
+                                    // Mono sous Linux n'ouvre pas un répertoire par Process.Start(chemin) : xdg-open s'en charge
+                                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                                        System.Diagnostics.Process.Start("xdg-open", "\"" + repTraitement + "\"");
+                                    else
                                     System.Diagnostics.Process.Start(repTraitement);
                             }
                         }

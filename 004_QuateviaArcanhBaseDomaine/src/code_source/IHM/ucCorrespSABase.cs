@@ -296,6 +296,17 @@ namespace Quatevia.ArcanhBase.IHM
             }
         }
 
+        /// <summary>
+        /// Supprime la ligne courante ; la cellule courante est d'abord libérée car Mono la laisse sur la ligne supprimée
+        /// quand la ligne précédente est masquée (correspondance automatique), ce qui fait échouer le clic suivant
+        /// </summary>
+        private void SupprimerLigneCourante()
+        {
+            DataGridViewRow row = this.grCorresp.CurrentRow;
+            this.grCorresp.CurrentCell = null;
+            this.grCorresp.Rows.Remove(row);
+        }
+
         private void ChargerListeSARestante()
         {
             this.lbSectionRestante.Items.Clear();
@@ -421,6 +432,11 @@ namespace Quatevia.ArcanhBase.IHM
                     }
 
                     corAdd.CodeSA_AA = codeSAAA;
+                    SABase saAA = _lstSaOld.Find(o => o.CodeSASaisi == codeSAAA);
+                    if (saAA != null)
+                    {
+                        corAdd.TypeSA_AA = saAA.TypeSA;
+                    }
                     if (row.Cells[ColLibelleAA].Value != null && row.Cells[ColLibelleAA].Value.ToString() != "")
                     {
                         corAdd.LibelleSA_AA = row.Cells[ColLibelleAA].Value.ToString();
@@ -563,7 +579,7 @@ namespace Quatevia.ArcanhBase.IHM
 
                 if (codeSaNA == "" && codeSaAA == "")
                 {
-                    this.grCorresp.Rows.Remove(this.grCorresp.CurrentRow);
+                    SupprimerLigneCourante();
                     return;
                 }
                 else
@@ -592,7 +608,7 @@ namespace Quatevia.ArcanhBase.IHM
                     }
                     if (bSupprimable)
                     {
-                        this.grCorresp.Rows.Remove(this.grCorresp.CurrentRow);
+                        SupprimerLigneCourante();
                         Etat.ModifEnCours = true;
                     }
                     else

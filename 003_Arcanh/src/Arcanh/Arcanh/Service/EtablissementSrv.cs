@@ -167,7 +167,7 @@ namespace Quatevia.Arcanh.Service
           {
             lecturePeventive = new StreamReader(Path.Combine(cheminUnzip, "Param_Act_Spec_SSR.txt"), System.Text.Encoding.Default);
             ssr_ssr1 = new StreamWriter(Path.Combine(cheminUnzip, "Param_Act_Spec_SSR_NEW.txt"), false, System.Text.Encoding.Default);
-            ssr_ssr2 = new StreamWriter(Path.Combine(cheminUnzip, "Param_MIG_SSR.txt"), false, System.Text.Encoding.Default);
+            ssr_ssr2 = new StreamWriter(Path.Combine(cheminUnzip, "Param_MIG_SSR.txt"), true, System.Text.Encoding.Default);
             ligne = "";
             while ((ligne = lecturePeventive.ReadLine()) != null)
             {

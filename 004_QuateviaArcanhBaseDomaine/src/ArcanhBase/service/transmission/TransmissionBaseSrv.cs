@@ -46,7 +46,7 @@ namespace Quatevia.ArcanhBase.Service
         /// </summary>
         public FileInfo CreerFichierExportAramis(string cheminArchive, string fichierData, string fichierSA)
         {
-            FileInfo finfo = new FileInfo(cheminArchive + @"\SA_ARCAnH_" + Etat.Etablissement.Finess + "_" + Etat.Etablissement.Annee + ".zip");
+            FileInfo finfo = new FileInfo(Path.Combine(cheminArchive, "SA_ARCAnH_" + Etat.Etablissement.Finess + "_" + Etat.Etablissement.Annee + ".zip"));
             string nomFichierVersion = Etat.CheminTravailEtab + @"manifeste.mnf";
             StreamWriter leSW = null;
             try
@@ -141,7 +141,7 @@ namespace Quatevia.ArcanhBase.Service
                         for (int iFichier = 0; iFichier < fichiers.Count; iFichier++)
                         {
                             FileInfo fichierData = new FileInfo(fichiers[iFichier].ToString());
-                            string cheminFichier = fichierData.DirectoryName + "\\";
+                            string cheminFichier = fichierData.DirectoryName + Path.DirectorySeparatorChar;
                             string[] nomFichierSplit = fichierData.Name.ToString().Split('.');
                             for (int iSplit = 0; iSplit < nomFichierSplit.Length; iSplit++)
                             {
@@ -171,7 +171,7 @@ namespace Quatevia.ArcanhBase.Service
                     string exportArchEpop = "";
                     if (!string.IsNullOrEmpty(repExportArchive))
                     {
-                        exportArchEpop = repExportArchive + @"\" + finfo.Name;
+                        exportArchEpop = Path.Combine(repExportArchive, finfo.Name);
                     }
 
                     resEnvoiEPOP = resEnvoiEPOP && TransmettreArchive(finfo.FullName, exportArchEpop, envEPmsi.ToUpper());

@@ -530,29 +530,29 @@ namespace Quatevia.ArcanhBase.IHM
                     }
                     finally { wbView.ActiveWorkbookSet.ReleaseLock(); }
                 }
-                else if (e.KeyValue == 'C' && e.Control == true)
+                else if (e.KeyCode == Keys.C && e.Control == true)
                 {
                     this.CopierArcanh(sender, EventArgs.Empty);
                     e.Handled = true;
                 }
-                else if (e.KeyValue == 'X' && e.Control == true)
+                else if (e.KeyCode == Keys.X && e.Control == true)
                 {
                     this.CouperArcanh(sender, EventArgs.Empty);
                     e.Handled = true;
                     this._modifDetectee = true;
                 }
-                else if (e.KeyValue == 'V' && e.Control == true)
+                else if (e.KeyCode == Keys.V && e.Control == true)
                 {
                     this.CollerArcanh(sender, EventArgs.Empty);
                     this._modifDetectee = true;
                     e.Handled = true;
                 }
-                else if (e.KeyValue == 'F' && e.Control == true)
+                else if (e.KeyCode == Keys.F && e.Control == true)
                 {
                     wbView.ContextMenuStrip.Items[4].PerformClick();
                     e.Handled = true;
                 }
-                else if (e.KeyValue == 'Z' && e.Control == true)
+                else if (e.KeyCode == Keys.Z && e.Control == true)
                 {
                     try
                     {

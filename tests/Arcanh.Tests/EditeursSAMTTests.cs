@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Quatevia.Arcanh.Domaine;
+using Quatevia.Arcanh.Service;
+using Quatevia.ArcanhBase.Domaine;
+using Quatevia.ArcanhBase.Service.ImportFichier;
+using Xunit;
+
+namespace Arcanh.Tests
+{
+    /// <summary>
+    /// Chemins des écrans SAMT, SAMT métiers et SAMT plateaux que ServicesSATests ne parcourt pas :
+    /// modification puis suppression d'une ligne, limite balnéothérapie d'un import en ajout.
+    /// Les listes officielles sont celles des ressources livrées (Ressources/LISTE_*.TXT).
+    /// </summary>
+    [Collection("Etat")]
+    public class EditeursSAMTTests : IDisposable
+    {
+        private readonly string _dossier;
+
+        public EditeursSAMTTests()
+        {
+            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_samt_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_dossier);
+            Etat.BaseArcanh = null;
+            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
+            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
+            Etat.Etablissement = new EtablissementENC { Id = 1, Finess = "010000024", EncSSR = true };
+        }
+
+        public void Dispose()
+        {
+            Etat.BaseArcanh.FermetureBase();
+            Etat.BaseArcanh = null;
+            Etat.Etablissement = null;
+            try { Directory.Delete(_dossier, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void SAMT_SousTraiteeRepasseeEnInterne_PuisSupprimee()
+        {
+            SAMT_Srv srv = new SAMT_Srv();
+            SAMT sa = new SAMT { Id = -1, IdEtab = 1, RacineSA = "932411", SuffixeSaisi = "1", LibelleSaisi = "Labo", NatureUO = "Montant_ST", TypeSAMT = SAMT.EnumTypeSAMT.Ambulatoire, ModeSAMT = SAMT.EnumModeSAMT.SousTraitance };
+            srv.Enregistrer(sa);
+            sa.Id = srv.DerniereSequence();
+
+            sa.LibelleSaisi = "Labo interne";
+            sa.NatureUO = "B";
+            sa.ModeSAMT = SAMT.EnumModeSAMT.Interne;
+            srv.Enregistrer(sa);
+
+            SAMT relue = srv.ObtenirLesSAMT().Single();
+            Assert.Equal(sa.Id, relue.Id);
+            Assert.Equal(SAMT.EnumModeSAMT.Interne, relue.ModeSAMT);
+            Assert.Equal("B", relue.NatureUO);
+            Assert.Equal("Labo interne", relue.LibelleSaisi);
+            Assert.Equal("Laboratoires de biologie", relue.LibOfficiel.Libelle);
+
+            srv.SupprimerParId(relue.Id);
+            Assert.Empty(srv.ObtenirLesSAMT());
+        }
+
+        [Fact]
+        public void SAMTMetier_ModifieePuisSupprimee()
+        {
+            SAMTMetierSrv srv = new SAMTMetierSrv();
+            SAMTMetier sa = new SAMTMetier { Id = -1, IdEtab = 1, RacineSA = "9327211", SuffixeSaisi = "01", LibelleSaisi = "Kiné" };
+            srv.Enregistrer(sa);
+            srv.Enregistrer(new SAMTMetier { Id = -1, IdEtab = 1, RacineSA = "9327212", SuffixeSaisi = "", LibelleSaisi = "Ergo" });
+            sa.Id = srv.ObtenirLesSAMTMetiers().Single(s => s.RacineSA == "9327211").Id;
+
+            sa.LibelleSaisi = "Kiné adultes";
+            srv.Enregistrer(sa);
+            Assert.Equal("Kiné adultes", srv.ObtenirLesSAMTMetiers().Single(s => s.Id == sa.Id).LibelleSaisi);
+
+            srv.SupprimerParId(sa.Id);
+            Assert.Equal(new[] { "9327212" }, srv.ObtenirLesSAMTMetiers().Select(s => s.CodeSASaisi));
+        }
+
+        /// <summary>
+        /// En ajout, les SA balnéothérapie déjà enregistrées comptent dans la limite de 10 : la 10e ligne du fichier est refusée (CC06)
+        /// et le fichier entier est rejeté.
+        /// </summary>
+        [Fact]
+        public void SAMTPlateaux_ImportEnAjout_CompteLesBalneoDejaEnregistrees()
+        {
+            SAMTPlateauxSrv srv = new SAMTPlateauxSrv();
+            srv.Enregistrer(new SAMTPlateaux { Id = -1, IdEtab = 1, RacineSA = SAMTPlateaux.RACINE_SA_BALNEO_NA, SuffixeSaisi = "01", LibelleSaisi = "Balnéo" });
+
+            string fichier = Path.Combine(_dossier, "plateaux.txt");
+            File.WriteAllLines(fichier, Enumerable.Range(2, 10).Select(n => "9327176;" + n.ToString("00") + ";Bassin " + n)
+                .Concat(new[] { "9327171;;Gymnase" }).ToArray(), Encoding.Default);
+            dsControle rapport = srv.ImporterSAMT(fichier, false, false);
+
+            dsControle.ERREURRow erreur = rapport.ERREUR.Rows.Cast<dsControle.ERREURRow>().Single();
+            Assert.Equal("CC06", erreur.CodeControle);
+            Assert.Equal(10, erreur.NumeroLigne);
+            Assert.Single(srv.ObtenirLesSAMTPlateaux());
+        }
+    }
+}

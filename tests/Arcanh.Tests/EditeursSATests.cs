@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using Quatevia.Arcanh.Domaine;
+using Quatevia.Arcanh.Service;
+using Quatevia.ArcanhBase.Domaine;
+using Xunit;
+
+namespace Arcanh.Tests
+{
+    /// <summary>
+    /// Chemins des écrans SAC MCO, SAC SSR, SA intervenants HAD et activités spécifiques SSR que ServicesSATests ne parcourt pas :
+    /// modification d'une ligne enregistrée, suppression. Les listes officielles sont celles des ressources livrées (Ressources/LISTE_*.TXT).
+    /// </summary>
+    [Collection("Etat")]
+    public class EditeursSATests : IDisposable
+    {
+        private readonly string _dossier;
+
+        public EditeursSATests()
+        {
+            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_editeurs_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_dossier);
+            Etat.BaseArcanh = null;
+            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
+            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
+            Etat.Etablissement = new EtablissementENC { Id = 1, Finess = "010000024", EncMCO = true, EncSSR = true, EncHAD = true };
+        }
+
+        public void Dispose()
+        {
+            Etat.BaseArcanh.FermetureBase();
+            Etat.BaseArcanh = null;
+            Etat.Etablissement = null;
+            try { Directory.Delete(_dossier, true); } catch (IOException) { }
+        }
+
+        /// <summary>
+        /// Valider sur une SAC déjà enregistrée dont on change le code, le suffixe et le mode : la même ligne est mise à jour
+        /// </summary>
+        [Fact]
+        public void SAC_MCO_ModifieeRevientAvecSonNouveauCodeEtSonMode()
+        {
+            SAC_MCOSrv srv = new SAC_MCOSrv();
+            SAC_MCO sac = new SAC_MCO { Id = -1, IdEtab = 1, RacineSA = "931121", SuffixeSaisi = "1", LibelleSaisi = "Semaine", TypeHospit = SAC_MCO.EnumTypeHospit.SEMAINE };
+            srv.Enregistrer(sac);
+            sac.Id = srv.DerniereSequence();
+
+            sac.RacineSA = "931111";
+            sac.SuffixeSaisi = "01";
+            sac.LibelleSaisi = "Médecine complète";
+            sac.TypeHospit = SAC_MCO.EnumTypeHospit.COMPLET;
+            srv.Enregistrer(sac);
+
+            SAC_MCO relue = srv.ObtenirLesSAC().Single();
+            Assert.Equal(sac.Id, relue.Id);
+            Assert.Equal("93111101", relue.CodeSASaisi);
+            Assert.Equal(SAC_MCO.EnumTypeHospit.COMPLET, relue.TypeHospit);
+            Assert.Equal("Médecine complète", relue.LibelleSaisi);
+        }
+
+        [Fact]
+        public void SAC_SSR_ModifieePuisSupprimee()
+        {
+            SAC_SSRSrv srv = new SAC_SSRSrv();
+            SAC_SSR sac = new SAC_SSR { Id = -1, IdEtab = 1, RacineSA = "934111", SuffixeSaisi = "01", LibelleSaisi = "SSR A" };
+            srv.Enregistrer(sac);
+            sac.Id = srv.DerniereSequence();
+            srv.Enregistrer(new SAC_SSR { Id = -1, IdEtab = 1, RacineSA = "934211", SuffixeSaisi = "", LibelleSaisi = "Locomoteur" });
+
+            sac.SuffixeSaisi = "02";
+            sac.LibelleSaisi = "SSR polyvalent B";
+            srv.Enregistrer(sac);
+            SAC_SSR relue = srv.ObtenirLesSAC_SSR().Single(s => s.Id == sac.Id);
+            Assert.Equal("93411102", relue.CodeSASaisi);
+            Assert.Equal("SSR polyvalent B", relue.LibelleSaisi);
+
+            srv.SupprimerParId(sac.Id);
+            Assert.Equal(new[] { "934211" }, srv.ObtenirLesSAC_SSR().Select(s => s.CodeSASaisi));
+        }
+
+        [Fact]
+        public void ActSpe_SSR_ModifieePuisSupprimee()
+        {
+            ActSpe_SSRSrv srv = new ActSpe_SSRSrv();
+            ActSpe_SSR sa = new ActSpe_SSR { Id = -1, IdEtab = 1, RacineSA = "936611", SuffixeSaisi = "01", LibelleSaisi = "Atelier" };
+            srv.Enregistrer(sa);
+            sa.Id = srv.DerniereSequence();
+            srv.Enregistrer(new ActSpe_SSR { Id = -1, IdEtab = 1, RacineSA = "936613", SuffixeSaisi = "", LibelleSaisi = "Suivi" });
+
+            sa.LibelleSaisi = "Atelier nord";
+            srv.Enregistrer(sa);
+            Assert.Equal("Atelier nord", srv.ObtenirLesACTSPE_SSR().Single(s => s.Id == sa.Id).LibelleSaisi);
+
+            srv.SupprimerParId(sa.Id);
+            Assert.Equal(new[] { "936613" }, srv.ObtenirLesACTSPE_SSR().Select(s => s.CodeSASaisi));
+        }
+
+        [Fact]
+        public void SAIntervenant_Supprimee()
+        {
+            SAIntervenantSrv srv = new SAIntervenantSrv();
+            srv.Enregistrer(new SAIntervenant { Id = -1, IdEtab = 1, RacineSA = "93531011", SuffixeSaisi = "1", LibelleSaisi = "Infirmiers", TypeIntervenant = 1, SuiviSejour = 1 });
+            long id = srv.DerniereSequence();
+            srv.Enregistrer(new SAIntervenant { Id = -1, IdEtab = 1, RacineSA = "93531012", SuffixeSaisi = "3", LibelleSaisi = "Kinés intérim", TypeIntervenant = 3, SuiviSejour = 2 });
+
+            srv.SupprimerParId(id);
+            SAIntervenant restante = srv.ObtenirLesSAIntervenants().Single();
+            Assert.Equal("935310123", restante.CodeSASaisi);
+            Assert.Equal("Masseurs-kinésithérapeutes", restante.LibOfficiel.Libelle);
+        }
+    }
+}
