@@ -143,6 +143,17 @@ namespace Quatevia.ArcanhBase.IHM
         }
 
 
+        /// <summary>
+        /// Sous Mono, la fermeture de la fenêtre valide tous les contrôles et non le seul contrôle actif : ce n'est pas une saisie
+        /// </summary>
+        public override bool ValidateChildren()
+        {
+            bool modifEnCours = Etat.ModifEnCours;
+            bool valide = base.ValidateChildren();
+            Etat.ModifEnCours = modifEnCours;
+            return valide;
+        }
+
         private void frmPrincipale_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (this.CadreCourant != null)
