@@ -13,26 +13,11 @@ namespace Arcanh.Tests
     /// Services de base sur une base SQLite neuve : paramètres, listes officielles, listes de SA d'un établissement.
     /// </summary>
     [Collection("Etat")]
-    public class BaseServicesTests : IDisposable
+    public class BaseServicesTests : BaseTemporaire
     {
-        private readonly string _dossier;
-
         public BaseServicesTests()
         {
-            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_base_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dossier);
-            Etat.BaseArcanh = null;
-            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
-            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
             Etat.Etablissement = new EtablissementBase { Id = 1, Finess = "010000024" };
-        }
-
-        public void Dispose()
-        {
-            Etat.BaseArcanh.FermetureBase();
-            Etat.BaseArcanh = null;
-            Etat.Etablissement = null;
-            try { Directory.Delete(_dossier, true); } catch (IOException) { }
         }
 
         [Fact]

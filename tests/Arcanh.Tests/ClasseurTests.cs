@@ -17,17 +17,10 @@ namespace Arcanh.Tests
     /// enregistrement en base puis nouvelle génération, import d'un fichier plat dans la feuille active.
     /// </summary>
     [Collection("Etat")]
-    public class ClasseurTests : IDisposable
+    public class ClasseurTests : BaseTemporaire
     {
-        private readonly string _dossier;
-
         public ClasseurTests()
         {
-            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_classeur_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dossier);
-            Etat.BaseArcanh = null;
-            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
-            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
             Etat.FichierModeleSurcharge = null;
             Etat.Etablissement = new EtablissementENC
             {
@@ -39,14 +32,6 @@ namespace Arcanh.Tests
             sacSrv.Enregistrer(new SAC_MCO { Id = -1, IdEtab = 1, RacineSA = "931111", SuffixeSaisi = "01", LibelleSaisi = "Médecine A", TypeHospit = SAC_MCO.EnumTypeHospit.COMPLET });
             sacSrv.Enregistrer(new SAC_MCO { Id = -1, IdEtab = 1, RacineSA = "931211", SuffixeSaisi = "", LibelleSaisi = "Chirurgie", TypeHospit = SAC_MCO.EnumTypeHospit.COMPLET });
             new SAMT_Srv().Enregistrer(new SAMT { Id = -1, IdEtab = 1, RacineSA = "932511", NatureUO = "ICR", TypeSAMT = SAMT.EnumTypeSAMT.Ambulatoire, ModeSAMT = SAMT.EnumModeSAMT.Interne });
-        }
-
-        public void Dispose()
-        {
-            Etat.BaseArcanh.FermetureBase();
-            Etat.BaseArcanh = null;
-            Etat.Etablissement = null;
-            try { Directory.Delete(_dossier, true); } catch (IOException) { }
         }
 
         /// <summary>

@@ -13,27 +13,11 @@ namespace Arcanh.Tests
     /// Démarrage : la routine d'initialisation de la base passée à frmPrincipale.
     /// </summary>
     [Collection("Etat")]
-    public class DemarrageTests : IDisposable
+    public class DemarrageTests : BaseTemporaire
     {
-        private readonly string _dossier;
-
         public DemarrageTests()
         {
-            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_demarrage_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dossier);
-            Etat.BaseArcanh = null;
-            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
-            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
             Etat.VersionProduit = "2017.4.1.1";
-            Etat.Etablissement = null;
-        }
-
-        public void Dispose()
-        {
-            Etat.BaseArcanh.FermetureBase();
-            Etat.BaseArcanh = null;
-            Etat.Etablissement = null;
-            try { Directory.Delete(_dossier, true); } catch (IOException) { }
         }
 
         [Fact]

@@ -16,26 +16,11 @@ namespace Arcanh.Tests
     /// Les listes officielles sont celles des ressources livrées (Ressources/LISTE_*.TXT).
     /// </summary>
     [Collection("Etat")]
-    public class EditeursSAMTTests : IDisposable
+    public class EditeursSAMTTests : BaseTemporaire
     {
-        private readonly string _dossier;
-
         public EditeursSAMTTests()
         {
-            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_samt_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dossier);
-            Etat.BaseArcanh = null;
-            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
-            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
             Etat.Etablissement = new EtablissementENC { Id = 1, Finess = "010000024", EncSSR = true };
-        }
-
-        public void Dispose()
-        {
-            Etat.BaseArcanh.FermetureBase();
-            Etat.BaseArcanh = null;
-            Etat.Etablissement = null;
-            try { Directory.Delete(_dossier, true); } catch (IOException) { }
         }
 
         [Fact]

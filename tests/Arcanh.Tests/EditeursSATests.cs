@@ -13,26 +13,11 @@ namespace Arcanh.Tests
     /// modification d'une ligne enregistrée, suppression. Les listes officielles sont celles des ressources livrées (Ressources/LISTE_*.TXT).
     /// </summary>
     [Collection("Etat")]
-    public class EditeursSATests : IDisposable
+    public class EditeursSATests : BaseTemporaire
     {
-        private readonly string _dossier;
-
         public EditeursSATests()
         {
-            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_editeurs_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dossier);
-            Etat.BaseArcanh = null;
-            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
-            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
             Etat.Etablissement = new EtablissementENC { Id = 1, Finess = "010000024", EncMCO = true, EncSSR = true, EncHAD = true };
-        }
-
-        public void Dispose()
-        {
-            Etat.BaseArcanh.FermetureBase();
-            Etat.BaseArcanh = null;
-            Etat.Etablissement = null;
-            try { Directory.Delete(_dossier, true); } catch (IOException) { }
         }
 
         /// <summary>

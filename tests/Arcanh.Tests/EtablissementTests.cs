@@ -18,28 +18,9 @@ namespace Arcanh.Tests
     /// Identification : établissements (création, duplication sur l'autre année, suppression) et import du paramétrage N-1.
     /// </summary>
     [Collection("Etat")]
-    public class EtablissementTests : IDisposable
+    public class EtablissementTests : BaseTemporaire
     {
-        private readonly string _dossier;
         private readonly EtablissementSrv _srv = new EtablissementSrv();
-
-        public EtablissementTests()
-        {
-            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_etab_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dossier);
-            Etat.BaseArcanh = null;
-            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
-            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
-            Etat.Etablissement = null;
-        }
-
-        public void Dispose()
-        {
-            Etat.BaseArcanh.FermetureBase();
-            Etat.BaseArcanh = null;
-            Etat.Etablissement = null;
-            try { Directory.Delete(_dossier, true); } catch (IOException) { }
-        }
 
         /// <summary>
         /// Crée un établissement public MCO + SSR (comme Valider dans l'écran d'identification) et le rend courant

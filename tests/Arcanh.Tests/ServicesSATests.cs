@@ -18,26 +18,11 @@ namespace Arcanh.Tests
     /// import d'un fichier et enregistrement / relecture, sur une base SQLite neuve.
     /// </summary>
     [Collection("Etat")]
-    public class ServicesSATests : IDisposable
+    public class ServicesSATests : BaseTemporaire
     {
-        private readonly string _dossier;
-
         public ServicesSATests()
         {
-            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_sa_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dossier);
-            Etat.BaseArcanh = null;
-            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
-            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
             Etat.Etablissement = new EtablissementENC { Id = 1, Finess = "010000024", EncMCO = true, EncSSR = true, EncHAD = true };
-        }
-
-        public void Dispose()
-        {
-            Etat.BaseArcanh.FermetureBase();
-            Etat.BaseArcanh = null;
-            Etat.Etablissement = null;
-            try { Directory.Delete(_dossier, true); } catch (IOException) { }
         }
 
         /// <summary>

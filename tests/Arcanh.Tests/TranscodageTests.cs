@@ -15,18 +15,12 @@ namespace Arcanh.Tests
     /// Correspondance des SA N-1 / N (TranscodageSrv) et journal des activités (ActiviteLogicielSrv), sur une base SQLite neuve.
     /// </summary>
     [Collection("Etat")]
-    public class TranscodageTests : IDisposable
+    public class TranscodageTests : BaseTemporaire
     {
-        private readonly string _dossier;
         private readonly string _fichierAnciensCodes = Etat.CheminRessources + "ANCIEN_CODE_SA.TXT";
 
         public TranscodageTests()
         {
-            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_tr_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dossier);
-            Etat.BaseArcanh = null;
-            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
-            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
             Etat.Etablissement = new EtablissementENC { Id = 1, Finess = "010000024", RaisonSociale = "CH Test" };
 
             // codes SA N-1 de l'établissement, dans la disposition du fichier param_sa.txt transmis l'année précédente
@@ -38,13 +32,10 @@ namespace Arcanh.Tests
                 "750000001;931111;Autre établissement;SAC_MCO" }, Encoding.GetEncoding(1252));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            Etat.BaseArcanh.FermetureBase();
-            Etat.BaseArcanh = null;
-            Etat.Etablissement = null;
+            base.Dispose();
             File.Delete(_fichierAnciensCodes);
-            try { Directory.Delete(_dossier, true); } catch (IOException) { }
         }
 
         private static List<SABase> NouveauxCodes()

@@ -18,17 +18,10 @@ namespace Arcanh.Tests
     /// pour un établissement MCO + SSR dont le classeur saisi est enregistré.
     /// </summary>
     [Collection("Etat")]
-    public class TransmissionTests : IDisposable
+    public class TransmissionTests : BaseTemporaire
     {
-        private readonly string _dossier;
-
         public TransmissionTests()
         {
-            _dossier = Path.Combine(Path.GetTempPath(), "arcanh_transmission_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dossier);
-            Etat.BaseArcanh = null;
-            Etat.Ficher_BDD_Arcanh = Path.Combine(_dossier, "arcanh.db");
-            Etat.CheminTravailArcanh = _dossier + Path.DirectorySeparatorChar;
             Etat.FichierModeleSurcharge = null;
             Etat.ClasseurAGenerer = false;
             Etat.TitreProduit = "ARCAnH ENC 2017";
@@ -44,14 +37,6 @@ namespace Arcanh.Tests
             new SAMT_Srv().Enregistrer(new SAMT { Id = -1, IdEtab = 1, RacineSA = "932111", NatureUO = "ICR", LibelleSaisi = "Blocs opératoires", TypeSAMT = SAMT.EnumTypeSAMT.Ambulatoire, ModeSAMT = SAMT.EnumModeSAMT.Interne });
             new SAMTMetierSrv().Enregistrer(new SAMTMetier { Id = -1, IdEtab = 1, RacineSA = "9327211", SuffixeSaisi = "", LibelleSaisi = "Kinésithérapie" });
             new SAIntervenantSrv().Enregistrer(new SAIntervenant { Id = -1, IdEtab = 1, RacineSA = "93531012", SuffixeSaisi = "2", LibelleSaisi = "Kinés libéraux", TypeIntervenant = 2, SuiviSejour = 2 });
-        }
-
-        public void Dispose()
-        {
-            Etat.BaseArcanh.FermetureBase();
-            Etat.BaseArcanh = null;
-            Etat.Etablissement = null;
-            try { Directory.Delete(_dossier, true); } catch (IOException) { }
         }
 
         /// <summary>
