@@ -128,7 +128,7 @@ namespace Quatevia.Arcanh
         /// mise à jour de la base puis rappel de l'établissement courant enregistré
         /// </summary>
         /// <param name="patcheur">service de mise à jour de la base</param>
-        /// <param name="frm">fenêtre principale (titre de l'établissement courant)</param>
+        /// <param name="frm">fenêtre principale (titre de l'établissement courant, menu)</param>
         /// <returns>false si l'initialisation a échoué</returns>
         public static bool InitialiserBase(PatcheurBaseSrv patcheur, frmPrincipale frm)
         {
@@ -141,6 +141,7 @@ namespace Quatevia.Arcanh
                 if (frm != null)
                 {
                     frm.SelectionEtablissement(false);
+                    frm.GererAffichageMenu();
                 }
                 return true;
             }

@@ -142,6 +142,8 @@ namespace Quatevia.ArcanhBase.IHM
             this.grCorresp.Size = new System.Drawing.Size(680, 344);
             this.grCorresp.TabIndex = 1;
             this.grCorresp.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.grCorresp_CellValueChanged);
+            this.grCorresp.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.grCorresp_EditingControlShowing);
+            this.grCorresp.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.grCorresp_CellEndEdit);
             this.grCorresp.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.grCorresp_DataError);
             // 
             // colSA_AA

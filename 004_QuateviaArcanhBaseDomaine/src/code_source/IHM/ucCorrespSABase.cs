@@ -735,7 +735,7 @@ namespace Quatevia.ArcanhBase.IHM
         {
             try
             {
-                if (this.grCorresp.IsCurrentCellDirty)
+                if (this.grCorresp.IsCurrentCellDirty || _choixListeEnCours)
                 {
                     if (e.ColumnIndex == ColCodeAA || e.ColumnIndex == ColCodeNA)
                     {
@@ -799,6 +799,32 @@ namespace Quatevia.ArcanhBase.IHM
             {
                 AfficherErreur(ex);
             }
+        }
+
+        /// <summary>
+        /// Sous Mono, IsCurrentCellDirty n'est jamais vrai (NotifyCurrentCellDirty y est sans effet) : le choix de l'utilisateur
+        /// dans la liste de la cellule en cours d'édition en tient lieu, jusqu'à la fin de l'édition
+        /// </summary>
+        private bool _choixListeEnCours;
+
+        private void grCorresp_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            ComboBox liste = e.Control as ComboBox;
+            if (liste != null)
+            {
+                liste.SelectionChangeCommitted -= liste_SelectionChangeCommitted;
+                liste.SelectionChangeCommitted += liste_SelectionChangeCommitted;
+            }
+        }
+
+        private void liste_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            _choixListeEnCours = true;
+        }
+
+        private void grCorresp_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            _choixListeEnCours = false;
         }
 
         private void btRéinit_Click(object sender, EventArgs e)
