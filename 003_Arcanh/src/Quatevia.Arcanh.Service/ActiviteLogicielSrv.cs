@@ -25,11 +25,6 @@ namespace Quatevia.ArcanhBase.Service
     /// </summary>
     public class ActiviteLogicielSrv
     {
-        private const string TABLE_ACTIVITE = "ACTIVITE_LOGICIEL";
-        private const string CREATE_TABLE_ACTIVITE = "CREATE TABLE ACTIVITE_LOGICIEL (ID INTEGER PRIMARY KEY AUTOINCREMENT, IdEtab INTEGER, DateActivite TEXT, Utilisateur TEXT, Activite TEXT, Succes INTEGER)";
-        private const string INSERT_ACTIVITE = "INSERT INTO ACTIVITE_LOGICIEL (IdEtab, DateActivite, Utilisateur, Activite, Succes) VALUES (@IdEtab, @DateActivite, @Utilisateur, @Activite, @Succes)";
-        private const string SELECT_ACTIVITE = "SELECT DateActivite, Utilisateur, Activite, Succes FROM ACTIVITE_LOGICIEL WHERE IdEtab=@IdEtab ORDER BY ID";
-
         /// <summary>
         /// Enregistre une activité de l'établissement courant
         /// </summary>
@@ -46,8 +41,8 @@ namespace Quatevia.ArcanhBase.Service
                 ff.ChampsFormat.Add(new ChampFormat("Utilisateur", 0, 0, DbType.String, Environment.UserName, null));
                 ff.ChampsFormat.Add(new ChampFormat("Activite", 0, 0, DbType.String, activite, null));
                 ff.ChampsFormat.Add(new ChampFormat("Succes", 0, 0, DbType.Int32, succes ? 1 : 0, null));
-                if (!Etat.BaseArcanh.Insertion(INSERT_ACTIVITE, ff))
-                    throw new Exception(string.Format(DAL.MessageErreur.ERR_INSERTION_TABLE, TABLE_ACTIVITE));
+                if (!Etat.BaseArcanh.Insertion(Requetes.INSERT_ACTIVITE, ff))
+                    throw new Exception(string.Format(DAL.MessageErreur.ERR_INSERTION_TABLE, Requetes.TABLE_ACTIVITE));
             }
             catch (Exception ex)
             {
@@ -66,7 +61,7 @@ namespace Quatevia.ArcanhBase.Service
                 CreationTable();
                 FormatFichier ff = new FormatFichier();
                 ff.ChampsFormat.Add(new ChampFormat("IdEtab", 0, 0, DbType.Int64, Etat.Etablissement.Id, null));
-                foreach (List<object> ligne in Etat.BaseArcanh.Selection(SELECT_ACTIVITE, ff))
+                foreach (List<object> ligne in Etat.BaseArcanh.Selection(Requetes.SELECT_ACTIVITE, ff))
                 {
                     sw.WriteLine(Convert.ToString(ligne[0]) + ";" + Convert.ToString(ligne[1]) + ";" + Convert.ToString(ligne[2]) + ";" + Convert.ToInt32(ligne[3]));
                 }
@@ -84,9 +79,9 @@ namespace Quatevia.ArcanhBase.Service
 
         private void CreationTable()
         {
-            if (!Etat.BaseArcanh.VerificationTableExist(TABLE_ACTIVITE) &&
-                !Etat.BaseArcanh.CreationNouvelleTable(CREATE_TABLE_ACTIVITE))
-                throw new Exception(string.Format(DAL.MessageErreur.ERR_CREATION_TABLE, TABLE_ACTIVITE));
+            if (!Etat.BaseArcanh.VerificationTableExist(Requetes.TABLE_ACTIVITE) &&
+                !Etat.BaseArcanh.CreationNouvelleTable(Requetes.CREATE_TABLE_ACTIVITE))
+                throw new Exception(string.Format(DAL.MessageErreur.ERR_CREATION_TABLE, Requetes.TABLE_ACTIVITE));
         }
     }
 }

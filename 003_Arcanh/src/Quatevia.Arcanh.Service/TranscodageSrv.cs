@@ -22,16 +22,6 @@ namespace Quatevia.ArcanhBase.Service
         public const string CODE_NC = "NC";
 
         private const string FICHIER_ANCIEN_CODE_SA = "ANCIEN_CODE_SA.TXT";
-        private const string TABLE_ANCIEN_CODE_SA = "ANCIEN_CODE_SA";
-        private const string CREATE_TABLE_ANCIEN_CODE_SA = "CREATE TABLE ANCIEN_CODE_SA (ID INTEGER PRIMARY KEY AUTOINCREMENT, Finess TEXT, Code TEXT, Libelle TEXT, TypeSA TEXT)";
-        private const string INSERT_ANCIEN_CODE_SA = "INSERT INTO ANCIEN_CODE_SA (Finess, Code, Libelle, TypeSA) VALUES (@Finess, @Code, @Libelle, @TypeSA)";
-        private const string SELECT_ANCIEN_CODE_SA = "SELECT Code, Libelle, TypeSA FROM ANCIEN_CODE_SA WHERE Finess=@Finess ORDER BY TypeSA, Code";
-
-        private const string TABLE_CORRESP = "CORRESP_AA_NA";
-        private const string CREATE_TABLE_CORRESP = "CREATE TABLE CORRESP_AA_NA (IdEtab INTEGER, CodeSA_AA TEXT, LibelleSA_AA TEXT, TypeSA_AA TEXT, CodeSA_NA TEXT, SuffixeSA_NA TEXT, LibelleSA_NA TEXT, CorrespAuto INTEGER)";
-        private const string INSERT_CORRESP = "INSERT INTO CORRESP_AA_NA (IdEtab, CodeSA_AA, LibelleSA_AA, TypeSA_AA, CodeSA_NA, SuffixeSA_NA, LibelleSA_NA, CorrespAuto) VALUES (@IdEtab, @CodeSA_AA, @LibelleSA_AA, @TypeSA_AA, @CodeSA_NA, @SuffixeSA_NA, @LibelleSA_NA, @CorrespAuto)";
-        private const string SELECT_CORRESP = "SELECT IdEtab, CodeSA_AA, LibelleSA_AA, TypeSA_AA, CodeSA_NA, SuffixeSA_NA, LibelleSA_NA, CorrespAuto FROM CORRESP_AA_NA WHERE IdEtab=@IdEtab ORDER BY TypeSA_AA, CodeSA_AA";
-        private const string DELETE_CORRESP = "DELETE FROM CORRESP_AA_NA WHERE IdEtab=@IdEtab";
         #endregion
 
         #region Codes SA N-1
@@ -55,7 +45,7 @@ namespace Quatevia.ArcanhBase.Service
                 InitialiserAncienCodeSA();
                 FormatFichier ff = new FormatFichier();
                 ff.ChampsFormat.Add(new ChampFormat("Finess", 0, 0, DbType.String, etab.Finess, null));
-                foreach (List<object> donnees in Etat.BaseArcanh.Selection(SELECT_ANCIEN_CODE_SA, ff))
+                foreach (List<object> donnees in Etat.BaseArcanh.Selection(Requetes.SELECT_ANCIEN_CODE_SA, ff))
                 {
                     SABase sa = new SABase(Convert.ToString(donnees[0]), "", Convert.ToString(donnees[1]));
                     sa.TypeSA = ConvertirTypeSA(Convert.ToString(donnees[2]));
@@ -74,12 +64,12 @@ namespace Quatevia.ArcanhBase.Service
         /// </summary>
         private void InitialiserAncienCodeSA()
         {
-            if (!Etat.BaseArcanh.VerificationTableExist(TABLE_ANCIEN_CODE_SA) &&
-                !Etat.BaseArcanh.CreationNouvelleTable(CREATE_TABLE_ANCIEN_CODE_SA))
-                throw new Exception(string.Format(DAL.MessageErreur.ERR_CREATION_TABLE, TABLE_ANCIEN_CODE_SA));
+            if (!Etat.BaseArcanh.VerificationTableExist(Requetes.TABLE_ANCIEN_CODE_SA) &&
+                !Etat.BaseArcanh.CreationNouvelleTable(Requetes.CREATE_TABLE_ANCIEN_CODE_SA))
+                throw new Exception(string.Format(DAL.MessageErreur.ERR_CREATION_TABLE, Requetes.TABLE_ANCIEN_CODE_SA));
 
             string fichier = Etat.CheminRessources + FICHIER_ANCIEN_CODE_SA;
-            if (Convert.ToInt64(Etat.BaseArcanh.SelectionScalar("select count(*) from " + TABLE_ANCIEN_CODE_SA)) > 0 || !File.Exists(fichier))
+            if (Convert.ToInt64(Etat.BaseArcanh.SelectionScalar("select count(*) from " + Requetes.TABLE_ANCIEN_CODE_SA)) > 0 || !File.Exists(fichier))
                 return;
 
             bool transactionLocale = !Etat.BaseArcanh.TransactionExiste();
@@ -99,8 +89,8 @@ namespace Quatevia.ArcanhBase.Service
                     ff.ChampsFormat.Add(new ChampFormat("Code", 0, 0, DbType.String, champs[1].Trim(), null));
                     ff.ChampsFormat.Add(new ChampFormat("Libelle", 0, 0, DbType.String, champs[2].Trim(), null));
                     ff.ChampsFormat.Add(new ChampFormat("TypeSA", 0, 0, DbType.String, champs[3].Trim(), null));
-                    if (!Etat.BaseArcanh.Insertion(INSERT_ANCIEN_CODE_SA, ff))
-                        throw new Exception(string.Format(DAL.MessageErreur.ERR_INSERTION_TABLE, TABLE_ANCIEN_CODE_SA));
+                    if (!Etat.BaseArcanh.Insertion(Requetes.INSERT_ANCIEN_CODE_SA, ff))
+                        throw new Exception(string.Format(DAL.MessageErreur.ERR_INSERTION_TABLE, Requetes.TABLE_ANCIEN_CODE_SA));
                 }
                 if (transactionLocale)
                     Etat.BaseArcanh.ValiderTransaction();
@@ -132,7 +122,7 @@ namespace Quatevia.ArcanhBase.Service
                 CreationTableCorresp();
                 FormatFichier ff = new FormatFichier();
                 ff.ChampsFormat.Add(new ChampFormat("IdEtab", 0, 0, DbType.Int64, etab.Id, null));
-                foreach (List<object> donnees in Etat.BaseArcanh.Selection(SELECT_CORRESP, ff))
+                foreach (List<object> donnees in Etat.BaseArcanh.Selection(Requetes.SELECT_CORRESP, ff))
                 {
                     CorrespAANA corresp = new CorrespAANA();
                     corresp.IdEtab = Convert.ToInt64(donnees[0]);
@@ -176,8 +166,8 @@ namespace Quatevia.ArcanhBase.Service
                     ff.ChampsFormat.Add(new ChampFormat("SuffixeSA_NA", 0, 0, DbType.String, corresp.SuffixeSA_NA, null));
                     ff.ChampsFormat.Add(new ChampFormat("LibelleSA_NA", 0, 0, DbType.String, corresp.LibelleSA_NA, null));
                     ff.ChampsFormat.Add(new ChampFormat("CorrespAuto", 0, 0, DbType.Boolean, corresp.CorrespAuto, null));
-                    if (!Etat.BaseArcanh.Insertion(INSERT_CORRESP, ff))
-                        throw new Exception(string.Format(DAL.MessageErreur.ERR_INSERTION_TABLE, TABLE_CORRESP));
+                    if (!Etat.BaseArcanh.Insertion(Requetes.INSERT_CORRESP, ff))
+                        throw new Exception(string.Format(DAL.MessageErreur.ERR_INSERTION_TABLE, Requetes.TABLE_CORRESP));
                 }
                 if (transactionLocale)
                     Etat.BaseArcanh.ValiderTransaction();
@@ -197,12 +187,12 @@ namespace Quatevia.ArcanhBase.Service
         {
             try
             {
-                if (Etat.BaseArcanh.VerificationTableExist(TABLE_CORRESP))
+                if (Etat.BaseArcanh.VerificationTableExist(Requetes.TABLE_CORRESP))
                 {
                     FormatFichier ff = new FormatFichier();
                     ff.ChampsFormat.Add(new ChampFormat("IdEtab", 0, 0, DbType.Int64, etab.Id, null));
-                    if (!Etat.BaseArcanh.ExecuterRequete(DELETE_CORRESP, ff))
-                        throw new Exception(string.Format(DAL.MessageErreur.ERR_DROP_TABLE, TABLE_CORRESP));
+                    if (!Etat.BaseArcanh.ExecuterRequete(Requetes.DELETE_CORRESP, ff))
+                        throw new Exception(string.Format(DAL.MessageErreur.ERR_DROP_TABLE, Requetes.TABLE_CORRESP));
                 }
             }
             catch (Exception ex)
@@ -420,9 +410,9 @@ namespace Quatevia.ArcanhBase.Service
 
         private void CreationTableCorresp()
         {
-            if (!Etat.BaseArcanh.VerificationTableExist(TABLE_CORRESP) &&
-                !Etat.BaseArcanh.CreationNouvelleTable(CREATE_TABLE_CORRESP))
-                throw new Exception(string.Format(DAL.MessageErreur.ERR_CREATION_TABLE, TABLE_CORRESP));
+            if (!Etat.BaseArcanh.VerificationTableExist(Requetes.TABLE_CORRESP) &&
+                !Etat.BaseArcanh.CreationNouvelleTable(Requetes.CREATE_TABLE_CORRESP))
+                throw new Exception(string.Format(DAL.MessageErreur.ERR_CREATION_TABLE, Requetes.TABLE_CORRESP));
         }
 
         private static SABase.enumTypeSA ConvertirTypeSA(string typeSA)

@@ -47,6 +47,24 @@ namespace Quatevia.ArcanhBase.Service {
             }
         }
         
+        public static string CREATE_TABLE_ACTIVITE {
+            get {
+                return ResourceManager.GetString("CREATE_TABLE_ACTIVITE", resourceCulture);
+            }
+        }
+        
+        public static string CREATE_TABLE_ANCIEN_CODE_SA {
+            get {
+                return ResourceManager.GetString("CREATE_TABLE_ANCIEN_CODE_SA", resourceCulture);
+            }
+        }
+        
+        public static string CREATE_TABLE_CORRESP {
+            get {
+                return ResourceManager.GetString("CREATE_TABLE_CORRESP", resourceCulture);
+            }
+        }
+        
         public static string CREATE_TABLE_LIBELLE {
             get {
                 return ResourceManager.GetString("CREATE_TABLE_LIBELLE", resourceCulture);
@@ -74,6 +92,12 @@ namespace Quatevia.ArcanhBase.Service {
         public static string CREATION_TABLE_PATCH {
             get {
                 return ResourceManager.GetString("CREATION_TABLE_PATCH", resourceCulture);
+            }
+        }
+        
+        public static string DELETE_CORRESP {
+            get {
+                return ResourceManager.GetString("DELETE_CORRESP", resourceCulture);
             }
         }
         
@@ -107,6 +131,24 @@ namespace Quatevia.ArcanhBase.Service {
             }
         }
         
+        public static string INSERT_ACTIVITE {
+            get {
+                return ResourceManager.GetString("INSERT_ACTIVITE", resourceCulture);
+            }
+        }
+        
+        public static string INSERT_ANCIEN_CODE_SA {
+            get {
+                return ResourceManager.GetString("INSERT_ANCIEN_CODE_SA", resourceCulture);
+            }
+        }
+        
+        public static string INSERT_CORRESP {
+            get {
+                return ResourceManager.GetString("INSERT_CORRESP", resourceCulture);
+            }
+        }
+        
         public static string INSERT_LIBELLE {
             get {
                 return ResourceManager.GetString("INSERT_LIBELLE", resourceCulture);
@@ -134,6 +176,24 @@ namespace Quatevia.ArcanhBase.Service {
         public static string INSERTION_PATCH {
             get {
                 return ResourceManager.GetString("INSERTION_PATCH", resourceCulture);
+            }
+        }
+        
+        public static string SELECT_ACTIVITE {
+            get {
+                return ResourceManager.GetString("SELECT_ACTIVITE", resourceCulture);
+            }
+        }
+        
+        public static string SELECT_ANCIEN_CODE_SA {
+            get {
+                return ResourceManager.GetString("SELECT_ANCIEN_CODE_SA", resourceCulture);
+            }
+        }
+        
+        public static string SELECT_CORRESP {
+            get {
+                return ResourceManager.GetString("SELECT_CORRESP", resourceCulture);
             }
         }
         
@@ -185,9 +245,27 @@ namespace Quatevia.ArcanhBase.Service {
             }
         }
         
+        public static string TABLE_ACTIVITE {
+            get {
+                return ResourceManager.GetString("TABLE_ACTIVITE", resourceCulture);
+            }
+        }
+        
+        public static string TABLE_ANCIEN_CODE_SA {
+            get {
+                return ResourceManager.GetString("TABLE_ANCIEN_CODE_SA", resourceCulture);
+            }
+        }
+        
         public static string TABLE_BUDGETANNEXE {
             get {
                 return ResourceManager.GetString("TABLE_BUDGETANNEXE", resourceCulture);
+            }
+        }
+        
+        public static string TABLE_CORRESP {
+            get {
+                return ResourceManager.GetString("TABLE_CORRESP", resourceCulture);
             }
         }
         
