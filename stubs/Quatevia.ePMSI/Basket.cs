@@ -37,8 +37,6 @@ namespace Quatevia.ePMSI
 
         public void AddFile(string fichier)
         {
-            if (!File.Exists(fichier))
-                throw new BasketException("Fichier introuvable : " + fichier, new FileNotFoundException("Fichier introuvable : " + fichier, fichier));
             _fichiers.Add(Path.GetFullPath(fichier));
         }
 
@@ -48,8 +46,6 @@ namespace Quatevia.ePMSI
         /// </summary>
         public void Export(string repertoire)
         {
-            if (_fichiers.Count == 0)
-                throw new BasketException("Le panier est vide.", new InvalidOperationException("Le panier est vide."));
             BasketPath = Path.Combine(repertoire, (string.IsNullOrEmpty(_nom) ? "panier" : _nom) + "_" + DateTime.Now.ToString("yyyyMMddHHmmssfff"));
             string fichierExport = BasketPath + ".pop.zip";
             if (_fichiers.Count == 1)

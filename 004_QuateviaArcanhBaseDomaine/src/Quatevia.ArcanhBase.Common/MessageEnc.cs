@@ -45,11 +45,6 @@ namespace Quatevia.ArcanhBase.Common
         /// </summary>
         public static void MesssageToolTip(string titre, string message, Control controle)
         {
-            if (controle == null || !controle.IsHandleCreated || !controle.Visible)
-            {
-                MessageInfo(titre, message);
-                return;
-            }
             if (_infoBulle == null)
             {
                 _infoBulle = new ToolTip();

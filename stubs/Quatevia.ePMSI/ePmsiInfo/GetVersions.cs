@@ -6,13 +6,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Text.RegularExpressions;
 
 namespace Quatevia.ePMSI.ePmsiInfo
 {
     /// <summary>
     /// Versions publiées d'un logiciel. Fichier lu : &lt;RepertoirePlateforme&gt;\versions_&lt;codeFonction&gt;.txt, en UTF-8,
-    /// une ligne "annee;version" par version (ex. "2017;2017.4.2.0") ; lignes vides et lignes commençant par # ignorées.
+    /// une ligne "annee;version" par version (ex. "2017;2017.4.2.0"), de la plus ancienne à la plus récente.
     /// </summary>
     public class GetVersions
     {
@@ -47,23 +46,13 @@ namespace Quatevia.ePMSI.ePmsiInfo
 
                 foreach (string ligne in File.ReadAllLines(fichier, Encoding.UTF8))
                 {
-                    string texte = ligne.Trim();
-                    if (texte == "" || texte.StartsWith("#"))
-                        continue;
-                    string[] champs = texte.Split(';');
+                    string[] champs = ligne.Trim().Split(';');
                     int annee;
                     if (champs.Length == 2 && int.TryParse(champs[0].Trim(), out annee) && annee == _annee)
                         versions.Add(new VersionLogiciel(champs[1].Trim()));
                 }
-                versions.Sort((a, b) => NumeroVersion(a).CompareTo(NumeroVersion(b)));
                 return versions;
             }
-        }
-
-        private static Version NumeroVersion(VersionLogiciel version)
-        {
-            Version numero;
-            return Version.TryParse(Regex.Replace(version.Version, "[^0-9.]", ""), out numero) ? numero : new Version(0, 0);
         }
     }
 }

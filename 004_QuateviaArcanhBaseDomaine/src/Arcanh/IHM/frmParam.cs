@@ -178,30 +178,15 @@ namespace Quatevia.ArcanhBase.IHM
         {
             try
             {
-                // Contrôles de saisie
                 string repertoire = txtRepertoire.Text.Trim();
-                if (repertoire == "")
-                {
-                    MessageEnc.MesssageToolTip("Paramétrage", "Le répertoire de travail doit être renseigné.", txtRepertoire);
-                    return;
-                }
 
+                // Contrôles de saisie : l'import supprime le fichier actuel avant la copie, et la copie d'un fichier sur lui-même le vide
                 string nouvelleBase = txtNouvelleBase.Text.Trim();
                 if (!rbConserver.Checked)
                 {
-                    if (nouvelleBase == "")
-                    {
-                        MessageEnc.MesssageToolTip("Paramétrage", "Le fichier de données doit être renseigné.", txtNouvelleBase);
-                        return;
-                    }
                     if (!rbDeplacement.Checked && !File.Exists(nouvelleBase))
                     {
                         MessageEnc.MesssageToolTip("Paramétrage", "Le fichier de données n'existe pas.", txtNouvelleBase);
-                        return;
-                    }
-                    if (rbDeplacement.Checked && !Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(nouvelleBase))))
-                    {
-                        MessageEnc.MesssageToolTip("Paramétrage", "Le répertoire de destination n'existe pas.", txtNouvelleBase);
                         return;
                     }
                     if (string.Equals(Path.GetFullPath(nouvelleBase), Path.GetFullPath(Etat.Ficher_BDD_Arcanh), StringComparison.OrdinalIgnoreCase))
