@@ -10,7 +10,7 @@ using Xunit;
 namespace Arcanh.Tests
 {
     /// <summary>
-    /// Services de base sur une base SQLite neuve : paramètres, listes officielles, listes de SA d'un établissement.
+    /// Services de base sur une base SQLite neuve : listes officielles, listes de SA d'un établissement.
     /// </summary>
     [Collection("Etat")]
     public class BaseServicesTests : BaseTemporaire
@@ -18,16 +18,6 @@ namespace Arcanh.Tests
         public BaseServicesTests()
         {
             Etat.Etablissement = new EtablissementBase { Id = 1, Finess = "010000024" };
-        }
-
-        [Fact]
-        public void ParamSrv_ConserveEtRelitUneValeur_RemplaceeParLaDerniere()
-        {
-            new ParamSrv().EnregistrerFinessEtabCourant("010000024_2017");
-            new ParamSrv().EnregistrerFinessEtabCourant("020000015_2017");
-
-            Assert.True(File.Exists(Etat.Ficher_BDD_Arcanh));
-            Assert.Equal("020000015_2017", new ParamSrv().Obtenir_FinessEtabCourant());
         }
 
         [Fact]

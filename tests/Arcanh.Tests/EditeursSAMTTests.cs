@@ -11,8 +11,8 @@ using Xunit;
 namespace Arcanh.Tests
 {
     /// <summary>
-    /// Chemins des écrans SAMT, SAMT métiers et SAMT plateaux que ServicesSATests ne parcourt pas :
-    /// modification puis suppression d'une ligne, limite balnéothérapie d'un import en ajout.
+    /// Écrans SAMT, SAMT métiers et SAMT plateaux : enregistrement, modification puis suppression d'une ligne (un aller-retour
+    /// par service), limite balnéothérapie d'un import en ajout.
     /// Les listes officielles sont celles des ressources livrées (Ressources/LISTE_*.TXT).
     /// </summary>
     [Collection("Etat")]
@@ -23,28 +23,39 @@ namespace Arcanh.Tests
             Etat.Etablissement = new EtablissementENC { Id = 1, Finess = "010000024", EncSSR = true };
         }
 
+        /// <summary>
+        /// Les modes sous-traitance (2) et groupements (3) reviennent tels qu'enregistrés, sans inversion ;
+        /// valider sur la SAMT sous-traitée repassée en interne met à jour la même ligne.
+        /// </summary>
         [Fact]
-        public void SAMT_SousTraiteeRepasseeEnInterne_PuisSupprimee()
+        public void SAMT_SousTraiteeOuEnGroupementRevientAvecSonMode_PuisRepasseeEnInterneEtSupprimee()
         {
             SAMT_Srv srv = new SAMT_Srv();
             SAMT sa = new SAMT { Id = -1, IdEtab = 1, RacineSA = "932411", SuffixeSaisi = "1", LibelleSaisi = "Labo", NatureUO = "Montant_ST", TypeSAMT = SAMT.EnumTypeSAMT.Ambulatoire, ModeSAMT = SAMT.EnumModeSAMT.SousTraitance };
             srv.Enregistrer(sa);
             sa.Id = srv.DerniereSequence();
+            srv.Enregistrer(new SAMT { Id = -1, IdEtab = 1, RacineSA = "933111", SuffixeSaisi = "", LibelleSaisi = "Dialyse", NatureUO = "Séance", TypeSAMT = SAMT.EnumTypeSAMT.NonAmbulatoire, ModeSAMT = SAMT.EnumModeSAMT.Groupements });
+
+            QuateviaList<SAMT> liste = srv.ObtenirLesSAMT();
+            Assert.Equal(SAMT.EnumModeSAMT.SousTraitance, liste.Single(s => s.Id == sa.Id).ModeSAMT);
+            SAMT groupement = liste.Single(s => s.Id != sa.Id);
+            Assert.Equal(SAMT.EnumModeSAMT.Groupements, groupement.ModeSAMT);
+            Assert.Equal(SAMT.EnumTypeSAMT.NonAmbulatoire, groupement.TypeSAMT);
 
             sa.LibelleSaisi = "Labo interne";
             sa.NatureUO = "B";
             sa.ModeSAMT = SAMT.EnumModeSAMT.Interne;
             srv.Enregistrer(sa);
 
-            SAMT relue = srv.ObtenirLesSAMT().Single();
-            Assert.Equal(sa.Id, relue.Id);
+            SAMT relue = srv.ObtenirLesSAMT().Single(s => s.Id == sa.Id);
             Assert.Equal(SAMT.EnumModeSAMT.Interne, relue.ModeSAMT);
+            Assert.Equal(SAMT.EnumTypeSAMT.Ambulatoire, relue.TypeSAMT);
             Assert.Equal("B", relue.NatureUO);
             Assert.Equal("Labo interne", relue.LibelleSaisi);
             Assert.Equal("Laboratoires de biologie", relue.LibOfficiel.Libelle);
 
             srv.SupprimerParId(relue.Id);
-            Assert.Empty(srv.ObtenirLesSAMT());
+            Assert.Equal(new[] { "933111" }, srv.ObtenirLesSAMT().Select(s => s.CodeSASaisi));
         }
 
         [Fact]

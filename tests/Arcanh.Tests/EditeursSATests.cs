@@ -9,8 +9,8 @@ using Xunit;
 namespace Arcanh.Tests
 {
     /// <summary>
-    /// Chemins des écrans SAC MCO, SAC SSR, SA intervenants HAD et activités spécifiques SSR que ServicesSATests ne parcourt pas :
-    /// modification d'une ligne enregistrée, suppression. Les listes officielles sont celles des ressources livrées (Ressources/LISTE_*.TXT).
+    /// Écrans SAC MCO, SAC SSR, SA intervenants HAD et activités spécifiques SSR : enregistrement, modification puis suppression
+    /// d'une ligne, un aller-retour par service. Les listes officielles sont celles des ressources livrées (Ressources/LISTE_*.TXT).
     /// </summary>
     [Collection("Etat")]
     public class EditeursSATests : BaseTemporaire
@@ -24,7 +24,7 @@ namespace Arcanh.Tests
         /// Valider sur une SAC déjà enregistrée dont on change le code, le suffixe et le mode : la même ligne est mise à jour
         /// </summary>
         [Fact]
-        public void SAC_MCO_ModifieeRevientAvecSonNouveauCodeEtSonMode()
+        public void SAC_MCO_ModifieeRevientAvecSonNouveauCodeEtSonMode_PuisSupprimee()
         {
             SAC_MCOSrv srv = new SAC_MCOSrv();
             SAC_MCO sac = new SAC_MCO { Id = -1, IdEtab = 1, RacineSA = "931121", SuffixeSaisi = "1", LibelleSaisi = "Semaine", TypeHospit = SAC_MCO.EnumTypeHospit.SEMAINE };
@@ -42,6 +42,9 @@ namespace Arcanh.Tests
             Assert.Equal("93111101", relue.CodeSASaisi);
             Assert.Equal(SAC_MCO.EnumTypeHospit.COMPLET, relue.TypeHospit);
             Assert.Equal("Médecine complète", relue.LibelleSaisi);
+
+            srv.SupprimerParId(relue.Id);
+            Assert.Empty(srv.ObtenirLesSAC());
         }
 
         [Fact]
@@ -82,17 +85,24 @@ namespace Arcanh.Tests
         }
 
         [Fact]
-        public void SAIntervenant_Supprimee()
+        public void SAIntervenant_ModifieeRevientAvecSonTypeEtSonSuivi_PuisSupprimee()
         {
             SAIntervenantSrv srv = new SAIntervenantSrv();
+            SAIntervenant sa = new SAIntervenant { Id = -1, IdEtab = 1, RacineSA = "93531012", SuffixeSaisi = "3", LibelleSaisi = "Kinés intérim", TypeIntervenant = 3, SuiviSejour = 2 };
+            srv.Enregistrer(sa);
+            sa.Id = srv.DerniereSequence();
             srv.Enregistrer(new SAIntervenant { Id = -1, IdEtab = 1, RacineSA = "93531011", SuffixeSaisi = "1", LibelleSaisi = "Infirmiers", TypeIntervenant = 1, SuiviSejour = 1 });
-            long id = srv.DerniereSequence();
-            srv.Enregistrer(new SAIntervenant { Id = -1, IdEtab = 1, RacineSA = "93531012", SuffixeSaisi = "3", LibelleSaisi = "Kinés intérim", TypeIntervenant = 3, SuiviSejour = 2 });
 
-            srv.SupprimerParId(id);
-            SAIntervenant restante = srv.ObtenirLesSAIntervenants().Single();
-            Assert.Equal("935310123", restante.CodeSASaisi);
-            Assert.Equal("Masseurs-kinésithérapeutes", restante.LibOfficiel.Libelle);
+            sa.SuiviSejour = 1;
+            srv.Enregistrer(sa);
+            SAIntervenant relue = srv.ObtenirLesSAIntervenants().Single(s => s.Id == sa.Id);
+            Assert.Equal(3, relue.TypeIntervenant);
+            Assert.Equal(1, relue.SuiviSejour);
+            Assert.Equal("935310123", relue.CodeSASaisi);
+            Assert.Equal("Masseurs-kinésithérapeutes", relue.LibOfficiel.Libelle);
+
+            srv.SupprimerParId(sa.Id);
+            Assert.Equal(new[] { "935310111" }, srv.ObtenirLesSAIntervenants().Select(s => s.CodeSASaisi));
         }
     }
 }

@@ -15,7 +15,8 @@ namespace Arcanh.Tests
 {
     /// <summary>
     /// Services des SA saisies (SAC MCO/SSR, SAMT, SAMT métiers/plateaux, activités spécifiques SSR, intervenants) :
-    /// import d'un fichier et enregistrement / relecture, sur une base SQLite neuve.
+    /// import d'un fichier et export du paramétrage, sur une base SQLite neuve. L'enregistrement, la modification et la suppression
+    /// d'une ligne sont dans EditeursSATests et EditeursSAMTTests.
     /// </summary>
     [Collection("Etat")]
     public class ServicesSATests : BaseTemporaire
@@ -175,57 +176,7 @@ namespace Arcanh.Tests
         }
 
         [Fact]
-        public void SAMT_EnregistreeEnSousTraitanceOuGroupement_RevientAvecSonTypeEtSonMode()
-        {
-            Libelles(SABase.enumTypeSA.SAMT, "932511", "933111");
-            SAMT_Srv srv = new SAMT_Srv();
-            srv.Enregistrer(new SAMT { Id = -1, IdEtab = 1, RacineSA = "932511", NatureUO = "B", TypeSAMT = SAMT.EnumTypeSAMT.Ambulatoire, ModeSAMT = SAMT.EnumModeSAMT.SousTraitance });
-            srv.Enregistrer(new SAMT { Id = -1, IdEtab = 1, RacineSA = "933111", NatureUO = "Séance", TypeSAMT = SAMT.EnumTypeSAMT.NonAmbulatoire, ModeSAMT = SAMT.EnumModeSAMT.Groupements });
-
-            QuateviaList<SAMT> liste = srv.ObtenirLesSAMT();
-            SAMT st = liste.Single(s => s.RacineSA == "932511");
-            SAMT gr = liste.Single(s => s.RacineSA == "933111");
-            Assert.Equal(SAMT.EnumModeSAMT.SousTraitance, st.ModeSAMT);
-            Assert.Equal(SAMT.EnumTypeSAMT.Ambulatoire, st.TypeSAMT);
-            Assert.Equal(SAMT.EnumModeSAMT.Groupements, gr.ModeSAMT);
-            Assert.Equal(SAMT.EnumTypeSAMT.NonAmbulatoire, gr.TypeSAMT);
-            Assert.Equal("Libellé 932511", st.LibOfficiel.Libelle);
-        }
-
-        [Fact]
-        public void SAIntervenant_EnregistreePuisModifiee_RevientAvecSonTypeEtSonSuivi()
-        {
-            Libelles(SABase.enumTypeSA.INTERVENANT, "93531011");
-            SAIntervenantSrv srv = new SAIntervenantSrv();
-            SAIntervenant sa = new SAIntervenant { Id = -1, IdEtab = 1, RacineSA = "93531011", SuffixeSaisi = "3", LibelleSaisi = "Intérim", TypeIntervenant = 3, SuiviSejour = 2 };
-            srv.Enregistrer(sa);
-            sa.Id = srv.DerniereSequence();
-            sa.SuiviSejour = 1;
-            srv.Enregistrer(sa);
-
-            SAIntervenant relu = srv.ObtenirLesSAIntervenants().Single();
-            Assert.Equal(sa.Id, relu.Id);
-            Assert.Equal(3, relu.TypeIntervenant);
-            Assert.Equal(1, relu.SuiviSejour);
-            Assert.Equal("935310113", relu.CodeSASaisi);
-        }
-
-        [Fact]
-        public void SAC_MCO_EnregistreeRevientAvecSonModeDePriseEnCharge_PuisSupprimee()
-        {
-            Libelles(SABase.enumTypeSA.SAC_MCO, "931111");
-            SAC_MCOSrv srv = new SAC_MCOSrv();
-            SAC_MCO sac = new SAC_MCO { Id = -1, IdEtab = 1, RacineSA = "931111", SuffixeSaisi = "2", LibelleSaisi = "Semaine", TypeHospit = SAC_MCO.EnumTypeHospit.SEMAINE };
-            srv.Enregistrer(sac);
-            SAC_MCO relu = srv.ObtenirLesSAC().Single();
-            Assert.Equal(SAC_MCO.EnumTypeHospit.SEMAINE, relu.TypeHospit);
-
-            srv.SupprimerParId(relu.Id);
-            Assert.Empty(srv.ObtenirLesSAC());
-        }
-
-        [Fact]
-        public void ExportParam_SAC_SSR_EtSAMTMetier_SeRelitParLImport()
+        public void ExportParam_SAC_SSR_SeRelitParLImport()
         {
             Libelles(SABase.enumTypeSA.SAC_SSR, "934111");
             SAC_SSRSrv srv = new SAC_SSRSrv();

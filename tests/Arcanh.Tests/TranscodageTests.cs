@@ -110,6 +110,9 @@ namespace Arcanh.Tests
             Assert.True(relues.Single(c => c.CodeSA_AA == "931111").CorrespAuto);
         }
 
+        /// <summary>
+        /// Contenu du fichier actlog.txt mis dans l'archive e-PMSI (TransmissionTests n'en vérifie que la présence)
+        /// </summary>
         [Fact]
         public void JournalDesActivites_ExporteLesActivitesDeLEtablissement()
         {
