@@ -1,7 +1,6 @@
 // Doublure (stand-in) de Quatevia.ePMSI.ePmsiInfo.GetVersions, bibliothèque de Quatevia qui ne peut être obtenue :
 // au lieu d'interroger le service web e-PMSI, lit la liste des versions dans le dossier local qui tient lieu de
 // plateforme (EPOPClientConfiguration.RepertoirePlateforme).
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
