@@ -42,14 +42,17 @@ namespace Quatevia.ArcanhBase.Common
 
         /// <summary>
         /// Infobulle affichée quelques secondes sur le contrôle concerné (erreur de saisie, confirmation).
+        /// Une infobulle neuve à chaque message : sous Mono, la fenêtre d'une infobulle déjà montrée reste sous les fenêtres ouvertes depuis.
         /// </summary>
         public static void MesssageToolTip(string titre, string message, Control controle)
         {
-            if (_infoBulle == null)
+            if (_infoBulle != null)
             {
-                _infoBulle = new ToolTip();
-                _infoBulle.IsBalloon = true;
+                _infoBulle.Hide(controle);
+                _infoBulle.Dispose();
             }
+            _infoBulle = new ToolTip();
+            _infoBulle.IsBalloon = true;
             _infoBulle.ToolTipTitle = titre;
             _infoBulle.Show(message, controle, controle.Width / 2, controle.Height / 2, 4000);
         }

@@ -803,17 +803,28 @@ namespace Quatevia.ArcanhBase.IHM
 
         /// <summary>
         /// Sous Mono, IsCurrentCellDirty n'est jamais vrai (NotifyCurrentCellDirty y est sans effet) : le choix de l'utilisateur
-        /// dans la liste de la cellule en cours d'édition en tient lieu, jusqu'à la fin de l'édition
+        /// dans la liste de la cellule en cours d'édition en tient lieu, jusqu'à la fin de l'édition ; Mono ne signale pas le choix au clavier
+        /// par SelectionChangeCommitted : une touche dans la liste compte aussi comme choix
         /// </summary>
         private bool _choixListeEnCours;
+
+        /// <summary>
+        /// Sous Mono, la liste sélectionne un élément à l'entrée dans la cellule et la fin de l'édition l'écrit dans la cellule :
+        /// sans choix de l'utilisateur, la valeur d'avant l'édition est remise
+        /// </summary>
+        private object _valeurAvantEdition;
 
         private void grCorresp_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             ComboBox liste = e.Control as ComboBox;
             if (liste != null)
             {
+                _valeurAvantEdition = this.grCorresp.CurrentCell.Value;
+                _choixListeEnCours = false;
                 liste.SelectionChangeCommitted -= liste_SelectionChangeCommitted;
                 liste.SelectionChangeCommitted += liste_SelectionChangeCommitted;
+                liste.KeyDown -= liste_SelectionChangeCommitted;
+                liste.KeyDown += liste_SelectionChangeCommitted;
             }
         }
 
@@ -824,6 +835,10 @@ namespace Quatevia.ArcanhBase.IHM
 
         private void grCorresp_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
+            if (!_choixListeEnCours && this.grCorresp.CurrentCell is DataGridViewComboBoxCell)
+            {
+                this.grCorresp.CurrentCell.Value = _valeurAvantEdition;
+            }
             _choixListeEnCours = false;
         }
 
