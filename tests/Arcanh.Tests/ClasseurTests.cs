@@ -5,7 +5,10 @@ using System.Linq;
 using System.Text;
 using Quatevia.Arcanh.Domaine;
 using Quatevia.Arcanh.Service;
+using OfficeOpenXml;
+using OfficeOpenXml.DataValidation;
 using Quatevia.ArcanhBase.Domaine;
+using Quatevia.ArcanhBase.Service;
 using Quatevia.ArcanhBase.Service.ImportFichier;
 using SpreadsheetGear;
 using Xunit;
@@ -115,6 +118,69 @@ namespace Arcanh.Tests
             dsControle.ERREURRow erreur = rapport.ERREUR.Rows.Cast<dsControle.ERREURRow>().Single();
             Assert.Equal("C102", erreur.CodeControle);
             Assert.Equal(3, erreur.NumeroLigne);
+        }
+
+        /// <summary>
+        /// Import d'un autre classeur ARCAnH (enregistré par « Exporter vers Excel ») dont une cellule de saisie porte un texte
+        /// avec un E majuscule : la ligne est signalée, les autres valeurs sont importées
+        /// </summary>
+        [Fact]
+        public void ImportClasseur_TexteAvecUnEDansUneCelluleNumerique_SignaleSansArreterLImport()
+        {
+            ClasseurENCSrv source = new ClasseurENCSrv();
+            IWorkbook classeurSource = source.GenererClasseur(null);
+            Cellule(source.FeuillesARC[ClasseurENCSrv.F_2_PCE], "6021", "MONTANT").Value = 100;
+            Cellule(source.FeuillesARC[ClasseurENCSrv.F_2_PCE], "6061", "MONTANT").Value = "En attente";
+            string fichier = Path.Combine(_dossier, "export.xlsx");
+            classeurSource.SaveAs(fichier, FileFormat.OpenXMLWorkbook);
+
+            ClasseurENCSrv srv = new ClasseurENCSrv();
+            srv.GenererClasseur(null);
+            dsControle rapport = new dsControle();
+            srv.Importer("EXCEL", fichier, ref rapport);
+
+            Assert.Equal(100d, Convert.ToDouble(Cellule(srv.FeuillesARC[ClasseurENCSrv.F_2_PCE], "6021", "MONTANT").Value));
+            Assert.Equal("C106", rapport.ERREUR.Rows.Cast<dsControle.ERREURRow>().Single().CodeControle);
+        }
+
+        /// <summary>
+        /// Modèle dont 2-PCE porte une cellule en pourcentage (6021), une cellule texte à liste de valeurs (6061) et une cellule
+        /// numérique à validation (611) : deux lignes pour la même cellule en pourcentage s'additionnent, une valeur de la liste
+        /// est acceptée, un texte refusé laisse la valeur déjà saisie
+        /// </summary>
+        [Fact]
+        public void ImportFichierPlat_PourcentagesCumulesEtCellulesAValidation()
+        {
+            ClasseurENCSrv srv = new ClasseurENCSrv();
+            string modele = Path.Combine(_dossier, "modele.xlsx");
+            using (ExcelPackage paquet = new ExcelPackage(new FileInfo(ClasseurBaseSrv.CheminModele)))
+            {
+                ExcelWorksheet pce = paquet.Workbook.Worksheets[ClasseurENCSrv.F_2_PCE];
+                pce.Cells["K10"].Style.Numberformat.Format = "0%";
+                pce.Cells["K11"].Style.Numberformat.Format = "@";
+                var liste = pce.DataValidations.AddListValidation("K11");
+                liste.Formula.Values.Add("Oui");
+                liste.Formula.Values.Add("Non");
+                var montant = pce.DataValidations.AddDecimalValidation("K12");
+                montant.Operator = ExcelDataValidationOperator.between;
+                montant.Formula.Value = 0;
+                montant.Formula2.Value = 1000000;
+                paquet.SaveAs(new FileInfo(modele));
+            }
+            Etat.FichierModeleSurcharge = new FileInfo(modele);
+            IWorkbook classeur = srv.GenererClasseur(null);
+            ((IWorksheet)classeur.Sheets[ClasseurENCSrv.F_2_PCE]).Select();
+            FeuilleARC f = srv.FeuillesARC[ClasseurENCSrv.F_2_PCE];
+            Cellule(f, "611", "MONTANT").Value = 42;
+            string fichier = Path.Combine(_dossier, "import.txt");
+            File.WriteAllLines(fichier, new[] { "6021;MONTANT;10", "6021;MONTANT;20", "6061;MONTANT;Non", "611;MONTANT;abc" }, Encoding.Default);
+
+            dsControle rapport = new dsControle();
+            srv.Importer("TEXT", fichier, ref rapport);
+
+            Assert.Equal(0.3d, Convert.ToDouble(Cellule(f, "6021", "MONTANT").Value), 10);
+            Assert.Equal("Non", Cellule(f, "6061", "MONTANT").Text);
+            Assert.Equal(42d, Convert.ToDouble(Cellule(f, "611", "MONTANT").Value));
         }
     }
 }

@@ -105,7 +105,7 @@ namespace Quatevia.ArcanhBase.Service
                 {
                     file = new StreamReader(nomfichier, Encoding.Default);
                 }
-                catch (IOException)
+                catch (IOException ioe) when (!(ioe is FileNotFoundException) && !(ioe is DirectoryNotFoundException))
                 {
                     throw new ArcanhInfoException("Veuillez fermer le fichier avant de l'importer.\n Fichier : " + nomfichier, "Fichier en cours d'utilisation");
                 }
@@ -369,7 +369,7 @@ namespace Quatevia.ArcanhBase.Service
                                         // chaine 3 : pourcentage
                                         else if (createur.NumberFormatType == NumberFormatType.Percent)
                                         {
-                                            row["MONTANT"] = montantDecimal / 100;
+                                            row["MONTANT"] = decimal.Parse(row["MONTANT"].ToString()) - montantDecimal + montantDecimal / 100;
                                         }
 
                                         // validation des cellules numériques
@@ -385,7 +385,11 @@ namespace Quatevia.ArcanhBase.Service
                                             {
                                             }
 
-                                            if (row["MONTANT"].Equals(DBNull.Value) && row["TEXTE"].ToString() != string.Empty)
+                                            if (row["TEXTE"].ToString().StartsWith("="))
+                                            {
+                                                createur.Formula = row["TEXTE"].ToString();
+                                            }
+                                            else if (row["TEXTE"].ToString() != string.Empty)
                                             {
                                                 createur.Value = row["TEXTE"].ToString().Replace(".", ",");
                                             }
@@ -416,11 +420,21 @@ namespace Quatevia.ArcanhBase.Service
 
                                             if (createur.HasValidation && liste != "")
                                             {
-                                                var cells = feuille.Sheet.Cells[liste.Replace("=", "")];
                                                 bool ValeurOk = false;
-                                                foreach (IRange cell in cells)
+                                                if (liste.StartsWith("="))
                                                 {
-                                                    if (cell.Text.ToUpper() == row["TEXTE"].ToString().ToUpper()) ValeurOk = true;
+                                                    var cells = feuille.Sheet.Cells[liste.Replace("=", "")];
+                                                    foreach (IRange cell in cells)
+                                                    {
+                                                        if (cell.Text.ToUpper() == row["TEXTE"].ToString().ToUpper()) ValeurOk = true;
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    foreach (string valeur in liste.Split(','))
+                                                    {
+                                                        if (valeur.Trim().ToUpper() == row["TEXTE"].ToString().ToUpper()) ValeurOk = true;
+                                                    }
                                                 }
                                                 if (!ValeurOk)
                                                 {
@@ -684,7 +698,7 @@ namespace Quatevia.ArcanhBase.Service
                 {
                     Valeur = cell.Value.ToString();
                     if (cell.NumberFormatType != NumberFormatType.Text)
-                        if (Valeur.Contains("E"))
+                        if (cell.Value is double && Valeur.Contains("E"))
                             Valeur = ((double)cell.Value).ToString("0." + new string('#', 339));
                 }
             }
