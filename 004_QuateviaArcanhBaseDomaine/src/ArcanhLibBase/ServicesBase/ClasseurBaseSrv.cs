@@ -201,8 +201,14 @@ namespace Quatevia.ArcanhBase.Service
                     ParamSrv paramSrv = new ParamSrv();
                     string utilEnCours = paramSrv.ObtenirUtilEnCours();
                     paramSrv.EnregistrerUtilEnCours("");
-                    System.IO.File.Copy(Etat.Ficher_BDD_Arcanh, repSauvegardeDate + Path.DirectorySeparatorChar + new FileInfo(Etat.Ficher_BDD_Arcanh).Name);
-                    paramSrv.EnregistrerUtilEnCours(utilEnCours);
+                    try
+                    {
+                        System.IO.File.Copy(Etat.Ficher_BDD_Arcanh, repSauvegardeDate + Path.DirectorySeparatorChar + new FileInfo(Etat.Ficher_BDD_Arcanh).Name);
+                    }
+                    finally
+                    {
+                        paramSrv.EnregistrerUtilEnCours(utilEnCours);
+                    }
                     PurgerSousRepertoireAnciens(Etat.CheminSauvegarde, "Sauve_*", 15);
                     #endregion Sauvegarde des fichiers
                 }
@@ -400,6 +406,9 @@ namespace Quatevia.ArcanhBase.Service
             }
             finally
             {
+                if (_workbook.WorkbookSet.HasLock)
+                    _workbook.WorkbookSet.ReleaseLock();
+
                 if (sr != null)
                     sr.Close();
             }
@@ -1256,6 +1265,7 @@ namespace Quatevia.ArcanhBase.Service
             IRange oneR2;
             int ligCodeSA = debutLigne + 1;
             int ligLibSA = debutLigne;
+            WorkbookView workBookView = null;
             try
             {
                 ArrayList listeCodeSaPresent = new ArrayList();
@@ -1269,7 +1279,7 @@ namespace Quatevia.ArcanhBase.Service
                     listeCodeSaPresent.Add(feuille.Range[ligCodeSA, iCodeSA].Text.ToString() + suffixeCodeSA);
                 }
 
-                WorkbookView workBookView = new WorkbookView();
+                workBookView = new WorkbookView();
 
                 workBookView.GetLock();
                 workBookView.ActiveWorkbook = _workbook;
@@ -1358,7 +1368,6 @@ namespace Quatevia.ArcanhBase.Service
                 }
 
                 workBookView.Refresh();
-                workBookView.ReleaseLock();
             }
             catch (Exception ex)
             {
@@ -1370,6 +1379,11 @@ namespace Quatevia.ArcanhBase.Service
 
 
                 throw new ArcanhException(ex, libelleOnglet, "ClasseurBaseSrv.UpdateFeuilleTri");
+            }
+            finally
+            {
+                if (workBookView != null)
+                    workBookView.ReleaseLock();
             }
         }
 
