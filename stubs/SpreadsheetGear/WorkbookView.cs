@@ -45,7 +45,7 @@ namespace SpreadsheetGear.Windows.Forms
         internal const string MESSAGE_VERROU = "Locked cells cannot be modified when protection is enabled.";
 
         private readonly DataGridView _grille;
-        private readonly WorkbookSet _jeuParDefaut = new WorkbookSet(CultureInfo.CurrentCulture);
+        private WorkbookSet _jeuParDefaut = new WorkbookSet(CultureInfo.CurrentCulture);
         private Workbook _classeur;
         private Worksheet _feuilleAffichee;
         private FormulaBar _barre;
@@ -231,6 +231,7 @@ namespace SpreadsheetGear.Windows.Forms
                     PlanifierMiseAJour();
                     break;
                 case Changement.Fermeture:
+                    _jeuParDefaut = _classeur.Jeu; // la vue reste sur le jeu du classeur fermé
                     ActiveWorkbook = null;
                     break;
             }

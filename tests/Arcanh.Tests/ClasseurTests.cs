@@ -8,6 +8,7 @@ using Quatevia.Arcanh.Service;
 using OfficeOpenXml;
 using OfficeOpenXml.DataValidation;
 using Quatevia.ArcanhBase.Domaine;
+using Quatevia.ArcanhBase.IHM;
 using Quatevia.ArcanhBase.Service;
 using Quatevia.ArcanhBase.Service.ImportFichier;
 using SpreadsheetGear;
@@ -181,6 +182,22 @@ namespace Arcanh.Tests
             Assert.Equal(0.3d, Convert.ToDouble(Cellule(f, "6021", "MONTANT").Value), 10);
             Assert.Equal("Non", Cellule(f, "6061", "MONTANT").Text);
             Assert.Equal(42d, Convert.ToDouble(Cellule(f, "611", "MONTANT").Value));
+        }
+
+        /// <summary>
+        /// Fermer l'écran du classeur sans modification rend le verrou du jeu de classeurs
+        /// </summary>
+        [Fact]
+        public void EcranClasseur_FermetureSansModification_RendLeVerrou()
+        {
+            ClasseurENCSrv srv = new ClasseurENCSrv();
+            IWorkbook classeur = srv.GenererClasseur(null);
+            using (frmClasseur ecran = new frmClasseur(classeur, srv))
+            {
+                ecran.Show();
+                ecran.Close();
+            }
+            Assert.False(classeur.WorkbookSet.HasLock);
         }
     }
 }

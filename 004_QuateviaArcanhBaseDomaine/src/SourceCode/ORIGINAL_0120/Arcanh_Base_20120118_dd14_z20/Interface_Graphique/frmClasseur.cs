@@ -196,13 +196,14 @@ namespace Quatevia.ArcanhBase.IHM
                 {
                     object valeurAvantActivate = this.wbView.ActiveCell.Value;
                     this.wbView.ActiveCell.Activate();
-                    if (valeurAvantActivate.ToString() != this.wbView.ActiveCell.Value.ToString())
+                    if (Convert.ToString(valeurAvantActivate) != Convert.ToString(this.wbView.ActiveCell.Value))
                     {
                         this._modifDetectee = true;
                     }
                 }
             }
-            catch (Exception) { if (releaselock) { wbView.ActiveWorkbookSet.ReleaseLock(); } }
+            catch (Exception) { }
+            finally { if (releaselock) { wbView.ActiveWorkbookSet.ReleaseLock(); } }
         }
 
         //-----------------------------------------------------------------------------
@@ -501,7 +502,7 @@ namespace Quatevia.ArcanhBase.IHM
                         bool cellulePlageVerrouilleeDetectee = false;
                         foreach (IRange plage in wbView.RangeSelection)
                         {
-                            if (plage.Locked || plage.EntireColumn.LockedDefined || plage.EntireRow.LockedDefined)
+                            if (plage.Locked || (plage.EntireColumn.LockedDefined && plage.EntireColumn.Locked) || (plage.EntireRow.LockedDefined && plage.EntireRow.Locked))
                             {
                                 cellulePlageVerrouilleeDetectee = true;
                                 break;
