@@ -109,8 +109,8 @@ namespace Quatevia.ArcanhBase.Domaine
                                 int rowmerge = Sheet.Cells[i, ColTypeSAEnLigne].MergeArea.RowCount;
                                 for (int a = 0; a < rowmerge; a++)
                                 {
-                                    _plagLignes[cle].Fin = i;
-                                    _plagLignes[cle].ListIdxCol.Add(i);
+                                    _plagLignes[cle].Fin = i + a;
+                                    _plagLignes[cle].ListIdxCol.Add(i + a);
                                 }
                                 i += rowmerge - 1;
                             }
@@ -194,7 +194,8 @@ namespace Quatevia.ArcanhBase.Domaine
                     }
 
                 }
-                plageCols.NumDerColTab = plageCols[cle].Fin;
+                if (plageCols.ContainsKey(cle))
+                    plageCols.NumDerColTab = plageCols[cle].Fin;
 
                 return plageCols;
             }
