@@ -52,6 +52,21 @@ namespace Arcanh.Tests
             Assert.Equal("Génie biomédical", relues[0].LibelleSaisi);
         }
 
+        /// <summary>
+        /// Établissement SSR seul au titre de l'ENC, sanitaire MCO : la liste des activités spécifiques MCO proposée est
+        /// réduite à HORSSSR, même quand les SA de l'établissement ont été lues avant (chargement de l'écran)
+        /// </summary>
+        [Fact]
+        public void SABaseSrv_LibellesFiltresParLEtablissement_ApresLaLectureDesSA()
+        {
+            Etat.Etablissement = new EtablissementBase { Id = 1, Finess = "010000024", SanitaireMCO = true, SanitaireSSR = true, EncSSR = true, EncMCO = false, EncHAD = false };
+            SABAseSrv srv = new SABAseSrv(SABase.enumTypeSA.ACTSPE_MCO);
+
+            srv.ObtenirLesSA();
+
+            Assert.Equal(new[] { "HORSSSR" }, srv.ObtenirLibellesSAOfficiel().Select(l => l.Code).ToArray());
+        }
+
         [Fact]
         public void SABaseSrv_ImportDUnFichierErrone_RapporteCG002CG003CG004EtNEnregistreRien()
         {

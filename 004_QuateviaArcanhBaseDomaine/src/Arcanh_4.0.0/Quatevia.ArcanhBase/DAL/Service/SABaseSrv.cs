@@ -39,7 +39,7 @@ namespace Quatevia.ArcanhBase.Service
             {
                 if (!Etat.BaseArcanh.VerificationTableExist(_nomTableSA))
                     Etat.BaseArcanh.CreationNouvelleTable(string.Format(Requetes.CREATE_TABLE_SA, _nomTableSA));
-                _listeSAOfficiel = _libelleSrv.ObtenirLibellesOfficiels();
+                _libelleSrv.ObtenirLibellesOfficiels();
                 FormatFichier format = new FormatFichier();
                 format.ChampsFormat.Add(new ChampFormat("IdEtab", 0, 0, System.Data.DbType.Int32, etab.Id));
                 listeSA = TransformationListObjetMetier(Etat.BaseArcanh.Selection(string.Format(Requetes.SELECT_SA_AVEC_LIBELLE, _nomTableSA, _libelleSrv.NomTableLibOff), format));
