@@ -111,6 +111,24 @@ namespace Arcanh.Tests
         }
 
         /// <summary>
+        /// Écran de correspondance de base (sans liste de codes N fournie) chargé pour un établissement qui a des codes N-1 :
+        /// une ligne par code N-1, à affecter
+        /// </summary>
+        [Fact]
+        public void EcranDeCorrespondance_SansCodesN_ChargeUneLigneParCodeN1()
+        {
+            EtablissementBase etab = Etat.Etablissement;
+            Etat.Etablissement = null;
+            using (Quatevia.ArcanhBase.IHM.ucCorrespSABase ecran = new Quatevia.ArcanhBase.IHM.ucCorrespSABase())
+            {
+                Etat.Etablissement = etab;
+                ecran.ChargerEcran();
+
+                Assert.Equal(3, ((System.Windows.Forms.DataGridView)ecran.Controls.Find("grCorresp", true)[0]).Rows.Count);
+            }
+        }
+
+        /// <summary>
         /// Contenu du fichier actlog.txt mis dans l'archive e-PMSI (TransmissionTests n'en vérifie que la présence)
         /// </summary>
         [Fact]

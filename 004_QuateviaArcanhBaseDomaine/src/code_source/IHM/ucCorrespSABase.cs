@@ -14,7 +14,7 @@ namespace Quatevia.ArcanhBase.IHM
     public partial class ucCorrespSABase : IHM.cadreBase
     {
 
-        private List<SABase> _lstNouveauCodesSA;
+        private List<SABase> _lstNouveauCodesSA = new List<SABase>();
 
         public List<SABase> ListeNouveauCodesSA
         {
@@ -29,6 +29,8 @@ namespace Quatevia.ArcanhBase.IHM
         private List<SABase> _lstNouveauCodesSA_AvecNC;
 
         private List<SABase> _lstSaOld_AvecNC = new List<SABase>();
+
+        private ToolTip _toolTip;
 
         public ucCorrespSABase()
         {
@@ -98,8 +100,9 @@ namespace Quatevia.ArcanhBase.IHM
                                 lblInfo.Text += "Pour lancer la comparaison entre les 2 années, merci d’appuyer sur le bouton suivant « Valider »";
                             }
 
-                            ToolTip toolTip = new ToolTip();
-                            toolTip.SetToolTip(this.btValider, "Controle et valide la correspondance");
+                            if (_toolTip == null)
+                                _toolTip = new ToolTip();
+                            _toolTip.SetToolTip(this.btValider, "Controle et valide la correspondance");
                             Etat.ModifEnCours = false;
                         }
                         else
@@ -572,7 +575,7 @@ namespace Quatevia.ArcanhBase.IHM
                 }
 
                 string codeSaAA = "";
-                if (this.grCorresp.CurrentRow.Cells[ColCodeNA].Value != null && this.grCorresp.CurrentRow.Cells[ColCodeNA].Value.ToString() != "Non Concerné")
+                if (this.grCorresp.CurrentRow.Cells[ColCodeNA].Value != null && this.grCorresp.CurrentRow.Cells[ColCodeNA].Value.ToString() != "Supprimé / Non Concerné")
                 {
                     codeSaAA = this.grCorresp.CurrentRow.Cells[ColCodeNA].Value.ToString();
                 }
@@ -652,6 +655,7 @@ namespace Quatevia.ArcanhBase.IHM
                         ChargerEcran();
                     }
                 }
+                openFileDialog.Dispose();
             }
             catch (Exception ex)
             {
@@ -698,6 +702,7 @@ namespace Quatevia.ArcanhBase.IHM
                 frm.Nomfichierhtml = Etat.CheminFichiersEtab + @"RapportCorresp.HTML";
                 frm.TitreFenetre = "Résultat de l'import";
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {
