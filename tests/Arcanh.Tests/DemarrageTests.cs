@@ -1,9 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Quatevia.Arcanh;
 using Quatevia.Arcanh.Domaine;
 using Quatevia.Arcanh.Service;
 using Quatevia.ArcanhBase.Domaine;
+using Quatevia.ArcanhBase.IHM;
 using Quatevia.ArcanhBase.Service;
 using Xunit;
 
@@ -36,6 +39,29 @@ namespace Arcanh.Tests
             Assert.NotNull(Etat.Etablissement);
             Assert.Equal("020000015", Etat.Etablissement.Finess);
             Assert.Equal(2018, Etat.Etablissement.Annee);
+        }
+
+        /// <summary>
+        /// Paramétrage : nouveau répertoire de travail et déplacement du fichier de données vers le fichier de ce répertoire,
+        /// qui est le fichier actuel au moment du déplacement (la copie d'un fichier sur lui-même le vide) : refusé
+        /// </summary>
+        [Fact]
+        public void Parametrage_NouveauRepertoireEtDeplacementSurSonFichier_EstRefuse()
+        {
+            Etat.Nom_Fic_INI = "ArcanhENC.ini";
+            string repertoire = Path.Combine(_dossier, "travail2");
+            using (frmParam frm = new frmParam(null, false))
+            {
+                frm.Show();
+                frm.Controls[0].Controls.OfType<TextBox>().Single().Text = repertoire;
+                frm.Controls[1].Controls.OfType<RadioButton>().Single(r => r.Text.StartsWith("Déplacer")).Checked = true;
+                frm.Controls[1].Controls.OfType<TextBox>().Last().Text = Path.Combine(repertoire, FichierIni.FICHIER_BDD_DEFAUT);
+
+                ((Button)frm.AcceptButton).PerformClick();
+
+                Assert.Equal(DialogResult.None, frm.DialogResult);
+                Assert.False(Directory.Exists(repertoire));
+            }
         }
     }
 }

@@ -129,6 +129,7 @@ namespace Quatevia.ArcanhBase.IHM
             {
                 txtRepertoire.Text = dlg.SelectedPath;
             }
+            dlg.Dispose();
         }
 
         private void btParcourirBase_Click(object sender, EventArgs e)
@@ -150,6 +151,7 @@ namespace Quatevia.ArcanhBase.IHM
             {
                 txtNouvelleBase.Text = dlg.FileName;
             }
+            dlg.Dispose();
         }
 
         private void btParcourirPlateforme_Click(object sender, EventArgs e)
@@ -161,6 +163,7 @@ namespace Quatevia.ArcanhBase.IHM
             {
                 txtPlateforme.Text = dlg.SelectedPath;
             }
+            dlg.Dispose();
         }
 
         private void rbBase_CheckedChanged(object sender, EventArgs e)
@@ -180,8 +183,17 @@ namespace Quatevia.ArcanhBase.IHM
             {
                 string repertoire = txtRepertoire.Text.Trim();
 
-                // Contrôles de saisie : l'import supprime le fichier actuel avant la copie, et la copie d'un fichier sur lui-même le vide
+                // Contrôles de saisie : l'import supprime le fichier actuel avant la copie, et la copie d'un fichier sur lui-même le vide ;
+                // le fichier actuel est alors celui du nouveau répertoire de travail s'il change (ouvert avant le changement de fichier)
                 string nouvelleBase = txtNouvelleBase.Text.Trim();
+                string baseActuelle = Etat.Ficher_BDD_Arcanh;
+                string repertoireBase = repertoire.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                if (repertoire.TrimEnd(Path.DirectorySeparatorChar) != _paramRepertoire.RepertoireTravail.TrimEnd(Path.DirectorySeparatorChar))
+                {
+                    baseActuelle = new FichierIni(repertoireBase + Etat.Nom_Fic_INI).GetSetting("CONFIG", "DONNEES_ARCANH");
+                    if (string.IsNullOrEmpty(baseActuelle))
+                        baseActuelle = repertoireBase + FichierIni.FICHIER_BDD_DEFAUT;
+                }
                 if (!rbConserver.Checked)
                 {
                     if (!rbDeplacement.Checked && !File.Exists(nouvelleBase))
@@ -189,7 +201,7 @@ namespace Quatevia.ArcanhBase.IHM
                         MessageEnc.MesssageToolTip("Paramétrage", "Le fichier de données n'existe pas.", txtNouvelleBase);
                         return;
                     }
-                    if (string.Equals(Path.GetFullPath(nouvelleBase), Path.GetFullPath(Etat.Ficher_BDD_Arcanh), StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(Path.GetFullPath(nouvelleBase), Path.GetFullPath(baseActuelle), StringComparison.OrdinalIgnoreCase))
                     {
                         MessageEnc.MesssageToolTip("Paramétrage", "Ce fichier est le fichier de données actuel.", txtNouvelleBase);
                         return;
