@@ -20,10 +20,13 @@ namespace Quatevia.ArcanhBase.IHM
         public cadreBase()
         {
             InitializeComponent();
-            Label label = new Label();
-            if (label.CreateGraphics().DpiX == 120)
+            using (Label label = new Label())
+            using (Graphics graphics = label.CreateGraphics())
             {
-                TexteWindowsSup100 = true;
+                if (graphics.DpiX > 96)
+                {
+                    TexteWindowsSup100 = true;
+                }
             }
         }
         protected void GererEtatModif(UserControl uc)
@@ -35,7 +38,7 @@ namespace Quatevia.ArcanhBase.IHM
         }
         private void GererControles(System.Windows.Forms.Control c)
         {
-            if (c.GetType() == typeof(TextBox) ||  c.GetType() == typeof(Outils.Forms.LookupEdit) ||  c.GetType() == typeof(CheckBox) || c.GetType() == typeof(RadioButton) || c.GetType() == typeof(ComboBox))
+            if (c.GetType() == typeof(TextBox) ||  c.GetType() == typeof(Outils.Forms.LookupEdit) || c.GetType() == typeof(ComboBox))
             {
                 c.TextChanged += new System.EventHandler(this.controle_TextChanged);
             }
