@@ -42,6 +42,7 @@ namespace Quatevia.ArcanhBase.Domaine
         // Remove the current sort.
         protected override void RemoveSortCore()
         {
+            _isSorted = false;
             _sortDirection = ListSortDirection.Ascending;
             _sortProperty = null;
         }

@@ -45,7 +45,13 @@ namespace Quatevia.ArcanhBase.IHM
             }
             set
             {
+                cadreBase ancienCadre = CadreCourant;
                 this.pnContenu.Controls.Clear();
+                // l'écran quitté est libéré, sauf les écrans de message partagés
+                if (ancienCadre != null && ancienCadre != value && ancienCadre != _cadreInaccessible && ancienCadre != _cadreEtapeKo)
+                {
+                    ancienCadre.Dispose();
+                }
 
                 if (value != null)
                 {
@@ -84,6 +90,7 @@ namespace Quatevia.ArcanhBase.IHM
                             "Version du logiciel : " + assemblyVersion.ToString();
                         MessageEnc.MessageError("Problème de version du logiciel", msg);
                         this.Close();
+                        return;
                     }
                 }
 
@@ -561,7 +568,8 @@ namespace Quatevia.ArcanhBase.IHM
                     "Si toutefois le problème persiste, vous devrez contacter l'QUATEVIA et transférer le fichier de la base de données : " + Etat.Ficher_BDD_Arcanh;
                     MessageEnc.MessageInfo("Conflit utilisateur", msg);
                     // Deverouillage du conflit utilisateur grâce a la combinaison de touche SHIFT + CTRL
-                    if ((System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) == System.Windows.Forms.Keys.Control &&
+                    if (deverouillageAutorise &&
+                        (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) == System.Windows.Forms.Keys.Control &&
                         (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift) == System.Windows.Forms.Keys.Shift)
                     {
                         if (!MessageEnc.MessageAsk("Suppression du conflit utilisateur", "ATTENTION : la suppression du conflit utilisateur est a utiliser seulement si vous avez la certitude que la personne concernée ne travaille plus sur les données du logiciel.\nSinon des incohérences et des écrasements de données pourraient survenir.\n\nEtes vous certains de vouloir continuer ?"))
@@ -799,7 +807,7 @@ namespace Quatevia.ArcanhBase.IHM
                                 Process.Start("xdg-open", "\"http://www.editeur.example/plateformes-de-transmission-et-logiciels/logiciels-espace-de-telechargement#A\"");
                             else
                             Process.Start("http://www.editeur.example/plateformes-de-transmission-et-logiciels/logiciels-espace-de-telechargement#A");
-                            this.Close();
+                            this.BeginInvoke(new MethodInvoker(this.Close));
                         }   
                     }
                 }

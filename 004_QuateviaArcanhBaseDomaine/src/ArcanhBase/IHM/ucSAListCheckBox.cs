@@ -605,6 +605,7 @@ namespace Quatevia.ArcanhBase.IHM
                     f.TitreFenetre = "Résultat de l'import";
 
                     f.ShowDialog();
+                    f.Dispose();
                 }
 
                 if (NbErreurBloquante == 0)

@@ -85,15 +85,17 @@ namespace Quatevia.ArcanhBase.IHM
 
                     if (export)
                     {
-                        FolderBrowserDialog saisieRepDest = new FolderBrowserDialog();
-                        saisieRepDest.Description = "Enregistrer l'archive sous";
-                        if (saisieRepDest.ShowDialog() != DialogResult.OK)
-                            return;
-                        repTraitement = saisieRepDest.SelectedPath;
-                        //--
-                        if (System.IO.File.Exists(saisieRepDest.SelectedPath + "\\" + TransmissionBaseSrv.NomFichierArchive))
-                            if (false == MessageEnc.MessageAsk("Export", "Une archive existe déjà sur cet emplacement. Voulez vous continuer ?"))
+                        using (FolderBrowserDialog saisieRepDest = new FolderBrowserDialog())
+                        {
+                            saisieRepDest.Description = "Enregistrer l'archive sous";
+                            if (saisieRepDest.ShowDialog() != DialogResult.OK)
                                 return;
+                            repTraitement = saisieRepDest.SelectedPath;
+                            //--
+                            if (System.IO.File.Exists(saisieRepDest.SelectedPath + "\\" + TransmissionBaseSrv.NomFichierArchive))
+                                if (false == MessageEnc.MessageAsk("Export", "Une archive existe déjà sur cet emplacement. Voulez vous continuer ?"))
+                                    return;
+                        }
 
                     }
 

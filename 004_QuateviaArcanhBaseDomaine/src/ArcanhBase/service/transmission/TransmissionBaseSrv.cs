@@ -174,7 +174,7 @@ namespace Quatevia.ArcanhBase.Service
                         exportArchEpop = Path.Combine(repExportArchive, finfo.Name);
                     }
 
-                    resEnvoiEPOP = resEnvoiEPOP && TransmettreArchive(finfo.FullName, exportArchEpop, envEPmsi.ToUpper());
+                    resEnvoiEPOP = TransmettreArchive(finfo.FullName, exportArchEpop, envEPmsi.ToUpper()) && resEnvoiEPOP;
                     archive.razArchive();
                 }
                 return resEnvoiEPOP;

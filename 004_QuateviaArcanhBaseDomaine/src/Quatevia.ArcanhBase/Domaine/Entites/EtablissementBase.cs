@@ -153,9 +153,9 @@ namespace Quatevia.ArcanhBase.Domaine
             get
             {
                 List<string> result = new List<string>();
-                if (Etat.Etablissement.EncMCO == true) result.Add("MCO"); ;
-                if (Etat.Etablissement.EncSSR == true) result.Add("SSR"); ;
-                if (Etat.Etablissement.EncHAD == true) result.Add("HAD"); ;
+                if (EncMCO == true) result.Add("MCO"); ;
+                if (EncSSR == true) result.Add("SSR"); ;
+                if (EncHAD == true) result.Add("HAD"); ;
                 return result;
             }
         }
