@@ -568,8 +568,7 @@ namespace Quatevia.ArcanhBase.IHM
                     "Si toutefois le problème persiste, vous devrez contacter l'QUATEVIA et transférer le fichier de la base de données : " + Etat.Ficher_BDD_Arcanh;
                     MessageEnc.MessageInfo("Conflit utilisateur", msg);
                     // Deverouillage du conflit utilisateur grâce a la combinaison de touche SHIFT + CTRL
-                    if (deverouillageAutorise &&
-                        (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) == System.Windows.Forms.Keys.Control &&
+                    if ((System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) == System.Windows.Forms.Keys.Control &&
                         (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift) == System.Windows.Forms.Keys.Shift)
                     {
                         if (!MessageEnc.MessageAsk("Suppression du conflit utilisateur", "ATTENTION : la suppression du conflit utilisateur est a utiliser seulement si vous avez la certitude que la personne concernée ne travaille plus sur les données du logiciel.\nSinon des incohérences et des écrasements de données pourraient survenir.\n\nEtes vous certains de vouloir continuer ?"))
