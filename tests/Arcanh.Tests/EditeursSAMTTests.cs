@@ -95,5 +95,54 @@ namespace Arcanh.Tests
             Assert.Equal(10, erreur.NumeroLigne);
             Assert.Single(srv.ObtenirLesSAMTPlateaux());
         }
+
+        /// <summary>
+        /// Écran des SAMT plateaux : le suffixe saisi « 1 » suivi d'une espace est enregistré « 1 » ; la même saisie refaite
+        /// sur une nouvelle ligne est refusée comme doublon.
+        /// </summary>
+        [Fact]
+        public void SAMTPlateaux_Ecran_RefuseLaMemeSAQuandLeSuffixeEstSuiviDUneEspace()
+        {
+            Quatevia.Arcanh.ucSAMTPlateaux ecran = new Quatevia.Arcanh.ucSAMTPlateaux();
+            System.Windows.Forms.Form fenetre = new System.Windows.Forms.Form();
+            fenetre.Controls.Add(ecran);
+            fenetre.Show();
+            Saisir(ecran, "71", "1 ", "Gymnase A");
+            Assert.True(ecran.EnregistrerSaisie());
+            Assert.True(ecran.Ajouter());
+            Saisir(ecran, "71", "1 ", "Gymnase B");
+
+            Assert.False(ecran.EnregistrerSaisie());
+            Assert.Equal(new[] { "93271711" }, new SAMTPlateauxSrv().ObtenirLesSAMTPlateaux().Select(s => s.CodeSASaisi));
+            fenetre.Dispose();
+        }
+
+        /// <summary>
+        /// Écran des SAMT plateaux : une SA enregistrée dont le code n'est plus dans la liste officielle s'affiche, sans libellé
+        /// officiel, et sans message d'erreur.
+        /// </summary>
+        [Fact]
+        public void SAMTPlateaux_Ecran_AfficheUneSADontLeCodeNEstPlusOfficiel()
+        {
+            new SAMTPlateauxSrv().Enregistrer(new SAMTPlateaux { Id = -1, IdEtab = 1, RacineSA = "9327170", SuffixeSaisi = "", LibelleSaisi = "Ancien plateau" });
+
+            int erreurs = 0;
+            System.Windows.Forms.Timer fermeture = new System.Windows.Forms.Timer { Interval = 200 };
+            fermeture.Tick += (o, e) => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().FullName.Contains("MessageBox")).ToList().ForEach(f => { erreurs++; f.Close(); });
+            fermeture.Start();
+            Quatevia.Arcanh.ucSAMTPlateaux ecran = new Quatevia.Arcanh.ucSAMTPlateaux();
+            fermeture.Stop();
+
+            Assert.Equal(0, erreurs);
+            Assert.Equal("70", ecran.Controls.Find("edCodeSA", true)[0].Text);
+            Assert.Equal("", ecran.Controls.Find("edLibelleOfficiel", true)[0].Text);
+        }
+
+        private static void Saisir(System.Windows.Forms.Control ecran, string code, string suffixe, string libelle)
+        {
+            ecran.Controls.Find("edCodeSA", true)[0].Text = code;
+            ecran.Controls.Find("edSuffixe", true)[0].Text = suffixe;
+            ecran.Controls.Find("edLibelleSaisi", true)[0].Text = libelle;
+        }
     }
 }

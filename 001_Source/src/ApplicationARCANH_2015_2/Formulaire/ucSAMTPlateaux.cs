@@ -193,7 +193,7 @@ namespace Quatevia.Arcanh
                 int cpt = 0;
                 foreach (SAMTPlateaux wSAMTP in _listeSAMTP)
                 {
-                    codeSA = tbRacine.Text + edCodeSA.Text.Trim() + edSuffixe.Text;
+                    codeSA = tbRacine.Text + edCodeSA.Text.Trim() + edSuffixe.Text.Trim();
                     if (wSAMTP.CodeSASaisi.Trim().ToLower().Equals(codeSA) && grSAMT.CurrentRow.Index != cpt)
                     {
                         MessageEnc.MesssageToolTip(string.Empty, "Cette SAMT existe déjà", edCodeSA);
@@ -421,7 +421,7 @@ namespace Quatevia.Arcanh
                     edCodeSA.Text = wSAMTP.RacineSA.Remove(0, tbRacine.Text.Length);
                     edSuffixe.Text = wSAMTP.SuffixeSaisi;
                     edLibelleSaisi.Text = wSAMTP.LibelleSaisi;
-                    edLibelleOfficiel.Text = RechercherLibelleOfficiel().Libelle;
+                    edLibelleOfficiel.Text = (RechercherLibelleOfficiel() ?? new LibelleOfficiel()).Libelle;
                 }
 
                 Etat.ModifEnCours = false;
