@@ -695,7 +695,7 @@ namespace Quatevia.Arcanh
                 int n = 0;
                 foreach (SAC_SSR sac in this._listeSAC)
                 {
-                    identifiant = this.tbRacine.Text + this.edCodeSA.Text.Trim() + this.edSuffixe.Text;
+                    identifiant = this.tbRacine.Text + this.edCodeSA.Text.Trim() + this.edSuffixe.Text.Trim();
 
                     if (sac.CodeSASaisi.Trim().ToLower().Equals(identifiant) && grSAC.CurrentRow.Index != n)
                     {

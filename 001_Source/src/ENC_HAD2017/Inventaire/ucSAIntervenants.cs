@@ -161,7 +161,7 @@ namespace Quatevia.Arcanh
                     MessageEnc.MesssageToolTip(string.Empty, msg, this.edSuffixe);
                     return false;
                 }
-                codeSA = this.tbRacine.Text + this.edCodeSA.Text.Trim() + this.edSuffixe.Text;
+                codeSA = this.tbRacine.Text + this.edCodeSA.Text.Trim() + this.edSuffixe.Text.Trim();
                 if (codeSA == "935310204")
                 {
                     MessageEnc.MesssageToolTip(string.Empty, "La SA " + codeSA + " n'est pas autorisée car elle est spécifique à l’activité libérale des médecins intervenants en HAD hors comptabilité d’exploitation.", this.edCodeSA);

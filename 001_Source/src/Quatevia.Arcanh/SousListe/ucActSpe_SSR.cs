@@ -718,7 +718,7 @@ namespace Quatevia.Arcanh
                 int i = 0;
                 foreach (ActSpe_SSR sa in _listeSA)
                 {
-                    code = tbRacine.Text + edCodeSA.Text.Trim() + edSuffixe.Text;
+                    code = tbRacine.Text + edCodeSA.Text.Trim() + edSuffixe.Text.Trim();
                     if (sa.CodeSASaisi.Trim().ToLower().Equals(code) && grSAC.CurrentRow.Index != i)
                     {
                         MessageEnc.MesssageToolTip(string.Empty, "Cette SA existe déjà", edCodeSA);

@@ -188,7 +188,7 @@ namespace Quatevia.Arcanh
 					int index = 0;
 					foreach (SAMTMetier local in _listeSAMTM)
 					{
-						code = tbRacine.Text + edCodeSA.Text.Trim()+edSuffixe.Text;
+						code = tbRacine.Text + edCodeSA.Text.Trim()+edSuffixe.Text.Trim();
 						if (local.CodeSASaisi.Trim().ToLower().Equals(code) && grSAMT.CurrentRow.Index != index)
 						{
 							MessageEnc.MesssageToolTip(string.Empty, "Cette SAMT existe déjà", edCodeSA);
