@@ -545,7 +545,7 @@ namespace Quatevia.Arcanh
                     edCodeSA.Text = saAffich.RacineSA.Remove(0, tbRacine.Text.Length);
                     edSuffixe.Text = saAffich.SuffixeSaisi;
                     edLibelleSaisi.Text = saAffich.LibelleSaisi;
-                    edLibelleOfficiel.Text = RechercherLibelleOfficiel().Libelle;
+                    edLibelleOfficiel.Text = (RechercherLibelleOfficiel() ?? new LibelleOfficiel()).Libelle;
                     GererAffichageSuffixe(saAffich.RacineSA);
                 }
                 Etat.ModifEnCours = false;
