@@ -638,7 +638,6 @@ namespace Quatevia.Arcanh
                     Etat.ModifEnCours = false;
                     MessageEnc.MesssageToolTip(string.Empty, "Données enregistrées avec succès", lblInfoBulle);
                 }
-                Etat.ModifEnCours = false;
             }
             catch (Exception x)
             {

@@ -1420,8 +1420,6 @@ namespace Quatevia.Arcanh
                     Quatevia.ArcanhBase.Domaine.Etat.ModifEnCours = false;
                     Quatevia.ArcanhBase.Common.MessageEnc.MesssageToolTip(string.Empty, "Données enregistrées avec succès", lblInfoBulle);
                 }
-
-                Quatevia.ArcanhBase.Domaine.Etat.ModifEnCours = false;
             }
             catch (Exception ex)
             {

@@ -628,7 +628,6 @@ namespace Quatevia.Arcanh
 					Etat.ModifEnCours = false;
 					MessageEnc.MesssageToolTip(string.Empty, "Données enregistrées avec succès", this.lblInfoBulle);
 				}
-				Etat.ModifEnCours = false;
 			}
 			catch (Exception ex)
 			{
