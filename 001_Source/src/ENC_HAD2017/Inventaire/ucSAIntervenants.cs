@@ -102,7 +102,7 @@ namespace Quatevia.Arcanh
                 if (!this.VerifierSaisie())
                     return false;
                 if (!Etat.ModifEnCours)
-                    return false;
+                    return true;
                 SAIntervenant currentObject = this._listeIntervenants[this.grIntervenants.CurrentRow.Index];
                 if ((currentObject.Id > 0L) && (!(this.tbRacine.Text + this.edCodeSA.Text).Equals(currentObject.RacineSA) || !this.edSuffixe.Text.Trim().Equals(currentObject.SuffixeSaisi)) && !MessageEnc.MessageAsk("Modification du code SA", "La modification du code SA entrainera la perte de ses données déjà saisies dans le classeur.\nVoulez-vous continuer ?"))
                     return false;
@@ -373,6 +373,7 @@ namespace Quatevia.Arcanh
                     this.edLibelleOfficiel.Text = "";
                     this.rbSalarie.Checked = false;
                     this.rbExterieur.Checked = false;
+                    this.rbInterim.Checked = false;
                 }
                 else
                 {
