@@ -223,7 +223,7 @@ namespace Quatevia.Arcanh
                         long id = _etabEnCours.Id;
                         grEtablissements.Rows.RemoveAt(grEtablissements.CurrentRow.Index);
                         ChargerListeEtab();
-                        if (Etat.Etablissement.Id == id)
+                        if (Etat.Etablissement != null && Etat.Etablissement.Id == id)
                         {
                             Etat.Etablissement = null;
                             SelectionnerEtablissement();
