@@ -795,6 +795,7 @@ namespace Quatevia.Arcanh
                     TitreFenetre = "Résultat de l'import du paramétrage"
                 };
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {
@@ -846,6 +847,7 @@ namespace Quatevia.Arcanh
                 frm.NomDataTable = "ERREUR";
                 frm.TitreFenetre = "Résultat de l'import du paramétrage";
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {

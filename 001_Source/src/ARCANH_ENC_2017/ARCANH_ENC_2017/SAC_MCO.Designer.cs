@@ -582,6 +582,7 @@ namespace Quatevia.Arcanh
 					rv.NomDataTable = "ERREUR";
 					rv.TitreFenetre = "Résultat de l'import des SAC";
 					rv.ShowDialog();
+					rv.Dispose();
 				}
 				else
 				{
@@ -624,6 +625,7 @@ namespace Quatevia.Arcanh
 				rv.DataSetXml = ds;
 				rv.NomDataTable = "SAC_MCO";
 				rv.ShowDialog();
+				rv.Dispose();
 			}
 			catch (Exception ex)
 			{

@@ -276,6 +276,7 @@ namespace Quatevia.Arcanh
                     frm.NomDataTable = "ERREUR";
                     frm.TitreFenetre = "Résultat de l'import de SAC";
                     frm.ShowDialog();
+                    frm.Dispose();
                 }
                 else
                 {
@@ -322,6 +323,7 @@ namespace Quatevia.Arcanh
                 frm.DataSetXml = ds;
                 frm.NomDataTable = "SAC_SSR";
                 frm.ShowDialog();
+                frm.Dispose();
 
 
             }

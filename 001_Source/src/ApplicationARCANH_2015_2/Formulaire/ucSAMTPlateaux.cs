@@ -578,6 +578,7 @@ namespace Quatevia.Arcanh
                     wReport.NomDataTable = "ERREUR";
                     wReport.TitreFenetre = "Résultat de l'import des SAMT plateaux techniques SSR";
                     wReport.ShowDialog();
+                    wReport.Dispose();
                 }
                 else
                 {
@@ -622,6 +623,7 @@ namespace Quatevia.Arcanh
                 wReport.DataSetXml = wSAMTP;
                 wReport.NomDataTable = wSrt;
                 wReport.ShowDialog();
+                wReport.Dispose();
             }
             catch (Exception x)
             {

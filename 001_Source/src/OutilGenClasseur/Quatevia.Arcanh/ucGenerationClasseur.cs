@@ -55,6 +55,7 @@ namespace Quatevia.Arcanh
                 mWork = null;
 
                 mFrmClasseur.ShowDialog(Parent);
+                mFrmClasseur.Dispose();
             }
             catch (Quatevia.ArcanhBase.Common.ArcanhException err)
             {

@@ -317,6 +317,7 @@ namespace Quatevia.Arcanh
                                              TitreFenetre = "Résultat de l'import",
                                          };
                         affRap.ShowDialog();
+                        affRap.Dispose();
                     }
                     else
                     {
@@ -358,6 +359,7 @@ namespace Quatevia.Arcanh
                                   NomDataTable = nomFichier,
                               };
                 rep.ShowDialog();
+                rep.Dispose();
             }
             catch (Exception ex)
             {

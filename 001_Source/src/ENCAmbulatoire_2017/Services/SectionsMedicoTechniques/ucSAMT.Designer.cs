@@ -1363,6 +1363,7 @@ namespace Quatevia.Arcanh
                     };
 
                     frm.ShowDialog();
+                    frm.Dispose();
                 }
                 else
                     Quatevia.ArcanhBase.Common.MessageEnc.MessageInfo("Information", "Import réussi sans erreur");
@@ -1404,6 +1405,7 @@ namespace Quatevia.Arcanh
                 };
 
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {

@@ -576,6 +576,7 @@ namespace Quatevia.Arcanh
 																};
 
 						formReport.ShowDialog();
+						formReport.Dispose();
 					}
 					else
 					{
@@ -612,6 +613,7 @@ namespace Quatevia.Arcanh
 
 				frmReportView formReport = new frmReportView { TitreFenetre = "Liste des SAMT Métiers", ModuleRapport = frmReportView.Module.UTILISATEUR, Nomfichierhtml = nomFichier + ".html", RepertoireTravail = Etat.CheminEtablissement + "\\", NomfichierXsltPerso = (Application.StartupPath + (@"\" + (nomFichier + ".xslt"))), DataSetXml = ds, NomDataTable = "SAMTM" };
 				formReport.ShowDialog();
+				formReport.Dispose();
 			}
 			catch (Exception ex)
 			{
