@@ -223,7 +223,7 @@ namespace Quatevia.Arcanh
                         long id = _etabEnCours.Id;
                         grEtablissements.Rows.RemoveAt(grEtablissements.CurrentRow.Index);
                         ChargerListeEtab();
-                        if (Etat.Etablissement.Id == id)
+                        if (Etat.Etablissement != null && Etat.Etablissement.Id == id)
                         {
                             Etat.Etablissement = null;
                             SelectionnerEtablissement();
@@ -795,6 +795,7 @@ namespace Quatevia.Arcanh
                     TitreFenetre = "Résultat de l'import du paramétrage"
                 };
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {
@@ -846,6 +847,7 @@ namespace Quatevia.Arcanh
                 frm.NomDataTable = "ERREUR";
                 frm.TitreFenetre = "Résultat de l'import du paramétrage";
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {

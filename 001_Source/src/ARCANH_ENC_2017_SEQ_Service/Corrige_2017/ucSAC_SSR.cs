@@ -276,6 +276,7 @@ namespace Quatevia.Arcanh
                     frm.NomDataTable = "ERREUR";
                     frm.TitreFenetre = "Résultat de l'import de SAC";
                     frm.ShowDialog();
+                    frm.Dispose();
                 }
                 else
                 {
@@ -322,6 +323,7 @@ namespace Quatevia.Arcanh
                 frm.DataSetXml = ds;
                 frm.NomDataTable = "SAC_SSR";
                 frm.ShowDialog();
+                frm.Dispose();
 
 
             }
@@ -695,7 +697,7 @@ namespace Quatevia.Arcanh
                 int n = 0;
                 foreach (SAC_SSR sac in this._listeSAC)
                 {
-                    identifiant = this.tbRacine.Text + this.edCodeSA.Text.Trim() + this.edSuffixe.Text;
+                    identifiant = this.tbRacine.Text + this.edCodeSA.Text.Trim() + this.edSuffixe.Text.Trim();
 
                     if (sac.CodeSASaisi.Trim().ToLower().Equals(identifiant) && grSAC.CurrentRow.Index != n)
                     {

@@ -193,7 +193,7 @@ namespace Quatevia.Arcanh
                 int cpt = 0;
                 foreach (SAMTPlateaux wSAMTP in _listeSAMTP)
                 {
-                    codeSA = tbRacine.Text + edCodeSA.Text.Trim() + edSuffixe.Text;
+                    codeSA = tbRacine.Text + edCodeSA.Text.Trim() + edSuffixe.Text.Trim();
                     if (wSAMTP.CodeSASaisi.Trim().ToLower().Equals(codeSA) && grSAMT.CurrentRow.Index != cpt)
                     {
                         MessageEnc.MesssageToolTip(string.Empty, "Cette SAMT existe déjà", edCodeSA);
@@ -421,7 +421,7 @@ namespace Quatevia.Arcanh
                     edCodeSA.Text = wSAMTP.RacineSA.Remove(0, tbRacine.Text.Length);
                     edSuffixe.Text = wSAMTP.SuffixeSaisi;
                     edLibelleSaisi.Text = wSAMTP.LibelleSaisi;
-                    edLibelleOfficiel.Text = RechercherLibelleOfficiel().Libelle;
+                    edLibelleOfficiel.Text = (RechercherLibelleOfficiel() ?? new LibelleOfficiel()).Libelle;
                 }
 
                 Etat.ModifEnCours = false;
@@ -578,6 +578,7 @@ namespace Quatevia.Arcanh
                     wReport.NomDataTable = "ERREUR";
                     wReport.TitreFenetre = "Résultat de l'import des SAMT plateaux techniques SSR";
                     wReport.ShowDialog();
+                    wReport.Dispose();
                 }
                 else
                 {
@@ -622,6 +623,7 @@ namespace Quatevia.Arcanh
                 wReport.DataSetXml = wSAMTP;
                 wReport.NomDataTable = wSrt;
                 wReport.ShowDialog();
+                wReport.Dispose();
             }
             catch (Exception x)
             {
@@ -638,7 +640,6 @@ namespace Quatevia.Arcanh
                     Etat.ModifEnCours = false;
                     MessageEnc.MesssageToolTip(string.Empty, "Données enregistrées avec succès", lblInfoBulle);
                 }
-                Etat.ModifEnCours = false;
             }
             catch (Exception x)
             {

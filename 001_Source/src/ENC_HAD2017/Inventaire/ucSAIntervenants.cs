@@ -102,7 +102,7 @@ namespace Quatevia.Arcanh
                 if (!this.VerifierSaisie())
                     return false;
                 if (!Etat.ModifEnCours)
-                    return false;
+                    return true;
                 SAIntervenant currentObject = this._listeIntervenants[this.grIntervenants.CurrentRow.Index];
                 if ((currentObject.Id > 0L) && (!(this.tbRacine.Text + this.edCodeSA.Text).Equals(currentObject.RacineSA) || !this.edSuffixe.Text.Trim().Equals(currentObject.SuffixeSaisi)) && !MessageEnc.MessageAsk("Modification du code SA", "La modification du code SA entrainera la perte de ses données déjà saisies dans le classeur.\nVoulez-vous continuer ?"))
                     return false;
@@ -161,7 +161,7 @@ namespace Quatevia.Arcanh
                     MessageEnc.MesssageToolTip(string.Empty, msg, this.edSuffixe);
                     return false;
                 }
-                codeSA = this.tbRacine.Text + this.edCodeSA.Text.Trim() + this.edSuffixe.Text;
+                codeSA = this.tbRacine.Text + this.edCodeSA.Text.Trim() + this.edSuffixe.Text.Trim();
                 if (codeSA == "935310204")
                 {
                     MessageEnc.MesssageToolTip(string.Empty, "La SA " + codeSA + " n'est pas autorisée car elle est spécifique à l’activité libérale des médecins intervenants en HAD hors comptabilité d’exploitation.", this.edCodeSA);
@@ -373,6 +373,7 @@ namespace Quatevia.Arcanh
                     this.edLibelleOfficiel.Text = "";
                     this.rbSalarie.Checked = false;
                     this.rbExterieur.Checked = false;
+                    this.rbInterim.Checked = false;
                 }
                 else
                 {

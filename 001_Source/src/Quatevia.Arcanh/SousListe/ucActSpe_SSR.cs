@@ -317,6 +317,7 @@ namespace Quatevia.Arcanh
                                              TitreFenetre = "Résultat de l'import",
                                          };
                         affRap.ShowDialog();
+                        affRap.Dispose();
                     }
                     else
                     {
@@ -358,6 +359,7 @@ namespace Quatevia.Arcanh
                                   NomDataTable = nomFichier,
                               };
                 rep.ShowDialog();
+                rep.Dispose();
             }
             catch (Exception ex)
             {
@@ -545,7 +547,7 @@ namespace Quatevia.Arcanh
                     edCodeSA.Text = saAffich.RacineSA.Remove(0, tbRacine.Text.Length);
                     edSuffixe.Text = saAffich.SuffixeSaisi;
                     edLibelleSaisi.Text = saAffich.LibelleSaisi;
-                    edLibelleOfficiel.Text = RechercherLibelleOfficiel().Libelle;
+                    edLibelleOfficiel.Text = (RechercherLibelleOfficiel() ?? new LibelleOfficiel()).Libelle;
                     GererAffichageSuffixe(saAffich.RacineSA);
                 }
                 Etat.ModifEnCours = false;
@@ -718,7 +720,7 @@ namespace Quatevia.Arcanh
                 int i = 0;
                 foreach (ActSpe_SSR sa in _listeSA)
                 {
-                    code = tbRacine.Text + edCodeSA.Text.Trim() + edSuffixe.Text;
+                    code = tbRacine.Text + edCodeSA.Text.Trim() + edSuffixe.Text.Trim();
                     if (sa.CodeSASaisi.Trim().ToLower().Equals(code) && grSAC.CurrentRow.Index != i)
                     {
                         MessageEnc.MesssageToolTip(string.Empty, "Cette SA existe déjà", edCodeSA);

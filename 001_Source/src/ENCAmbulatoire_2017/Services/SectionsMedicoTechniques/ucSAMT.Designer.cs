@@ -1363,6 +1363,7 @@ namespace Quatevia.Arcanh
                     };
 
                     frm.ShowDialog();
+                    frm.Dispose();
                 }
                 else
                     Quatevia.ArcanhBase.Common.MessageEnc.MessageInfo("Information", "Import réussi sans erreur");
@@ -1404,6 +1405,7 @@ namespace Quatevia.Arcanh
                 };
 
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {
@@ -1420,8 +1422,6 @@ namespace Quatevia.Arcanh
                     Quatevia.ArcanhBase.Domaine.Etat.ModifEnCours = false;
                     Quatevia.ArcanhBase.Common.MessageEnc.MesssageToolTip(string.Empty, "Données enregistrées avec succès", lblInfoBulle);
                 }
-
-                Quatevia.ArcanhBase.Domaine.Etat.ModifEnCours = false;
             }
             catch (Exception ex)
             {

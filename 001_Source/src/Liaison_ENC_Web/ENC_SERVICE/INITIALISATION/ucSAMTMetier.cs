@@ -188,7 +188,7 @@ namespace Quatevia.Arcanh
 					int index = 0;
 					foreach (SAMTMetier local in _listeSAMTM)
 					{
-						code = tbRacine.Text + edCodeSA.Text.Trim()+edSuffixe.Text;
+						code = tbRacine.Text + edCodeSA.Text.Trim()+edSuffixe.Text.Trim();
 						if (local.CodeSASaisi.Trim().ToLower().Equals(code) && grSAMT.CurrentRow.Index != index)
 						{
 							MessageEnc.MesssageToolTip(string.Empty, "Cette SAMT existe déjà", edCodeSA);
@@ -576,6 +576,7 @@ namespace Quatevia.Arcanh
 																};
 
 						formReport.ShowDialog();
+						formReport.Dispose();
 					}
 					else
 					{
@@ -612,6 +613,7 @@ namespace Quatevia.Arcanh
 
 				frmReportView formReport = new frmReportView { TitreFenetre = "Liste des SAMT Métiers", ModuleRapport = frmReportView.Module.UTILISATEUR, Nomfichierhtml = nomFichier + ".html", RepertoireTravail = Etat.CheminEtablissement + "\\", NomfichierXsltPerso = (Application.StartupPath + (@"\" + (nomFichier + ".xslt"))), DataSetXml = ds, NomDataTable = "SAMTM" };
 				formReport.ShowDialog();
+				formReport.Dispose();
 			}
 			catch (Exception ex)
 			{
@@ -628,7 +630,6 @@ namespace Quatevia.Arcanh
 					Etat.ModifEnCours = false;
 					MessageEnc.MesssageToolTip(string.Empty, "Données enregistrées avec succès", this.lblInfoBulle);
 				}
-				Etat.ModifEnCours = false;
 			}
 			catch (Exception ex)
 			{
