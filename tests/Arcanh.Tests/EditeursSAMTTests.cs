@@ -95,5 +95,23 @@ namespace Arcanh.Tests
             Assert.Equal(10, erreur.NumeroLigne);
             Assert.Single(srv.ObtenirLesSAMTPlateaux());
         }
+
+        /// <summary>
+        /// En ajout, les SAMT SMUR déjà enregistrées comptent dans la limite de 20 : une 21e est refusée (CC05).
+        /// </summary>
+        [Fact]
+        public void SAMT_ImportEnAjout_CompteLesSMURDejaEnregistrees()
+        {
+            SAMT_Srv srv = new SAMT_Srv();
+            for (int n = 1; n <= SAMT_Srv.NB_MAX_SAMT_SMUR; n++)
+                srv.Enregistrer(new SAMT { Id = -1, IdEtab = 1, RacineSA = "932211", SuffixeSaisi = n.ToString(), LibelleSaisi = "SMUR " + n, NatureUO = "Demi-heure", TypeSAMT = SAMT.EnumTypeSAMT.NonAmbulatoire, ModeSAMT = SAMT.EnumModeSAMT.Interne });
+
+            string fichier = Path.Combine(_dossier, "samt.txt");
+            File.WriteAllLines(fichier, new[] { "932212;;SMUR héliporté;7;2;1" }, Encoding.Default);
+            dsControle rapport = srv.ImporterSAMT(fichier, false, false);
+
+            Assert.Equal("CC05", rapport.ERREUR.Rows.Cast<dsControle.ERREURRow>().Single().CodeControle);
+            Assert.Equal(SAMT_Srv.NB_MAX_SAMT_SMUR, srv.ObtenirLesSAMT().Count);
+        }
     }
 }

@@ -84,6 +84,24 @@ namespace Arcanh.Tests
             Assert.Equal(new[] { "936613" }, srv.ObtenirLesACTSPE_SSR().Select(s => s.CodeSASaisi));
         }
 
+        /// <summary>
+        /// En ajout, les activités « Parc » déjà enregistrées comptent dans la limite de 5 : une 6e est refusée (CC05).
+        /// </summary>
+        [Fact]
+        public void ActSpe_SSR_ImportEnAjout_CompteLesParcsDejaEnregistres()
+        {
+            ActSpe_SSRSrv srv = new ActSpe_SSRSrv();
+            for (int n = 1; n <= ActSpe_SSRSrv.NB_MAX_SA_PARC; n++)
+                srv.Enregistrer(new ActSpe_SSR { Id = -1, IdEtab = 1, RacineSA = ActSpe_SSRSrv.RACINE_PARC, SuffixeSaisi = n.ToString("00"), LibelleSaisi = "Parc " + n });
+
+            string fichier = Path.Combine(_dossier, "actspe.txt");
+            File.WriteAllLines(fichier, new[] { "936612;06;Parc 6" }, System.Text.Encoding.Default);
+            var rapport = srv.ImporterACTSPE_SSR(fichier, false, false);
+
+            Assert.Equal("CC05", rapport.ERREUR.Rows.Cast<Quatevia.ArcanhBase.Service.ImportFichier.dsControle.ERREURRow>().Single().CodeControle);
+            Assert.Equal(ActSpe_SSRSrv.NB_MAX_SA_PARC, srv.ObtenirLesACTSPE_SSR().Count);
+        }
+
         [Fact]
         public void SAIntervenant_ModifieeRevientAvecSonTypeEtSonSuivi_PuisSupprimee()
         {

@@ -242,6 +242,9 @@ namespace Quatevia.Arcanh.Service
                     foreach (SAMT sa in ObtenirLesSAMT())
                     {
                         listeCode.Add(sa.CodeSASaisi);
+                        if (sa.EstSAMT_RadioT) nbSAMTRadiothérapie++;
+                        else if (sa.EstSAMT_Dialyse) nbSAMTDialyse++;
+                        else if (sa.EstSAMT_SMUR) nbSAMTSMUR++;
                     }
                 }
 
@@ -265,7 +268,7 @@ namespace Quatevia.Arcanh.Service
 
                     if (!erreurLigne)
                     {
-                        if (listeCode.Count > NB_MAX_TOTAL)
+                        if (listeCode.Count >= NB_MAX_TOTAL)
                         {
                             AjouterErreurDsControl(ref datasetRapport, "CC11", "Nombre maximal de SAMT atteint (" + NB_MAX_TOTAL + " max).", ligne, true, nombrelignes);
                             erreurLigne = true;
@@ -329,11 +332,10 @@ namespace Quatevia.Arcanh.Service
                             else
                             {
                                 listeCode.Add(listeparam[posCode] + listeparam[posSuffixe]);
+                                if (testTypeRadio) nbSAMTRadiothérapie++;
+                                if (testTypeDialyse) nbSAMTDialyse++;
+                                if (testTypeSMUR) nbSAMTSMUR++;
                             }
-
-                            if (testTypeRadio) nbSAMTRadiothérapie++;
-                            if (testTypeDialyse) nbSAMTDialyse++;
-                            if (testTypeSMUR) nbSAMTSMUR++;
                         }
 
                         if (nbSAMTRadiothérapie > NB_MAX_SAMT_RADIO)

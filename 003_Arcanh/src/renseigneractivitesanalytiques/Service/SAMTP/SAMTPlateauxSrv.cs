@@ -413,10 +413,13 @@ namespace Quatevia.Arcanh.Service
                                         true, ligneNummero);
                                     errprHuiInit = true;
                                 }
-                                if (codeBalneo)
-                                    nbSABalneo++;
-                                else
-                                    nbSAHorsBalneo++;
+                                else if (controlChampNonNull(data[IdxLibelle]))
+                                {
+                                    if (codeBalneo)
+                                        nbSABalneo++;
+                                    else
+                                        nbSAHorsBalneo++;
+                                }
                             }
                             #endregion
                             #region Contrôle Nom

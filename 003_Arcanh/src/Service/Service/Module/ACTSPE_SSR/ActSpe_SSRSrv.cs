@@ -309,6 +309,14 @@ namespace Quatevia.Arcanh.Service
                     foreach(ActSpe_SSR actSpeCourant in this.ObtenirLesACTSPE_SSR(Etat.Etablissement.Id))
                     {
                         lstSAC.Add(actSpeCourant.CodeSASaisi.Trim());
+                        if (EstActSpe_Type_Parc(actSpeCourant.RacineSA))
+                        {
+                            nbActSpePArc++;
+                        }
+                        else if (EstActSpe_Type_Atelier(actSpeCourant.RacineSA))
+                        {
+                            nbActSpeAtel++;
+                        }
                     }
                 }
                 
@@ -337,7 +345,7 @@ namespace Quatevia.Arcanh.Service
                         String[] strCol = TransformationParametre(ref ligne);//transformation de la ligne contenant les espaces entre crochets " "
                         if (!erreurCourante)
                         {
-                            if (lstSAC.Count > NB_MAX_TOTAL)
+                            if (lstSAC.Count >= NB_MAX_TOTAL)
                             {
                                 this.AjouterErreurDsControl(ref datasetRapport, "CC11", "Nombre maximal de SA atteint (" + NB_MAX_TOTAL + " max).", ligne, true, numLigne);
                                 erreurCourante = true;
@@ -408,14 +416,14 @@ namespace Quatevia.Arcanh.Service
                                 else
                                 {
                                     lstSAC.Add(strCol[CODE] + strCol[SUFFIXE]);
-                                }
-                                if (estParc)
-                                {
-                                    nbActSpePArc++;
-                                }
-                                else if (estAtelier)
-                                {
-                                    nbActSpeAtel++;
+                                    if (estParc)
+                                    {
+                                        nbActSpePArc++;
+                                    }
+                                    else if (estAtelier)
+                                    {
+                                        nbActSpeAtel++;
+                                    }
                                 }
                             }
 
