@@ -113,5 +113,22 @@ namespace Arcanh.Tests
             Assert.Equal("CC05", rapport.ERREUR.Rows.Cast<dsControle.ERREURRow>().Single().CodeControle);
             Assert.Equal(SAMT_Srv.NB_MAX_SAMT_SMUR, srv.ObtenirLesSAMT().Count);
         }
+
+        /// <summary>
+        /// Enregistrer la liste relue puis modifiée garde toutes ses lignes, avec la modification.
+        /// </summary>
+        [Fact]
+        public void SAMTPlateaux_ListeRelueModifieePuisEnregistree_GardeSesLignes()
+        {
+            SAMTPlateauxSrv srv = new SAMTPlateauxSrv();
+            srv.Enregistrer(new SAMTPlateaux { Id = -1, IdEtab = 1, RacineSA = "9327111", SuffixeSaisi = "01", LibelleSaisi = "Plateau" });
+            srv.Enregistrer(new SAMTPlateaux { Id = -1, IdEtab = 1, RacineSA = SAMTPlateaux.RACINE_SA_BALNEO_NA, SuffixeSaisi = "", LibelleSaisi = "Balnéo" });
+
+            QuateviaList<SAMTPlateaux> liste = srv.ObtenirLesSAMTPlateaux();
+            liste.Single(s => s.RacineSA == "9327111").LibelleSaisi = "Plateau nord";
+            srv.Enregistrer(liste);
+
+            Assert.Equal(new[] { "Balnéo", "Plateau nord" }, srv.ObtenirLesSAMTPlateaux().Select(s => s.LibelleSaisi).OrderBy(l => l));
+        }
     }
 }

@@ -86,7 +86,10 @@ namespace Quatevia.Arcanh.Service
                 SupprimerParIdEtablissement(Etat.Etablissement.Id);
                 foreach (SAMTPlateaux sa in lstSAMTPlateauxRR)
                 {
+                    sa.Id = -1;
+                    sa.IdEtab = Etat.Etablissement.Id;
                     Enregistrer(sa);
+                    sa.Id = DerniereSequence();
                 }
                 Etat.BaseArcanh.ValiderTransaction();
             }

@@ -120,7 +120,9 @@ namespace Quatevia.Arcanh.Service
                 SupprimerParIdEtablissement(Etat.Etablissement.Id);
                 foreach (ActSpe_SSR sa in lstSAC)
                 {
+                    sa.Id = -1;
                     Enregistrer(sa);
+                    sa.Id = DerniereSequence();
                 }
                 Etat.BaseArcanh.ValiderTransaction();
             }
