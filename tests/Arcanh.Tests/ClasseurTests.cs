@@ -116,5 +116,26 @@ namespace Arcanh.Tests
             Assert.Equal("C102", erreur.CodeControle);
             Assert.Equal(3, erreur.NumeroLigne);
         }
+
+        /// <summary>
+        /// Un modèle choisi par l'utilisateur avec un onglet de sommaire : sur cet onglet, Importer et Supprimer sont inactifs.
+        /// </summary>
+        [Fact]
+        public void OngletDuSommaire_BoutonsImporterEtSupprimerInactifs()
+        {
+            string modele = Path.Combine(_dossier, "modele_sommaire.xlsx");
+            using (OfficeOpenXml.ExcelPackage paquet = new OfficeOpenXml.ExcelPackage(new FileInfo(Quatevia.ArcanhBase.Service.ClasseurBaseSrv.CheminModele)))
+            {
+                paquet.Workbook.Worksheets.Add("Sommaire");
+                paquet.SaveAs(new FileInfo(modele));
+            }
+            Etat.FichierModeleSurcharge = new FileInfo(modele);
+
+            ClasseurENCSrv srv = new ClasseurENCSrv();
+            ((IWorksheet)srv.GenererClasseur(null).Sheets["Sommaire"]).Select();
+
+            Assert.False(srv.BoutonImporterActif);
+            Assert.False(srv.BoutonSupprimerActif);
+        }
     }
 }

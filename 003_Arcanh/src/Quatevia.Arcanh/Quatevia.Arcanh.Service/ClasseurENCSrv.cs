@@ -146,7 +146,7 @@ namespace Quatevia.Arcanh.Service
         /// </summary>
         public override bool BoutonImporterActif
         {
-            get { return FeuillesARC[_workbook.ActiveSheet.Name].ColCodeImport > 0; }
+            get { return FeuillesARC.ContainsKey(_workbook.ActiveSheet.Name) && FeuillesARC[_workbook.ActiveSheet.Name].ColCodeImport > 0; }
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace Quatevia.Arcanh.Service
         /// </summary>
         public override bool BoutonSupprimerActif
         {
-            get { return FeuillesARC[_workbook.ActiveSheet.Name].ColCodeImport > 0; }
+            get { return FeuillesARC.ContainsKey(_workbook.ActiveSheet.Name) && FeuillesARC[_workbook.ActiveSheet.Name].ColCodeImport > 0; }
         }
 
         public override bool BoutonImporterImmoActif_ENC
@@ -204,6 +204,16 @@ namespace Quatevia.Arcanh.Service
 
                 #region Les listes des SA
 
+                _listePRRBalneo.Clear();
+                _listeSamtRadio.Clear();
+                _listeSamtDialyse.Clear();
+                _listeSamtSMUR.Clear();
+                _listeMIG_MCOSansImput.Clear();
+                _listeMIG_MCOAvecImput.Clear();
+                _listeMIG_SSRSansImput.Clear();
+                _listeMIG_SSRAvecImput.Clear();
+                _listeActSpecSSR_Parc.Clear();
+                _listeActSpecSSR_Atel.Clear();
                 _listeSacMCOBase = _listeSAC_MCO.Convertir<SABase>(SABAseSrv.ConvertirEnSABase);
                 _listeSacSSRBase = _listeSAC_SSR.Convertir<SABase>(SABAseSrv.ConvertirEnSABase);
                 _listeMETBase = _listeMET.Convertir<SABase>(SABAseSrv.ConvertirEnSABase);
@@ -1514,7 +1524,7 @@ namespace Quatevia.Arcanh.Service
         }
         public void ImporterClasseur(string cheminClasseur, ref ImportFichier.dsControle dsRapport)
         {
-            IWorkbook tmpWork;
+            IWorkbook tmpWork = null;
             ClasseurENCSrv srvtmp = new ClasseurENCSrv();
 
             string repExportTmp = Quatevia.ArcanhBase.Domaine.Etat.CheminFichiersEtab + "Fic_export" + Path.DirectorySeparatorChar;
@@ -1618,13 +1628,14 @@ namespace Quatevia.Arcanh.Service
             finally
             {
                 if (_workbook.WorkbookSet.HasLock) { _workbook.WorkbookSet.ReleaseLock(); }
+                if (tmpWork != null) { tmpWork.Close(); }
 
                 ControlerSrv.ImportClasseur = false;
             }
         }
         public void ImporterImmo(string cheminClasseur, ref ImportFichier.dsControle dsRapport)
         {
-            IWorkbook tmpWork;
+            IWorkbook tmpWork = null;
 
             ClasseurENCSrv srvtmp = new ClasseurENCSrv();
 
@@ -1696,6 +1707,11 @@ namespace Quatevia.Arcanh.Service
             finally
             {
                 if (_workbook.WorkbookSet.HasLock) { _workbook.WorkbookSet.ReleaseLock(); }
+                if (tmpWork != null)
+                {
+                    if (tmpWork.WorkbookSet.HasLock) { tmpWork.WorkbookSet.ReleaseLock(); }
+                    tmpWork.Close();
+                }
                 ControlerSrv.ImportClasseur = false;
             }
         }
