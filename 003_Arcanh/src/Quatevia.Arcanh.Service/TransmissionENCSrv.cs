@@ -234,7 +234,7 @@ namespace Quatevia.Arcanh.Service
 
 						if (decimal.TryParse(wsDA.Cells[repLigneTab["SEJ_SSR"], i].Text.Replace(",", "."), out minOrSej) && minOrSej > 0)
 						{
-							dicoACTSPE_SSR.Add(codeSAPrise, minOrSej);
+							dicoACTSPE_SSR[codeSAPrise] = minOrSej;
 						}
 					}
 				}
@@ -361,6 +361,8 @@ namespace Quatevia.Arcanh.Service
 			{
 				if (streamW != null)
 					streamW.Close();
+				if (_workBook != null && _workBook.WorkbookSet.HasLock)
+					_workBook.WorkbookSet.ReleaseLock();
 			}
 		}
 
@@ -509,7 +511,7 @@ namespace Quatevia.Arcanh.Service
 			}
 			finally
 			{
-				if (_workBook != null && _workBook.WorkbookSet.HasLock == true)
+				if (_workBook != null)
 				{
 					// ferme le fichier excel.
 					_workBook.Close();
