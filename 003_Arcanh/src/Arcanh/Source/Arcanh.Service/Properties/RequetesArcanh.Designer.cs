@@ -753,7 +753,7 @@ namespace Quatevia.Arcanh.Service {
         }
         
         /// <summary>
-        ///   Recherche une chaîne localisée semblable à UPDATE [SAC_PSY] SET [CodeSA] = @codeSA,[CodeSpecialite] = @codesp
+        ///   Recherche une chaîne localisée semblable à UPDATE [SAC_PSY] SET [CodeSA] = @codeSA,[CodeSpecialite] = @codesp WHERE [id] = @id
         ///.
         /// </summary>
         internal static string UPDATE_SAC_PSY {
