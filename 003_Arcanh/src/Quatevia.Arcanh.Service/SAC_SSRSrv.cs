@@ -248,7 +248,7 @@ namespace Quatevia.Arcanh.Service
 
                     sr = new StreamReader(fichier.FullName, Encoding.Default);
                     if (!Etat.BaseArcanh.InsertionParFichierParFormat(RequetesArcanh.INSERTION_SAC_SSR, sr, formatImport))
-                        throw new Exception(string.Format(ArcanhBase.DAL.MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.INSERTION_SAC_SSR));
+                        throw new Exception(string.Format(ArcanhBase.DAL.MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.TABLE_SAC_SSR));
 
                     if (transactionLocale)
                         Etat.BaseArcanh.ValiderTransaction();

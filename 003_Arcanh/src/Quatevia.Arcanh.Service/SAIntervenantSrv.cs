@@ -249,7 +249,7 @@ namespace Quatevia.Arcanh.Service
 
                     sr = new StreamReader(fInfo.FullName, Encoding.Default);
                     if (!Etat.BaseArcanh.InsertionParFichierParFormat(RequetesArcanh.INTERVENANT_INSERT, sr, ff))
-                        throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.INTERVENANT_INSERT));
+                        throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.INTERVENANT_TABLE));
 
                     if (transExterne)
                         Etat.BaseArcanh.ValiderTransaction();

@@ -177,7 +177,7 @@ namespace Quatevia.Arcanh.Service
 
                         if (!Quatevia.ArcanhBase.Domaine.Etat.BaseArcanh.InsertionParFichierParFormat(RequetesArcanh.SAMT_INSERT, sr, format))
                         {
-                            throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.SAMT_INSERT));
+                            throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.SAMT_TABLE));
                         }
                         if (transInterne) Quatevia.ArcanhBase.Domaine.Etat.BaseArcanh.ValiderTransaction();
                     }
@@ -579,7 +579,7 @@ namespace Quatevia.Arcanh.Service
 
                 format.ChampsFormat.Add(new ChampFormat("IdEtab", 0, 0, DbType.Int64, sa.IdEtab));
                 format.ChampsFormat.Add(new ChampFormat("Code", 0, NB_MAX_SAMT_SMUR, DbType.String, sa.RacineSA, null));
-                format.ChampsFormat.Add(new ChampFormat("Suffixe", 0, 5, DbType.String, sa.SuffixeSaisi, null));
+                format.ChampsFormat.Add(new ChampFormat("Suffixe", 0, 6, DbType.String, sa.SuffixeSaisi, null));
                 format.ChampsFormat.Add(new ChampFormat("libelle_saisi", 0, 70, DbType.String, sa.LibelleSaisi, null));
                 format.ChampsFormat.Add(new ChampFormat("nature_uo", 0, 70, DbType.String, sa.NatureUO, null));
                 format.ChampsFormat.Add(new ChampFormat("TypeSamt", 0, 2, DbType.String, sa.TypeSAMT.GetHashCode(), null));

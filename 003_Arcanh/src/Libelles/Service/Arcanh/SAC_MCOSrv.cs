@@ -196,7 +196,7 @@ namespace Quatevia.Arcanh.Service
 
                         sr = new StreamReader(fInfo.FullName, Encoding.Default);
                         if (!Etat.BaseArcanh.InsertionParFichierParFormat(RequetesArcanh.SAC_INSERT, sr, ff))
-                            throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.SAC_INSERT));
+                            throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.SAC_TABLE));
 
                         if (transExterne)
                             Etat.BaseArcanh.ValiderTransaction();

@@ -266,7 +266,7 @@ namespace Quatevia.Arcanh.Service
                         {
                             throw new
                                 Exception(String.Format(Quatevia.ArcanhBase.DAL.MessageErreur.ERR_INSERTION_TABLE,
-                                                        RequetesArcanh.INSERTION_SAMTPRR));
+                                                        RequetesArcanh.TABLE_SAMTRR));
                         }
                         if (demarrerTransaction)
                         {

@@ -225,7 +225,7 @@ namespace Quatevia.Arcanh.Service
                         if (!Etat.BaseArcanh.InsertionParFichierParFormat(RequetesArcanh.INSERTION_ACTSPE_SSR, sr, formatImport))
                         {
 
-                            throw new Exception(String.Format(ArcanhBase.DAL.MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.INSERTION_ACTSPE_SSR));
+                            throw new Exception(String.Format(ArcanhBase.DAL.MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.TABLE_ACTSPE_SSR));
                         }
 
                         if (isLocalTransaction)
