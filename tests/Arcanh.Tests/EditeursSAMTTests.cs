@@ -144,5 +144,40 @@ namespace Arcanh.Tests
             ecran.Controls.Find("edSuffixe", true)[0].Text = suffixe;
             ecran.Controls.Find("edLibelleSaisi", true)[0].Text = libelle;
         }
+
+        /// <summary>
+        /// En ajout, les SAMT SMUR déjà enregistrées comptent dans la limite de 20 : une 21e est refusée (CC05).
+        /// </summary>
+        [Fact]
+        public void SAMT_ImportEnAjout_CompteLesSMURDejaEnregistrees()
+        {
+            SAMT_Srv srv = new SAMT_Srv();
+            for (int n = 1; n <= SAMT_Srv.NB_MAX_SAMT_SMUR; n++)
+                srv.Enregistrer(new SAMT { Id = -1, IdEtab = 1, RacineSA = "932211", SuffixeSaisi = n.ToString(), LibelleSaisi = "SMUR " + n, NatureUO = "Demi-heure", TypeSAMT = SAMT.EnumTypeSAMT.NonAmbulatoire, ModeSAMT = SAMT.EnumModeSAMT.Interne });
+
+            string fichier = Path.Combine(_dossier, "samt.txt");
+            File.WriteAllLines(fichier, new[] { "932212;;SMUR héliporté;7;2;1" }, Encoding.Default);
+            dsControle rapport = srv.ImporterSAMT(fichier, false, false);
+
+            Assert.Equal("CC05", rapport.ERREUR.Rows.Cast<dsControle.ERREURRow>().Single().CodeControle);
+            Assert.Equal(SAMT_Srv.NB_MAX_SAMT_SMUR, srv.ObtenirLesSAMT().Count);
+        }
+
+        /// <summary>
+        /// Enregistrer la liste relue puis modifiée garde toutes ses lignes, avec la modification.
+        /// </summary>
+        [Fact]
+        public void SAMTPlateaux_ListeRelueModifieePuisEnregistree_GardeSesLignes()
+        {
+            SAMTPlateauxSrv srv = new SAMTPlateauxSrv();
+            srv.Enregistrer(new SAMTPlateaux { Id = -1, IdEtab = 1, RacineSA = "9327111", SuffixeSaisi = "01", LibelleSaisi = "Plateau" });
+            srv.Enregistrer(new SAMTPlateaux { Id = -1, IdEtab = 1, RacineSA = SAMTPlateaux.RACINE_SA_BALNEO_NA, SuffixeSaisi = "", LibelleSaisi = "Balnéo" });
+
+            QuateviaList<SAMTPlateaux> liste = srv.ObtenirLesSAMTPlateaux();
+            liste.Single(s => s.RacineSA == "9327111").LibelleSaisi = "Plateau nord";
+            srv.Enregistrer(liste);
+
+            Assert.Equal(new[] { "Balnéo", "Plateau nord" }, srv.ObtenirLesSAMTPlateaux().Select(s => s.LibelleSaisi).OrderBy(l => l));
+        }
     }
 }

@@ -177,7 +177,7 @@ namespace Quatevia.Arcanh.Service
 
                         if (!Quatevia.ArcanhBase.Domaine.Etat.BaseArcanh.InsertionParFichierParFormat(RequetesArcanh.SAMT_INSERT, sr, format))
                         {
-                            throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.SAMT_INSERT));
+                            throw new Exception(string.Format(MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.SAMT_TABLE));
                         }
                         if (transInterne) Quatevia.ArcanhBase.Domaine.Etat.BaseArcanh.ValiderTransaction();
                     }
@@ -242,6 +242,9 @@ namespace Quatevia.Arcanh.Service
                     foreach (SAMT sa in ObtenirLesSAMT())
                     {
                         listeCode.Add(sa.CodeSASaisi);
+                        if (sa.EstSAMT_RadioT) nbSAMTRadiothérapie++;
+                        else if (sa.EstSAMT_Dialyse) nbSAMTDialyse++;
+                        else if (sa.EstSAMT_SMUR) nbSAMTSMUR++;
                     }
                 }
 
@@ -265,7 +268,7 @@ namespace Quatevia.Arcanh.Service
 
                     if (!erreurLigne)
                     {
-                        if (listeCode.Count > NB_MAX_TOTAL)
+                        if (listeCode.Count >= NB_MAX_TOTAL)
                         {
                             AjouterErreurDsControl(ref datasetRapport, "CC11", "Nombre maximal de SAMT atteint (" + NB_MAX_TOTAL + " max).", ligne, true, nombrelignes);
                             erreurLigne = true;
@@ -329,11 +332,10 @@ namespace Quatevia.Arcanh.Service
                             else
                             {
                                 listeCode.Add(listeparam[posCode] + listeparam[posSuffixe]);
+                                if (testTypeRadio) nbSAMTRadiothérapie++;
+                                if (testTypeDialyse) nbSAMTDialyse++;
+                                if (testTypeSMUR) nbSAMTSMUR++;
                             }
-
-                            if (testTypeRadio) nbSAMTRadiothérapie++;
-                            if (testTypeDialyse) nbSAMTDialyse++;
-                            if (testTypeSMUR) nbSAMTSMUR++;
                         }
 
                         if (nbSAMTRadiothérapie > NB_MAX_SAMT_RADIO)
@@ -577,7 +579,7 @@ namespace Quatevia.Arcanh.Service
 
                 format.ChampsFormat.Add(new ChampFormat("IdEtab", 0, 0, DbType.Int64, sa.IdEtab));
                 format.ChampsFormat.Add(new ChampFormat("Code", 0, NB_MAX_SAMT_SMUR, DbType.String, sa.RacineSA, null));
-                format.ChampsFormat.Add(new ChampFormat("Suffixe", 0, 5, DbType.String, sa.SuffixeSaisi, null));
+                format.ChampsFormat.Add(new ChampFormat("Suffixe", 0, 6, DbType.String, sa.SuffixeSaisi, null));
                 format.ChampsFormat.Add(new ChampFormat("libelle_saisi", 0, 70, DbType.String, sa.LibelleSaisi, null));
                 format.ChampsFormat.Add(new ChampFormat("nature_uo", 0, 70, DbType.String, sa.NatureUO, null));
                 format.ChampsFormat.Add(new ChampFormat("TypeSamt", 0, 2, DbType.String, sa.TypeSAMT.GetHashCode(), null));

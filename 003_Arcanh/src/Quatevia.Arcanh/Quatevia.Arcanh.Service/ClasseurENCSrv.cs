@@ -146,7 +146,7 @@ namespace Quatevia.Arcanh.Service
         /// </summary>
         public override bool BoutonImporterActif
         {
-            get { return FeuillesARC[_workbook.ActiveSheet.Name].ColCodeImport > 0; }
+            get { return FeuillesARC.ContainsKey(_workbook.ActiveSheet.Name) && FeuillesARC[_workbook.ActiveSheet.Name].ColCodeImport > 0; }
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace Quatevia.Arcanh.Service
         /// </summary>
         public override bool BoutonSupprimerActif
         {
-            get { return FeuillesARC[_workbook.ActiveSheet.Name].ColCodeImport > 0; }
+            get { return FeuillesARC.ContainsKey(_workbook.ActiveSheet.Name) && FeuillesARC[_workbook.ActiveSheet.Name].ColCodeImport > 0; }
         }
 
         public override bool BoutonImporterImmoActif_ENC
@@ -1514,7 +1514,7 @@ namespace Quatevia.Arcanh.Service
         }
         public void ImporterClasseur(string cheminClasseur, ref ImportFichier.dsControle dsRapport)
         {
-            IWorkbook tmpWork;
+            IWorkbook tmpWork = null;
             ClasseurENCSrv srvtmp = new ClasseurENCSrv();
 
             string repExportTmp = Quatevia.ArcanhBase.Domaine.Etat.CheminFichiersEtab + "Fic_export" + Path.DirectorySeparatorChar;
@@ -1618,13 +1618,14 @@ namespace Quatevia.Arcanh.Service
             finally
             {
                 if (_workbook.WorkbookSet.HasLock) { _workbook.WorkbookSet.ReleaseLock(); }
+                if (tmpWork != null) { tmpWork.Close(); }
 
                 ControlerSrv.ImportClasseur = false;
             }
         }
         public void ImporterImmo(string cheminClasseur, ref ImportFichier.dsControle dsRapport)
         {
-            IWorkbook tmpWork;
+            IWorkbook tmpWork = null;
 
             ClasseurENCSrv srvtmp = new ClasseurENCSrv();
 
@@ -1696,6 +1697,11 @@ namespace Quatevia.Arcanh.Service
             finally
             {
                 if (_workbook.WorkbookSet.HasLock) { _workbook.WorkbookSet.ReleaseLock(); }
+                if (tmpWork != null)
+                {
+                    if (tmpWork.WorkbookSet.HasLock) { tmpWork.WorkbookSet.ReleaseLock(); }
+                    tmpWork.Close();
+                }
                 ControlerSrv.ImportClasseur = false;
             }
         }

@@ -86,7 +86,10 @@ namespace Quatevia.Arcanh.Service
                 SupprimerParIdEtablissement(Etat.Etablissement.Id);
                 foreach (SAMTPlateaux sa in lstSAMTPlateauxRR)
                 {
+                    sa.Id = -1;
+                    sa.IdEtab = Etat.Etablissement.Id;
                     Enregistrer(sa);
+                    sa.Id = DerniereSequence();
                 }
                 Etat.BaseArcanh.ValiderTransaction();
             }
@@ -263,7 +266,7 @@ namespace Quatevia.Arcanh.Service
                         {
                             throw new
                                 Exception(String.Format(Quatevia.ArcanhBase.DAL.MessageErreur.ERR_INSERTION_TABLE,
-                                                        RequetesArcanh.INSERTION_SAMTPRR));
+                                                        RequetesArcanh.TABLE_SAMTRR));
                         }
                         if (demarrerTransaction)
                         {
@@ -413,10 +416,13 @@ namespace Quatevia.Arcanh.Service
                                         true, ligneNummero);
                                     errprHuiInit = true;
                                 }
-                                if (codeBalneo)
-                                    nbSABalneo++;
-                                else
-                                    nbSAHorsBalneo++;
+                                else if (controlChampNonNull(data[IdxLibelle]))
+                                {
+                                    if (codeBalneo)
+                                        nbSABalneo++;
+                                    else
+                                        nbSAHorsBalneo++;
+                                }
                             }
                             #endregion
                             #region Contrôle Nom

@@ -120,7 +120,9 @@ namespace Quatevia.Arcanh.Service
                 SupprimerParIdEtablissement(Etat.Etablissement.Id);
                 foreach (ActSpe_SSR sa in lstSAC)
                 {
+                    sa.Id = -1;
                     Enregistrer(sa);
+                    sa.Id = DerniereSequence();
                 }
                 Etat.BaseArcanh.ValiderTransaction();
             }
@@ -223,7 +225,7 @@ namespace Quatevia.Arcanh.Service
                         if (!Etat.BaseArcanh.InsertionParFichierParFormat(RequetesArcanh.INSERTION_ACTSPE_SSR, sr, formatImport))
                         {
 
-                            throw new Exception(String.Format(ArcanhBase.DAL.MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.INSERTION_ACTSPE_SSR));
+                            throw new Exception(String.Format(ArcanhBase.DAL.MessageErreur.ERR_INSERTION_TABLE, RequetesArcanh.TABLE_ACTSPE_SSR));
                         }
 
                         if (isLocalTransaction)
@@ -309,6 +311,14 @@ namespace Quatevia.Arcanh.Service
                     foreach(ActSpe_SSR actSpeCourant in this.ObtenirLesACTSPE_SSR(Etat.Etablissement.Id))
                     {
                         lstSAC.Add(actSpeCourant.CodeSASaisi.Trim());
+                        if (EstActSpe_Type_Parc(actSpeCourant.RacineSA))
+                        {
+                            nbActSpePArc++;
+                        }
+                        else if (EstActSpe_Type_Atelier(actSpeCourant.RacineSA))
+                        {
+                            nbActSpeAtel++;
+                        }
                     }
                 }
                 
@@ -337,7 +347,7 @@ namespace Quatevia.Arcanh.Service
                         String[] strCol = TransformationParametre(ref ligne);//transformation de la ligne contenant les espaces entre crochets " "
                         if (!erreurCourante)
                         {
-                            if (lstSAC.Count > NB_MAX_TOTAL)
+                            if (lstSAC.Count >= NB_MAX_TOTAL)
                             {
                                 this.AjouterErreurDsControl(ref datasetRapport, "CC11", "Nombre maximal de SA atteint (" + NB_MAX_TOTAL + " max).", ligne, true, numLigne);
                                 erreurCourante = true;
@@ -408,14 +418,14 @@ namespace Quatevia.Arcanh.Service
                                 else
                                 {
                                     lstSAC.Add(strCol[CODE] + strCol[SUFFIXE]);
-                                }
-                                if (estParc)
-                                {
-                                    nbActSpePArc++;
-                                }
-                                else if (estAtelier)
-                                {
-                                    nbActSpeAtel++;
+                                    if (estParc)
+                                    {
+                                        nbActSpePArc++;
+                                    }
+                                    else if (estAtelier)
+                                    {
+                                        nbActSpeAtel++;
+                                    }
                                 }
                             }
 
