@@ -238,7 +238,7 @@ namespace Quatevia.ArcanhBase.IHM
                         Directory.CreateDirectory(repertoire);
                     }
                     // la base du nouveau répertoire est ouverte par frmPrincipale.EnregistrerModifRepertoire (Etat.BaseArcanh remis à null)
-                    Etat.Ficher_BDD_Arcanh = FichierIni.ObtenirFichierBDD(repertoire.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
+                    Etat.Ficher_BDD_Arcanh = FichierIni.ObtenirFichierBDD(repertoireBase);
                     _paramRepertoire.RepertoireTravail = repertoire;
                     _paramRepertoire.Enregistrer();
                 }
