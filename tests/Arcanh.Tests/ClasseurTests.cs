@@ -207,7 +207,7 @@ namespace Arcanh.Tests
         public void OngletDuSommaire_BoutonsImporterEtSupprimerInactifs()
         {
             string modele = Path.Combine(_dossier, "modele_sommaire.xlsx");
-            using (OfficeOpenXml.ExcelPackage paquet = new OfficeOpenXml.ExcelPackage(new FileInfo(Quatevia.ArcanhBase.Service.ClasseurBaseSrv.CheminModele)))
+            using (ExcelPackage paquet = new ExcelPackage(new FileInfo(ClasseurBaseSrv.CheminModele)))
             {
                 paquet.Workbook.Worksheets.Add("Sommaire");
                 paquet.SaveAs(new FileInfo(modele));
