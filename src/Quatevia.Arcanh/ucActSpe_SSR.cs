@@ -49,7 +49,6 @@ namespace Quatevia.Arcanh
                 GererEtatModif(this);
                 Text = "Autres activités spécifiques SSR ";
                 lblTitre.Text = Text;
-                new ToolTip();
                 ChargerEcran();
                 Etat.ModifEnCours = false;
             }
@@ -435,10 +434,10 @@ namespace Quatevia.Arcanh
         {
             try
             {
-                if (_listeSA.Count == 11)
+                if (_listeSA.Count == ActSpe_SSRSrv.NB_MAX_TOTAL)
                 {
                     MessageEnc.MessageInfo("Ajout de section impossible",
-                                           "Vous avez déjà saisi " + 11 +
+                                           "Vous avez déjà saisi " + ActSpe_SSRSrv.NB_MAX_TOTAL +
                                            " sections, vous ne pouvez plus en ajouter.");
                     return false;
                 }
@@ -747,18 +746,18 @@ namespace Quatevia.Arcanh
                             }
                         }
                     }
-                    if (unAteliercree && nbAtelierExistant >= 5)
+                    if (unAteliercree && nbAtelierExistant >= ActSpe_SSRSrv.NB_MAX_SA_ATEL)
                     {
                         MessageEnc.MessageInfo("Ajout Impossible",
-                                               "Vous avez déjà saisi " + 5 +
+                                               "Vous avez déjà saisi " + ActSpe_SSRSrv.NB_MAX_SA_ATEL +
                                                " Activités spécifiques SSR de type "
                                                + "« Atelier », vous ne pouvez plus en ajouter");
                         return false;
                     }
-                    if (unParccree && nbParcExistant >= 5)
+                    if (unParccree && nbParcExistant >= ActSpe_SSRSrv.NB_MAX_SA_PARC)
                     {
                         MessageEnc.MessageInfo("Ajout Impossible",
-                                               "Vous avez déjà saisi " + 5 +
+                                               "Vous avez déjà saisi " + ActSpe_SSRSrv.NB_MAX_SA_PARC +
                                                " Activités spécifiques SSR de type " +
                                                "« Parc », vous ne pouvez plus en ajouter");
                         return false;

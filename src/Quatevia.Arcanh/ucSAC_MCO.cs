@@ -244,9 +244,9 @@ namespace Quatevia.Arcanh
 		{
 			try
 			{
-				if (_listeSAC.Count == 200)
+				if (_listeSAC.Count == SAC_MCOSrv.NB_MAX_SA)
 				{
-					MessageEnc.MessageInfo("Ajout SA Impossible", "Vous avez déjà saisi " + 200 + " sections d'hospitalisation, vous ne pouvez plus en ajouter.");
+					MessageEnc.MessageInfo("Ajout SA Impossible", "Vous avez déjà saisi " + SAC_MCOSrv.NB_MAX_SA + " sections d'hospitalisation, vous ne pouvez plus en ajouter.");
 					return false;
 				}
 

@@ -405,9 +405,9 @@ namespace Quatevia.Arcanh
             {
                 // on verifie déjà si on peut ajouter les SAC SSR
                 // nombre maxi de SAC SSR = 40
-                if (this._listeSAC.Count == 40)
+                if (this._listeSAC.Count == SAC_SSRSrv.NB_MAX_SA)
                 {
-                	MessageEnc.MessageInfo("Ajout SAC Impossible", "Vous avez déjà saisi " + 40 + " SAC, vous ne pouvez plus en ajouter.");
+                	MessageEnc.MessageInfo("Ajout SAC Impossible", "Vous avez déjà saisi " + SAC_SSRSrv.NB_MAX_SA + " SAC, vous ne pouvez plus en ajouter.");
                 	return false;
                 }
                 
@@ -727,9 +727,9 @@ namespace Quatevia.Arcanh
                 // vérification du nombre maxi de SSR
                 if (this._listeSAC != null)
                 {
-                	if (this._listeSAC.Count > 40)
+                	if (this._listeSAC.Count > SAC_SSRSrv.NB_MAX_SA)
                 	{
-                		MessageEnc.MesssageToolTip(string.Empty, "Le nombre de SAC SSR maximum est de " + 40, this.edCodeSA);
+                		MessageEnc.MesssageToolTip(string.Empty, "Le nombre de SAC SSR maximum est de " + SAC_SSRSrv.NB_MAX_SA, this.edCodeSA);
                     	return false;
                 	}
                 }
@@ -802,17 +802,17 @@ namespace Quatevia.Arcanh
         {
             try
             {
-                LibelleOfficiel sandaleBois = RechercherLibelleOfficiel();
-                if (sandaleBois != null)
+                LibelleOfficiel libelleOfficiel = RechercherLibelleOfficiel();
+                if (libelleOfficiel != null)
                 {
-                    edLibelleOfficiel.Text = sandaleBois.Libelle;
+                    edLibelleOfficiel.Text = libelleOfficiel.Libelle;
 					
                     //Remplir automatiquement libellé saisi si il n'y en a pas déjà
                     SAC_SSR sac = this._listeSAC[grSAC.CurrentRow.Index];
                     if( string.IsNullOrEmpty(sac.LibelleSaisi) ||
                     	sac.RacineSA != this.tbRacine.Text + this.edCodeSA.Text )
                     {
-                    	edLibelleSaisi.Text = sandaleBois.Libelle;
+                    	edLibelleSaisi.Text = libelleOfficiel.Libelle;
                     }
 
                 }

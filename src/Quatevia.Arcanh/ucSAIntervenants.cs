@@ -9,7 +9,6 @@ namespace Quatevia.Arcanh
     using Quatevia.Outils.Forms;
     using System;
     using System.Collections.Generic;
-    using System.Collections.ObjectModel;
     using System.ComponentModel;
     using System.Configuration;
     using System.Drawing;
@@ -144,7 +143,6 @@ namespace Quatevia.Arcanh
                 {
                     return false;
                 }
-                new Dictionary<string, object>();
                 string codeSA = this.tbRacine.Text + this.edCodeSA.Text.Trim();
                 if (codeSA.Length == 0)
                 {
@@ -162,13 +160,13 @@ namespace Quatevia.Arcanh
                     return false;
                 }
                 codeSA = this.tbRacine.Text + this.edCodeSA.Text.Trim() + this.edSuffixe.Text.Trim();
-                if (codeSA == "935310204")
+                if (codeSA == SAIntervenantSrv.CODE_SA_INTERDIT)
                 {
                     MessageEnc.MesssageToolTip(string.Empty, "La SA " + codeSA + " n'est pas autorisée car elle est spécifique à l’activité libérale des médecins intervenants en HAD hors comptabilité d’exploitation.", this.edCodeSA);
                     return false;
                 }
                 int i = 0;
-                foreach (SAIntervenant item in (Collection<SAIntervenant>)this._listeIntervenants)
+                foreach (SAIntervenant item in this._listeIntervenants)
                 {
                     if (item.CodeSASaisi.Trim().ToLower().Equals(codeSA) && (this.grIntervenants.CurrentRow.Index != i))
                     {
@@ -220,9 +218,9 @@ namespace Quatevia.Arcanh
         {
             try
             {
-                if (this._listeIntervenants.Count >= 40)
+                if (this._listeIntervenants.Count >= SAIntervenantSrv.NB_MAX_SA)
                 {
-                    MessageEnc.MessageInfo("Ajout impossible", "Vous avez atteint le nombre maximal autorisé de " + 40 + " Sections Intervenants.");
+                    MessageEnc.MessageInfo("Ajout impossible", "Vous avez atteint le nombre maximal autorisé de " + SAIntervenantSrv.NB_MAX_SA + " Sections Intervenants.");
                     return false;
                 }
                 if (((this.grIntervenants.Rows.Count > 0) && (this.grIntervenants.Rows[this.grIntervenants.Rows.Count - 1].Cells[0].Value.ToString() == string.Empty)) || (Etat.ModifEnCours && MessageEnc.MessageAsk("Confirmation", "Voulez vous enregistrer la saisie en cours ?") && !this.EnregistrerSaisie()))
@@ -319,39 +317,39 @@ namespace Quatevia.Arcanh
             {
                 if (this.grIntervenants.Columns.Count == 0)
                 {
-                    DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
+                    DataGridViewTextBoxColumn colCodeSA = new DataGridViewTextBoxColumn();
                     #region Propriete
-                    column.HeaderText = "Code SA";
-                    column.DataPropertyName = "CodeSASaisi";
-                    column.Width = Convert.ToInt16((this.grIntervenants.Width * 11) / 100);
-                    column.SortMode = DataGridViewColumnSortMode.Automatic;
+                    colCodeSA.HeaderText = "Code SA";
+                    colCodeSA.DataPropertyName = "CodeSASaisi";
+                    colCodeSA.Width = Convert.ToInt16((this.grIntervenants.Width * 11) / 100);
+                    colCodeSA.SortMode = DataGridViewColumnSortMode.Automatic;
                     #endregion
-                    this.grIntervenants.Columns.Add(column);
+                    this.grIntervenants.Columns.Add(colCodeSA);
 
-                    DataGridViewTextBoxColumn column3 = new DataGridViewTextBoxColumn();
+                    DataGridViewTextBoxColumn colLibelleSA = new DataGridViewTextBoxColumn();
                     #region Propriete
-                    column3.HeaderText = "Libellé";
-                    column3.DataPropertyName = "LibelleSaisi";
-                    column3.Width = Convert.ToInt16((this.grIntervenants.Width * 84.6) / 100.0) + 1;
-                    column3.SortMode = DataGridViewColumnSortMode.Automatic;
+                    colLibelleSA.HeaderText = "Libellé";
+                    colLibelleSA.DataPropertyName = "LibelleSaisi";
+                    colLibelleSA.Width = Convert.ToInt16((this.grIntervenants.Width * 84.6) / 100.0) + 1;
+                    colLibelleSA.SortMode = DataGridViewColumnSortMode.Automatic;
                     #endregion
-                    this.grIntervenants.Columns.Add(column3);
+                    this.grIntervenants.Columns.Add(colLibelleSA);
                     
                     #region Propriete
                     this.edCodeSA.BalloonSize = new Size(600, 200);
-                    DataGridViewTextBoxColumn column4 = new DataGridViewTextBoxColumn();
-                    column4.HeaderText = "Code SA";
-                    column4.DataPropertyName = "Code";
-                    column4.Width = 80;
-                    column4.SortMode = DataGridViewColumnSortMode.NotSortable;
-                    DataGridViewTextBoxColumn column5 = new DataGridViewTextBoxColumn();
-                    column5.HeaderText = "Libellé";
-                    column5.DataPropertyName = "Libelle";
-                    column5.Width = 0x1e5;
-                    column5.SortMode = DataGridViewColumnSortMode.NotSortable;
+                    DataGridViewTextBoxColumn colCode = new DataGridViewTextBoxColumn();
+                    colCode.HeaderText = "Code SA";
+                    colCode.DataPropertyName = "Code";
+                    colCode.Width = 80;
+                    colCode.SortMode = DataGridViewColumnSortMode.NotSortable;
+                    DataGridViewTextBoxColumn colLibelle = new DataGridViewTextBoxColumn();
+                    colLibelle.HeaderText = "Libellé";
+                    colLibelle.DataPropertyName = "Libelle";
+                    colLibelle.Width = 485;
+                    colLibelle.SortMode = DataGridViewColumnSortMode.NotSortable;
                     #endregion
-                    this._colonnesRecherche.Add(column4);
-                    this._colonnesRecherche.Add(column5);
+                    this._colonnesRecherche.Add(colCode);
+                    this._colonnesRecherche.Add(colLibelle);
                 }
             }
             catch (Exception exception)
@@ -679,10 +677,9 @@ namespace Quatevia.Arcanh
         {
             try
             {
-                LookupEditRequireDataEventArgs args = e;
-                args.Datasource = this.RechercherListeLibelleOfficiel(this.tbRacine.Text + this.edCodeSA.Text);
-                args.Columns = this._colonnesRecherche;
-                args.Grid.Refresh();
+                e.Datasource = this.RechercherListeLibelleOfficiel(this.tbRacine.Text + this.edCodeSA.Text);
+                e.Columns = this._colonnesRecherche;
+                e.Grid.Refresh();
             }
             catch (Exception exception)
             {

@@ -822,10 +822,10 @@ namespace Quatevia.Arcanh
 
                     if (isSAMT_NonTypee == true)
                     {
-                        if (nbrSAMT_NonTypees >= 120)
+                        if (nbrSAMT_NonTypees >= SAMT_Srv.NB_MAX_SAMT_STD)
                         {
                             Quatevia.ArcanhBase.Common.MessageEnc.MessageInfo("Ajout SAMT Impossible",
-                                   "Vous avez déjà saisi " + 120 + " SAMT " +
+                                   "Vous avez déjà saisi " + SAMT_Srv.NB_MAX_SAMT_STD + " SAMT " +
                                    "« hors Dialyse / Radiothérapie / SMUR »" +
                                    ", vous ne pouvez plus en ajouter");
                             return false;
@@ -834,30 +834,30 @@ namespace Quatevia.Arcanh
 
                     if (isSAMT_RadioT == true)
                     {
-                        if (nbrSAMT_RadioT >= 100)
+                        if (nbrSAMT_RadioT >= SAMT_Srv.NB_MAX_SAMT_RADIO)
                         {
                             Quatevia.ArcanhBase.Common.MessageEnc.MessageInfo("Ajout SAMT Impossible",
-                                "Vous avez déjà saisi " + 100 + " SAMT de type « Radiothérapie »" +
+                                "Vous avez déjà saisi " + SAMT_Srv.NB_MAX_SAMT_RADIO + " SAMT de type « Radiothérapie »" +
                                 ", vous ne pouvez plus en ajouter");
                             return false;
                         }
                     }
                     else if (isSAMT_Dial == true)
                     {
-                        if (nbrSAMT_Dial >= 120)
+                        if (nbrSAMT_Dial >= SAMT_Srv.NB_MAX_SAMT_DIALYSE)
                         {
                             Quatevia.ArcanhBase.Common.MessageEnc.MessageInfo("Ajout SAMT Impossible",
-                                "Vous avez déjà saisi " + 120 + " SAMT de type « Dialyse »" +
+                                "Vous avez déjà saisi " + SAMT_Srv.NB_MAX_SAMT_DIALYSE + " SAMT de type « Dialyse »" +
                                 ", vous ne pouvez plus en ajouter");
                             return false;
                         }
                     }
                     else if (isSAMT_SMUR == true)
                     {
-                        if (nbrSAMT_SMUR >= 20)
+                        if (nbrSAMT_SMUR >= SAMT_Srv.NB_MAX_SAMT_SMUR)
                         {
                             Quatevia.ArcanhBase.Common.MessageEnc.MessageInfo("Ajout SAMT Impossible",
-                                "Vous avez déjà saisi " + 20 + " SAMT de type « SMUR »" +
+                                "Vous avez déjà saisi " + SAMT_Srv.NB_MAX_SAMT_SMUR + " SAMT de type « SMUR »" +
                                 ", vous ne pouvez plus en ajouter");
                             return false;
                         }
@@ -897,7 +897,7 @@ namespace Quatevia.Arcanh
                 // Codes_SA_Concernes = {93299xxx et 93273xxx}
                 // --> il sont traités dans les natures d UO standard (autorisé pour tous les modes de fonctionnement)
 
-                if ((codeSA_EnCours.StartsWith("93299")) || (codeSA_EnCours.StartsWith("93273")))
+                if ((codeSA_EnCours.StartsWith(Quatevia.Arcanh.Domaine.SAMT.RACINE_AUTRES_SAMT)) || (codeSA_EnCours.StartsWith(Quatevia.Arcanh.Domaine.SAMT.RACINE_REEDUC_MCO)))
                 {
                     // 93299xxx et 93273xxx ==> liste des natures d UO standard , cf init form
                 }
@@ -960,9 +960,9 @@ namespace Quatevia.Arcanh
         {
             try
             {
-                if (_listeSAMT.Count == 360)
+                if (_listeSAMT.Count == SAMT_Srv.NB_MAX_TOTAL)
                 {
-                    Quatevia.ArcanhBase.Common.MessageEnc.MessageInfo("Ajout SAMT impossible", "Vous avez déjà saisi " + 360 + " SAMT, vous ne pouvez plus en ajouter.");
+                    Quatevia.ArcanhBase.Common.MessageEnc.MessageInfo("Ajout SAMT impossible", "Vous avez déjà saisi " + SAMT_Srv.NB_MAX_TOTAL + " SAMT, vous ne pouvez plus en ajouter.");
                     return false;
                 }
 

@@ -186,10 +186,10 @@ namespace Quatevia.Arcanh
 				else
 				{
 					int index = 0;
-					foreach (SAMTMetier local in _listeSAMTM)
+					foreach (SAMTMetier sa in _listeSAMTM)
 					{
 						code = tbRacine.Text + edCodeSA.Text.Trim()+edSuffixe.Text.Trim();
-						if (local.CodeSASaisi.Trim().ToLower().Equals(code) && grSAMT.CurrentRow.Index != index)
+						if (sa.CodeSASaisi.Trim().ToLower().Equals(code) && grSAMT.CurrentRow.Index != index)
 						{
 							MessageEnc.MesssageToolTip(string.Empty, "Cette SAMT existe déjà", edCodeSA);
 							return false;
@@ -221,9 +221,9 @@ namespace Quatevia.Arcanh
 			{
 			
 				//Limitation des sections à 40 unités
-				if (_listeSAMTM.Count == 40)
+				if (_listeSAMTM.Count == SAMTMetierSrv.NB_MAX_SA)
 				{
-					MessageEnc.MessageInfo("Ajout impossible", "Vous avez atteint le nombre maximal autorisé de " + 40 + " SAMT Métiers de RR.");
+					MessageEnc.MessageInfo("Ajout impossible", "Vous avez atteint le nombre maximal autorisé de " + SAMTMetierSrv.NB_MAX_SA + " SAMT Métiers de RR.");
 					return false;
 				}
 
@@ -235,8 +235,7 @@ namespace Quatevia.Arcanh
 					return false;
 
 				SAMTMetier localMetier = new SAMTMetier { Id = -1 };
-				SAMTMetier localSection = localMetier;
-				_listeSAMTM.Add(localSection);
+				_listeSAMTM.Add(localMetier);
 
 				grSAMT.DataSource = null;
 				grSAMT.DataSource = _listeSAMTM;
@@ -345,12 +344,12 @@ namespace Quatevia.Arcanh
 					code.SortMode = DataGridViewColumnSortMode.Automatic;
 					grSAMT.Columns.Add(code);
 
-					DataGridViewTextBoxColumn C1 = new DataGridViewTextBoxColumn();
-					C1.HeaderText = "Libellé ";
-					C1.DataPropertyName = "LibelleSaisi";
-					C1.Width = Convert.ToInt16(grSAMT.Width * 84.6 / 100) + 1;
-					C1.SortMode = DataGridViewColumnSortMode.Automatic;
-					grSAMT.Columns.Add(C1);
+					DataGridViewTextBoxColumn libelle = new DataGridViewTextBoxColumn();
+					libelle.HeaderText = "Libellé ";
+					libelle.DataPropertyName = "LibelleSaisi";
+					libelle.Width = Convert.ToInt16(grSAMT.Width * 84.6 / 100) + 1;
+					libelle.SortMode = DataGridViewColumnSortMode.Automatic;
+					grSAMT.Columns.Add(libelle);
 
 					edCodeSA.BalloonSize = new Size(600, 200);
 					DataGridViewTextBoxColumn colonne1Recherche = new DataGridViewTextBoxColumn();
@@ -684,7 +683,7 @@ namespace Quatevia.Arcanh
 							{
 								if (MessageEnc.MessageAsk("Confirmation", "Voulez vous enregistrer la saisie en cours ?"))
 								{
-									e.Cancel = (!EnregistrerSaisie() ? true : false);
+									e.Cancel = !EnregistrerSaisie();
 								}
 								else
 								{
@@ -773,19 +772,19 @@ namespace Quatevia.Arcanh
 		{
 			try
 			{
-				var samt = RechercherLibelleOfficiel();
+				var libelle = RechercherLibelleOfficiel();
                 
-                if(samt!=null)
+                if(libelle!=null)
                 {
                     //Affichage du libellé officiel
-                    this.edLibelleOfficiel.Text = samt.Libelle;
+                    this.edLibelleOfficiel.Text = libelle.Libelle;
 
                     //Recopie du libelle officiel dans le champ saisi
                     var saSelectionnee = _listeSAMTM[grSAMT.CurrentRow.Index];
                     if (string.IsNullOrEmpty(saSelectionnee.LibelleSaisi)
                         || saSelectionnee.RacineSA != tbRacine.Text + edCodeSA.Text)
                     {
-                        this.edLibelleSaisi.Text = samt.Libelle;
+                        this.edLibelleSaisi.Text = libelle.Libelle;
                     }
                 }
 			}

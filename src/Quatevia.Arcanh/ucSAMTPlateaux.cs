@@ -169,7 +169,7 @@ namespace Quatevia.Arcanh
                     if (codeSA == wLibelle.Code)
                     {
                         codeSATrouve = true;
-                        if (wLibelle.Code.StartsWith("9327176"))
+                        if (wLibelle.Code.StartsWith(SAMTPlateaux.RACINE_SA_BALNEO_NA))
                         {
                             controlBalneo = true;
                         }
@@ -221,14 +221,14 @@ namespace Quatevia.Arcanh
                             }
                         }
                     }
-                    if ((compteurTotalBalneo) >= (10) & (controlBalneo))
+                    if ((compteurTotalBalneo) >= (SAMTPlateauxSrv.NB_MAX_SA_BALNEO) & (controlBalneo))
                     {
-                        MessageEnc.MessageInfo("Ajout SAMT Plateaux impossible", "Vous avez déjà saisi " + (10) + " SAMT plateaux « Balnéothérapie », vous ne pouvez plus en ajouter");
+                        MessageEnc.MessageInfo("Ajout SAMT Plateaux impossible", "Vous avez déjà saisi " + (SAMTPlateauxSrv.NB_MAX_SA_BALNEO) + " SAMT plateaux « Balnéothérapie », vous ne pouvez plus en ajouter");
                         return false;
                     }
-                    if ((compteurTotalHorsBalneo) >= (80) && (!controlBalneo))
+                    if ((compteurTotalHorsBalneo) >= (SAMTPlateauxSrv.NB_MAX_SA_HORS_BALNEO) && (!controlBalneo))
                     {
-                        MessageEnc.MessageInfo("Ajout SAMT Plateaux impossible", "Vous avez déjà saisi " + (80) + " SAMT plateaux hors « Balnéothérapie », vous ne pouvez plus en ajouter");
+                        MessageEnc.MessageInfo("Ajout SAMT Plateaux impossible", "Vous avez déjà saisi " + (SAMTPlateauxSrv.NB_MAX_SA_HORS_BALNEO) + " SAMT plateaux hors « Balnéothérapie », vous ne pouvez plus en ajouter");
                         return false;
                     }
                 }
@@ -603,7 +603,7 @@ namespace Quatevia.Arcanh
 
             try
             {
-                dsExport wSAMTP = _saSrv.TransformerEnDataSet(_listeSAMTP);
+                dsExport wDataset = _saSrv.TransformerEnDataSet(_listeSAMTP);
 
                 string cheminRepFichiers = Etat.CheminEtablissement + @"\" + System.Configuration.ConfigurationManager.AppSettings["REP_FICHIERS"];
                 if (!Directory.Exists(cheminRepFichiers))
@@ -611,17 +611,17 @@ namespace Quatevia.Arcanh
                     Directory.CreateDirectory(cheminRepFichiers);
                 }
 
-                string wSrt = "SAMTP";
+                string nomFichier = "SAMTP";
 
                 frmReportView wReport = new frmReportView();
 
                 wReport.TitreFenetre = "Liste des SAMT Plateaux";
                 wReport.ModuleRapport = frmReportView.Module.EXPORTASCII;
-                wReport.Nomfichierhtml = wSrt + ".html";
+                wReport.Nomfichierhtml = nomFichier + ".html";
                 wReport.RepertoireTravail = Etat.CheminEtablissement + @"\";
-                wReport.NomfichierXsltPerso = Application.StartupPath + @"\" + wSrt + ".xslt";
-                wReport.DataSetXml = wSAMTP;
-                wReport.NomDataTable = wSrt;
+                wReport.NomfichierXsltPerso = Application.StartupPath + @"\" + nomFichier + ".xslt";
+                wReport.DataSetXml = wDataset;
+                wReport.NomDataTable = nomFichier;
                 wReport.ShowDialog();
                 wReport.Dispose();
             }
