@@ -209,20 +209,20 @@ namespace Quatevia.Arcanh.Service
 
             try
             {
-                EtablissementBase etatEncours = Etat.Etablissement;
+                EtablissementBase etabEncours = Etat.Etablissement;
 
                 _listeEtab = new EtablissementSrv().ObtenirLesEtablissements();
                 foreach (EtablissementENC o in _listeEtab)
                 {
 
-                    o.VersionClasseur = _ClasseurBaseSrv.ObtenirVersionClasseur((o as EtablissementBase).Id);
+                    o.VersionClasseur = _ClasseurBaseSrv.ObtenirVersionClasseur(o.Id);
                     _classeurEtab = null;
                     Etat.Etablissement = o;
                     //patcher classeur ENC
                     _classeurENCSrv = new ClasseurENCSrv();
 
                 }
-                Etat.Etablissement = etatEncours;
+                Etat.Etablissement = etabEncours;
                 return true;
             }
             catch (Exception ex)

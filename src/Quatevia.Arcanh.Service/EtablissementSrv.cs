@@ -24,9 +24,9 @@ namespace Quatevia.Arcanh.Service
       QuateviaZipNetLib unZip = new QuateviaZipNetLib();
       bool bTransactionLocal = false;
 
-      StreamReader lecturePeventive = null;
-      StreamWriter ssr_ssr1 = null;
-      StreamWriter ssr_ssr2 = null;
+      StreamReader lecture = null;
+      StreamWriter ecritureActSpeSSR = null;
+      StreamWriter ecritureMigSSR = null;
 
       string ligne = "";
 
@@ -81,9 +81,9 @@ namespace Quatevia.Arcanh.Service
         }
         try
         {
-          lecturePeventive = new StreamReader(Path.Combine(cheminUnzip, "Param_IDENT.txt"), System.Text.Encoding.Default);
+          lecture = new StreamReader(Path.Combine(cheminUnzip, "Param_IDENT.txt"), System.Text.Encoding.Default);
 
-          while ((ligne = lecturePeventive.ReadLine()) != null)
+          while ((ligne = lecture.ReadLine()) != null)
           {
             if (ligne != string.Empty)
             {
@@ -108,9 +108,9 @@ namespace Quatevia.Arcanh.Service
         }
         finally
         {
-          if (lecturePeventive != null)
+          if (lecture != null)
           {
-            lecturePeventive.Close();
+            lecture.Close();
           }
         }
 
@@ -165,49 +165,49 @@ namespace Quatevia.Arcanh.Service
         {
           try
           {
-            lecturePeventive = new StreamReader(Path.Combine(cheminUnzip, "Param_Act_Spec_SSR.txt"), System.Text.Encoding.Default);
-            ssr_ssr1 = new StreamWriter(Path.Combine(cheminUnzip, "Param_Act_Spec_SSR_NEW.txt"), false, System.Text.Encoding.Default);
-            ssr_ssr2 = new StreamWriter(Path.Combine(cheminUnzip, "Param_MIG_SSR.txt"), true, System.Text.Encoding.Default);
+            lecture = new StreamReader(Path.Combine(cheminUnzip, "Param_Act_Spec_SSR.txt"), System.Text.Encoding.Default);
+            ecritureActSpeSSR = new StreamWriter(Path.Combine(cheminUnzip, "Param_Act_Spec_SSR_NEW.txt"), false, System.Text.Encoding.Default);
+            ecritureMigSSR = new StreamWriter(Path.Combine(cheminUnzip, "Param_MIG_SSR.txt"), true, System.Text.Encoding.Default);
             ligne = "";
-            while ((ligne = lecturePeventive.ReadLine()) != null)
+            while ((ligne = lecture.ReadLine()) != null)
             {
-              if (ligne.StartsWith("936611"))
+              if (ligne.StartsWith(ActSpe_SSRSrv.RACINE_ATEL))
               {
-                ssr_ssr1.WriteLine("936611;;Ateliers d'appareillage et de confection");
+                ecritureActSpeSSR.WriteLine("936611;;Ateliers d'appareillage et de confection");
               }
-              else if (ligne.StartsWith("936612"))
+              else if (ligne.StartsWith(ActSpe_SSRSrv.RACINE_PARC))
               {
-                ssr_ssr1.WriteLine("936612;;Parc de matériel roulant");
+                ecritureActSpeSSR.WriteLine("936612;;Parc de matériel roulant");
               }
-              else if (ligne.StartsWith("936613"))
+              else if (ligne.StartsWith(ActSpe_SSRSrv.RACINE_PREPOST))
               {
-                ssr_ssr1.WriteLine("936613;;Suivi pré ou post hospitalisation");
+                ecritureActSpeSSR.WriteLine("936613;;Suivi pré ou post hospitalisation");
               }
               else
               {
-                ssr_ssr2.WriteLine(ligne);
+                ecritureMigSSR.WriteLine(ligne);
               }
             }
-            if (ssr_ssr1 != null)
+            if (ecritureActSpeSSR != null)
             {
-              ssr_ssr1.Close();
+              ecritureActSpeSSR.Close();
             }
             dsTemp = new ActSpe_SSRSrv().ImporterACTSPE_SSR(Path.Combine( cheminUnzip,"Param_Act_Spec_SSR_NEW.txt"), true, true);
             GererRapportsImportParam("Activités spécifiques SSR", dsTemp, ref dtRapportSynthPara, ref dtRapportDetailsPara);
           }
           finally
           {
-            if (lecturePeventive != null)
+            if (lecture != null)
             {
-              lecturePeventive.Close();
+              lecture.Close();
             }
-            if (ssr_ssr1 != null)
+            if (ecritureActSpeSSR != null)
             {
-              ssr_ssr1.Close();
+              ecritureActSpeSSR.Close();
             }
-            if (ssr_ssr2 != null)
+            if (ecritureMigSSR != null)
             {
-              ssr_ssr2.Close();
+              ecritureMigSSR.Close();
             }
           }
         }
@@ -269,9 +269,9 @@ namespace Quatevia.Arcanh.Service
       finally
       {
         ClasseurBaseSrv.PurgerFichiersAnciens(Etat.CheminTravailEtab, "", 0); 
-        if (lecturePeventive != null)
+        if (lecture != null)
         {
-          lecturePeventive.Close();
+          lecture.Close();
         }
 
       }

@@ -289,7 +289,7 @@ namespace Quatevia.Arcanh.Service
                     {
                         this._listeActSpecSSR_Parc.Add(item);
                     }
-                    else if (item.RacineSA == "936613")
+                    else if (item.RacineSA == ActSpe_SSRSrv.RACINE_PREPOST)
                     {
                         _ActSpecSSR_PREP = true;
                     }
@@ -842,7 +842,7 @@ namespace Quatevia.Arcanh.Service
         {
             try
             {
-                FeuilleARC f = FeuillesARC["3-SA"];
+                FeuilleARC f = FeuillesARC[F_3_SA];
 
                 #region SAC_MCO
 
@@ -940,7 +940,7 @@ namespace Quatevia.Arcanh.Service
         {
             try
             {
-                FeuilleARC f = FeuillesARC["5"];
+                FeuilleARC f = FeuillesARC[F_5];
                 GererColonneREDEV(f);
                 GererColonnesCRPA(f);
 
@@ -1173,7 +1173,7 @@ namespace Quatevia.Arcanh.Service
         {
             IWorksheet srcSheet = (IWorksheet)ClasseurBaseSrv.WorkbookModele.Sheets[feuilleARC.Nom];
             string cleDico;
-            bool masquer;
+            bool afficher;
             string racineSA;
 
             #region Budgets de Recette pour Consultation et soins externes
@@ -1182,18 +1182,18 @@ namespace Quatevia.Arcanh.Service
 
             for (int col = 0; col < feuilleARC.PlageCols[cleDico].NbCol; col++)
             {
-                masquer = false;
+                afficher = false;
                 racineSA = feuilleARC.Sheet.Cells[feuilleARC.LigneCodeSA, feuilleARC.PlageCols[cleDico].Debut + col].Text.Trim();
                 foreach (SABase item in this._listeConsult)
                 {
                     if (racineSA == item.CodeSASaisi || racineSA == item.CodeSACorrespNA)
                     {
-                        masquer = true;
+                        afficher = true;
                         break;
                     }
                 }
 
-                if (masquer)
+                if (afficher)
                 {
                     ClasseurBaseSrv.CopieModeleColonne(srcSheet.Range[feuilleARC.LigneCodeSA - 1, feuilleARC.PlageCols[cleDico].Debut + col, feuilleARC.TabLigneFin, feuilleARC.PlageCols[cleDico].Debut + col], feuilleARC.Sheet.Range[feuilleARC.LigneCodeSA - 1, feuilleARC.PlageCols[cleDico].Debut + col, feuilleARC.TabLigneFin, feuilleARC.PlageCols[cleDico].Debut + col]);
                     ClasseurBaseSrv.DemasquerColonnes(feuilleARC.Sheet, feuilleARC.PlageCols[cleDico].Debut + col, feuilleARC.PlageCols[cleDico].Debut + col);
@@ -1231,23 +1231,23 @@ namespace Quatevia.Arcanh.Service
         {
             IWorksheet srcSheet = (IWorksheet)ClasseurBaseSrv.WorkbookModele.Sheets[feuilleARC.Nom];
             string cleDico;
-            bool masquer;
+            bool afficher;
 
             #region CRPA
             cleDico = C_CRPA;
             for (int col = 0; col < feuilleARC.PlageCols[cleDico].NbCol; col++)
             {
-                masquer = false;
+                afficher = false;
                 foreach (SABase item in this._listeBudget)
                 {
                     if (feuilleARC.Sheet.Cells[feuilleARC.LigneCodeSA, feuilleARC.PlageCols[cleDico].Debut + col].Text.Trim() == item.CodeSASaisi)
                     {
-                        masquer = true;
+                        afficher = true;
                         break;
                     }
                 }
 
-                if (masquer && _etab.EtablissementPublic)
+                if (afficher && _etab.EtablissementPublic)
                 {
                     ClasseurBaseSrv.CopieModeleColonne(srcSheet.Range[feuilleARC.TabLigneDeb, feuilleARC.PlageCols[cleDico].Debut + col, feuilleARC.TabLigneFin, feuilleARC.PlageCols[cleDico].Debut + col], feuilleARC.Sheet.Range[feuilleARC.TabLigneDeb, feuilleARC.PlageCols[cleDico].Debut + col, feuilleARC.TabLigneFin, feuilleARC.PlageCols[cleDico].Debut + col]);
                     ClasseurBaseSrv.DemasquerColonnes(feuilleARC.Sheet, feuilleARC.PlageCols[cleDico].Debut + col, feuilleARC.PlageCols[cleDico].Debut + col);
@@ -1568,7 +1568,7 @@ namespace Quatevia.Arcanh.Service
                     if (!System.IO.Directory.Exists(repExportTmp))
                     { System.IO.Directory.CreateDirectory(repExportTmp); }
                     ControlerSrv.ImportClasseur = true;
-                    ((ClasseurENCSrv)srvtmp).ExporterDonneesSaisies(repExportTmp);
+                    srvtmp.ExporterDonneesSaisies(repExportTmp);
                     srvtmp = null;
                 }
                 catch (Exception)

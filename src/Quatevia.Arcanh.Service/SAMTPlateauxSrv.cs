@@ -300,7 +300,7 @@ namespace Quatevia.Arcanh.Service
         {
             datasetRapport = new dsControle();
             datasetRapport.IdFichier = 1;
-            bool errprHuiInit, incrlgligne = false;
+            bool erreurLigne, erreurFichier = false;
             int ligneNummero = 0;
             StreamReader rd = null;
             string ficExport = Etat.CheminTravailEtab + "SAMTP_IMPORT_TEMP.txt";
@@ -332,7 +332,7 @@ namespace Quatevia.Arcanh.Service
                 }
                 while ((ligne = rd.ReadLine()) != null)
                 {
-                    errprHuiInit = false;
+                    erreurLigne = false;
                     ligneNummero++;
                     if (!String.IsNullOrEmpty(ligne))
                     {
@@ -341,7 +341,7 @@ namespace Quatevia.Arcanh.Service
                         {
                             AjouterErreurDsControl(ref datasetRapport, "CG001", Controle.LIB_CG001,
                                 ligne, true, ligneNummero);
-                            errprHuiInit = true;
+                            erreurLigne = true;
                         }
 
                         //Vérifier le nombre de délimiteur
@@ -349,25 +349,25 @@ namespace Quatevia.Arcanh.Service
                         {
                             AjouterErreurDsControl(ref datasetRapport, "CG002", Controle.LIB_CG002,
                                 ligne, true, ligneNummero);
-                            errprHuiInit = true;
+                            erreurLigne = true;
                         }
                         //On découpe la ligne et on la met en format Majuscule
                         string[] data = TransformationParametre(ref ligne);
 
-                        if (!errprHuiInit)
+                        if (!erreurLigne)
                         {
                             if (listeSA.Count > 90)
                             {
                                 AjouterErreurDsControl(ref datasetRapport, "CC08", "Nombre maximal de SAMT Plateaux atteint (" + 90 + " max.)",
                                                         ligne, true, ligneNummero);
-                                errprHuiInit = true;
+                                erreurLigne = true;
                             }
                             #region Contrôle code racine SA
                             if (!controlChampNonNull(data[IdxCodeSA]))
                             {
                                 AjouterErreurDsControl(ref datasetRapport, "CC01", "Code SA manquant", ligne,
                                     true, ligneNummero);
-                                errprHuiInit = true;
+                                erreurLigne = true;
                             }
                             bool codeValide = false;
                             bool codeBalneo = false;
@@ -376,7 +376,7 @@ namespace Quatevia.Arcanh.Service
                                 if (data[IdxCodeSA] == lib.Code)
                                 {
                                     codeValide = true;
-                                    if (lib.Code == "9327176") codeBalneo = true;
+                                    if (lib.Code == SAMTPlateaux.RACINE_SA_BALNEO_NA) codeBalneo = true;
                                     break;
                                 }
                             }
@@ -392,7 +392,7 @@ namespace Quatevia.Arcanh.Service
                                     AjouterErreurDsControl(ref datasetRapport, "CC02", "Code SA invalide par rapport à la liste de référence", ligne,
                                     true, ligneNummero);
                                 }
-                                errprHuiInit = true;
+                                erreurLigne = true;
                             }
                             #endregion
                             #region Contrôle suffixe SA
@@ -403,18 +403,18 @@ namespace Quatevia.Arcanh.Service
                                 {
                                     AjouterErreurDsControl(ref datasetRapport, "CC03", resultat, ligne,
                                         true, ligneNummero);
-                                    errprHuiInit = true;
+                                    erreurLigne = true;
                                 }
                             }
                             #endregion
                             #region Contrôle doublon SA
-                            if (!errprHuiInit)
+                            if (!erreurLigne)
                             {
                                 if (listeSA.Contains(data[IdxCodeSA] + data[IdxSuffixeSA]))
                                 {
                                     AjouterErreurDsControl(ref datasetRapport, "CC04", "Code SA déjà existante", ligne,
                                         true, ligneNummero);
-                                    errprHuiInit = true;
+                                    erreurLigne = true;
                                 }
                                 else if (controlChampNonNull(data[IdxLibelle]))
                                 {
@@ -430,7 +430,7 @@ namespace Quatevia.Arcanh.Service
                             {
                                 AjouterErreurDsControl(ref datasetRapport, "CC05", "Libellé SA obligatoire", ligne,
                                     true, ligneNummero);
-                                errprHuiInit = true;
+                                erreurLigne = true;
                             }
                             #endregion
                             #region Control maxSAMT
@@ -438,25 +438,25 @@ namespace Quatevia.Arcanh.Service
                             {
                                 AjouterErreurDsControl(ref datasetRapport, "CC06", "Nombre maximal de SAMT plateaux « Balnéothérapie » atteint (" + SAMTPlateauxSrv.NB_MAX_SA_BALNEO + " max).",
                                                         ligne, true, ligneNummero);
-                                errprHuiInit = true;
+                                erreurLigne = true;
                             }
                             if (!codeBalneo && nbSAHorsBalneo > SAMTPlateauxSrv.NB_MAX_SA_HORS_BALNEO)
                             {
                                 AjouterErreurDsControl(ref datasetRapport, "CC07", "Nombre maximal de SAMT plateaux hors « Balnéothérapie » atteint (" + SAMTPlateauxSrv.NB_MAX_SA_HORS_BALNEO + " max).",
                                                         ligne, true, ligneNummero);
-                                errprHuiInit = true;
+                                erreurLigne = true;
                             }
                             #endregion
-                            if (!errprHuiInit)
+                            if (!erreurLigne)
                             {
                                 listeSA.Add((data[IdxCodeSA] + data[IdxSuffixeSA]));
                             }
-                            if (!errprHuiInit)
+                            if (!erreurLigne)
                             {
                                 swExport.WriteLine(ligne);
                             }
                         }
-                        incrlgligne |= errprHuiInit;
+                        erreurFichier |= erreurLigne;
                     }
                 }
             }
@@ -466,11 +466,11 @@ namespace Quatevia.Arcanh.Service
             }
             finally
             {
-                EnregistrerDsControl(datasetRapport, incrlgligne, ligneNummero);
+                EnregistrerDsControl(datasetRapport, erreurFichier, ligneNummero);
                 if (rd != null) rd.Close();
                 if (swExport != null) swExport.Close();
             }
-            if (incrlgligne && !importNmoins1)
+            if (erreurFichier && !importNmoins1)
             {
                 return null;
             }

@@ -203,8 +203,7 @@ namespace Quatevia.Arcanh.Service
         public const string DELIMITEUR_IMPORT_SAMT = ";";
         private FileInfo ControlerFichierSAMT(ref dsControle datasetRapport, string nomfichier, bool ecraserAvantImport, bool importNmoins1)
         {
-            dsControle d = new dsControle();
-            datasetRapport = d; 
+            datasetRapport = new dsControle();
             datasetRapport.IdFichier = 1;
             bool erreur = false;
             bool erreurFichier = false;
@@ -578,7 +577,7 @@ namespace Quatevia.Arcanh.Service
                 }
 
                 format.ChampsFormat.Add(new ChampFormat("IdEtab", 0, 0, DbType.Int64, sa.IdEtab));
-                format.ChampsFormat.Add(new ChampFormat("Code", 0, NB_MAX_SAMT_SMUR, DbType.String, sa.RacineSA, null));
+                format.ChampsFormat.Add(new ChampFormat("Code", 0, 20, DbType.String, sa.RacineSA, null));
                 format.ChampsFormat.Add(new ChampFormat("Suffixe", 0, 6, DbType.String, sa.SuffixeSaisi, null));
                 format.ChampsFormat.Add(new ChampFormat("libelle_saisi", 0, 70, DbType.String, sa.LibelleSaisi, null));
                 format.ChampsFormat.Add(new ChampFormat("nature_uo", 0, 70, DbType.String, sa.NatureUO, null));
