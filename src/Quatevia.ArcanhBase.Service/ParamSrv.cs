@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Quatevia.ArcanhBase.Domaine;
 using Quatevia.ArcanhBase.Common;
 using Quatevia.ArcanhBase.Service;
-using Plus = Quatevia.ArcanhBase.Domaine.Etat;
 
 namespace Quatevia.ArcanhBase.Service
 {
@@ -194,7 +193,7 @@ namespace Quatevia.ArcanhBase.Service
                 format.ChampsFormat.Add(new ChampFormat("Cle", 0, 0, System.Data.DbType.String, cle, null));
                 format.ChampsFormat.Add(new ChampFormat("Valeur", 0, 0, System.Data.DbType.String, valeur, null));
 
-                if (!Plus.BaseArcanh.ExecuterRequete(Requetes.INSERTION_PARAM, format))
+                if (!Etat.BaseArcanh.ExecuterRequete(Requetes.INSERTION_PARAM, format))
                     throw new Exception(string.Format(Message.ERREUR_INSERTION_TABLE, Requetes.CREATION_TABLE_PARAM));
             }
             catch (Exception ex)
@@ -211,7 +210,7 @@ namespace Quatevia.ArcanhBase.Service
                 CreationTableParam();
 
                 FormatFichier format = new FormatFichier();
-                foreach (List<object> ligne in Plus.BaseArcanh.Selection(Requetes.SELECT_PARAM, format))
+                foreach (List<object> ligne in Etat.BaseArcanh.Selection(Requetes.SELECT_PARAM, format))
                 {
                     _ListeParam.Add(Convert.ToString(ligne[0]), Convert.ToString(ligne[1]));
                 }
@@ -226,8 +225,8 @@ namespace Quatevia.ArcanhBase.Service
         {
             try
             {
-                if (!Plus.BaseArcanh.VerificationTableExist(Requetes.TABLE_PARAM))
-                    if (!Plus.BaseArcanh.CreationNouvelleTable(Requetes.CREATION_TABLE_PARAM))
+                if (!Etat.BaseArcanh.VerificationTableExist(Requetes.TABLE_PARAM))
+                    if (!Etat.BaseArcanh.CreationNouvelleTable(Requetes.CREATION_TABLE_PARAM))
                         throw new Exception(string.Format(Message.ERREUR_CREATION_TABLE, Requetes.CREATION_TABLE_PARAM));
             }
             catch (Exception ex)

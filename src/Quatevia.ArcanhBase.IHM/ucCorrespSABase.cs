@@ -216,8 +216,8 @@ namespace Quatevia.ArcanhBase.IHM
                         {
                             this.grCorresp.Rows[rowIndex].Cells[ColCodeAA] = new DataGridViewComboBoxCell();
                             RetirerCelluleRemplacee(this.grCorresp.Rows[rowIndex], ColCodeAA);
-                            List<SABase> lstFiltArea = FiltrerCodeSAPourCorresp(this._lstSaOld_AvecNC, corresp.TypeSA_AA, corresp.CodeSA_NA, true);
-                            ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeAA]).DataSource = lstFiltArea;
+                            List<SABase> lstFiltAA = FiltrerCodeSAPourCorresp(this._lstSaOld_AvecNC, corresp.TypeSA_AA, corresp.CodeSA_NA, true);
+                            ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeAA]).DataSource = lstFiltAA;
                             ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeAA]).DisplayMember = "CodeSA_Type_Affichage";
                             ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeAA]).ReadOnly = false;
                             if (corresp.CodeSA_AA != string.Empty)
@@ -229,7 +229,7 @@ namespace Quatevia.ArcanhBase.IHM
                                 }
                                 else
                                 {
-                                    SABase sabase = lstFiltArea.Find(o => o.CodeSASaisi == corresp.CodeSA_AA);
+                                    SABase sabase = lstFiltAA.Find(o => o.CodeSASaisi == corresp.CodeSA_AA);
                                     if (sabase != null)
                                     {
                                         ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeAA]).Value = sabase.CodeSA_Type_Affichage;
@@ -240,8 +240,8 @@ namespace Quatevia.ArcanhBase.IHM
                             }
                         }
 
-                        List<SABase> lstFiltAnna = FiltrerCodeSAPourCorresp(this._lstNouveauCodesSA_AvecNC, corresp.TypeSA_AA, corresp.CodeSA_AA, true);
-                        ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeNA]).DataSource = lstFiltAnna;
+                        List<SABase> lstFiltNA = FiltrerCodeSAPourCorresp(this._lstNouveauCodesSA_AvecNC, corresp.TypeSA_AA, corresp.CodeSA_AA, true);
+                        ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeNA]).DataSource = lstFiltNA;
                         ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeNA]).DisplayMember = "CodeSA_Type_Affichage";
                         if (corresp.CodeSA_NA != string.Empty)
                         {
@@ -252,7 +252,7 @@ namespace Quatevia.ArcanhBase.IHM
                             }
                             else
                             {
-                                SABase sabase = lstFiltAnna.Find(o => o.CodeSASaisi == corresp.CodeSA_NA);
+                                SABase sabase = lstFiltNA.Find(o => o.CodeSASaisi == corresp.CodeSA_NA);
                                 if (sabase != null)
                                 {
                                     ((DataGridViewComboBoxCell)this.grCorresp.Rows[rowIndex].Cells[ColCodeNA]).Value = sabase.CodeSA_Type_Affichage;
@@ -564,23 +564,23 @@ namespace Quatevia.ArcanhBase.IHM
             try
             {
                 bool bSupprimable = false;
-                string codeSaNA = "";
+                string codeSaAA = "";
                 if (this.grCorresp.CurrentRow.Cells[ColCodeAA].Value != null)
                 {
-                    codeSaNA = this.grCorresp.CurrentRow.Cells[ColCodeAA].Value.ToString();
+                    codeSaAA = this.grCorresp.CurrentRow.Cells[ColCodeAA].Value.ToString();
                 }
                 else
                 {
                     bSupprimable = true;
                 }
 
-                string codeSaAA = "";
+                string codeSaNA = "";
                 if (this.grCorresp.CurrentRow.Cells[ColCodeNA].Value != null && this.grCorresp.CurrentRow.Cells[ColCodeNA].Value.ToString() != "Supprimé / Non Concerné")
                 {
-                    codeSaAA = this.grCorresp.CurrentRow.Cells[ColCodeNA].Value.ToString();
+                    codeSaNA = this.grCorresp.CurrentRow.Cells[ColCodeNA].Value.ToString();
                 }
 
-                if (codeSaNA == "" && codeSaAA == "")
+                if (codeSaAA == "" && codeSaNA == "")
                 {
                     SupprimerLigneCourante();
                     return;
@@ -600,7 +600,7 @@ namespace Quatevia.ArcanhBase.IHM
                                 if (row.Cells[ColCodeAA].Value != null)
                                 {
                                     string codeSa = row.Cells[ColCodeAA].Value.ToString();
-                                    if (codeSa == codeSaNA)
+                                    if (codeSa == codeSaAA)
                                     {
                                         bSupprimable = true;
                                     }

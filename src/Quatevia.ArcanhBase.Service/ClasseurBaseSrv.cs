@@ -567,9 +567,7 @@ namespace Quatevia.ArcanhBase.Service
 
                 CrypteDecrypteClasseur(cheminClasseur, false);
 
-                IWorkbook workbook = Factory.GetWorkbook(cheminClasseur, ci);
-
-                return workbook;
+                return Factory.GetWorkbook(cheminClasseur, ci);
             }
             catch (Exception e)
             {
@@ -1217,15 +1215,13 @@ namespace Quatevia.ArcanhBase.Service
                 }
                 else
                 {
-                    object[,] xArr = va;
-
-                    int xBound = xArr.GetUpperBound(0);
-                    int yBound = xArr.GetUpperBound(1);
+                    int xBound = va.GetUpperBound(0);
+                    int yBound = va.GetUpperBound(1);
 
                     // seule la première valeur de la zone fusionnée est prise en compte
-                    if (xArr.GetLowerBound(0) <= xBound && xArr.GetLowerBound(1) <= yBound)
+                    if (va.GetLowerBound(0) <= xBound && va.GetLowerBound(1) <= yBound)
                     {
-                        object valeur = xArr[xArr.GetLowerBound(0), xArr.GetLowerBound(1)];
+                        object valeur = va[va.GetLowerBound(0), va.GetLowerBound(1)];
                         if (valeur != null && !valeur.ToString().Equals(string.Empty))
                             libelle = valeur.ToString().Trim().ToUpper();
                     }
@@ -1238,12 +1234,12 @@ namespace Quatevia.ArcanhBase.Service
                     {
                         string libellePlus = libellesPlus[i].Trim();
                         if (!libellePlus.Equals(string.Empty) && !_liste.ContainsKey(libellePlus))
-                            _liste.Add(libellePlus, (int)(cell.Row + cell.RowCount / 2));
+                            _liste.Add(libellePlus, cell.Row + cell.RowCount / 2);
                     }
                 }
                 if (!libelle.Equals(string.Empty) && !_liste.ContainsKey(libelle) && !libelle.Contains("Ú") && !libelle.Contains("Ø"))
                 {
-                    _liste.Add(libelle, (int)(cell.Row + cell.RowCount / 2));
+                    _liste.Add(libelle, cell.Row + cell.RowCount / 2);
                 }
             }
             return _liste;

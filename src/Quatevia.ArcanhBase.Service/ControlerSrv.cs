@@ -6,7 +6,6 @@ using Quatevia.ArcanhBase.Domaine;
 using Quatevia.ArcanhBase.Common;
 using Quatevia.ArcanhBase.ISERVICE;
 using Quatevia.ArcanhBase.Service.ImportFichier;
-using Plus = Quatevia.ArcanhBase.Domaine.Etat;
 using Quatevia.ArcanhBase.Service;
 
 namespace Quatevia.ArcanhBase.Service

@@ -329,8 +329,6 @@ namespace Quatevia.ArcanhBase.IHM
             cadreBase ecran = null;
             try
             {
-                var etablissement = Etat.Etablissement;
-
                 if (e.Node == null)
                 {
                     return;

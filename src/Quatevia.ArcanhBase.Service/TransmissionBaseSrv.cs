@@ -6,8 +6,6 @@ using System.Text; //utilisé pour le stramWriter
 using Quatevia.ArcanhBase.Common;
 using Quatevia.ArcanhBase.Domaine;
 using Quatevia.Outils.Divers;
-using Quatevia.ArcanhBase.Exceptions;
-using Quatevia.ArcanhBase.Services;
 using Quatevia.ePMSI;
 using Quatevia.ePMSI.Network;
 using Quatevia.Outils.ZipLib;

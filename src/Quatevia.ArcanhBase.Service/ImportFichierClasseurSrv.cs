@@ -90,7 +90,7 @@ namespace Quatevia.ArcanhBase.Service
 
             //Log
             StreamReader file = null;
-            string OldFichier = null;
+            string ligneFichier = null;
             //End Log
 
 
@@ -118,7 +118,7 @@ namespace Quatevia.ArcanhBase.Service
                 //End Log
 
                 // Boucle de lecture du fichier CSV
-                while ((OldFichier = file.ReadLine()) != null)
+                while ((ligneFichier = file.ReadLine()) != null)
                 {
                     skip = false;
                     nbLignesFichier++;
@@ -126,7 +126,7 @@ namespace Quatevia.ArcanhBase.Service
                     //LOG 
                     if (!ImportClasseur && nbLignesFichier == 1)
                     {
-                        if (!OldFichier.IsNormalized(NormalizationForm.FormKC))
+                        if (!ligneFichier.IsNormalized(NormalizationForm.FormKC))
                         {
                             AjouterErreurDsControl(ref datasetRapport, "CG00", "Fichier invalide", "", true, nbLignesFichier);
                             skip = true;
@@ -135,26 +135,26 @@ namespace Quatevia.ArcanhBase.Service
                     }
                     //End Log
 
-                    if (OldFichier.Trim() != string.Empty)
+                    if (ligneFichier.Trim() != string.Empty)
                     {
-                        string OldFichierLog = OldFichier;
+                        string ligneFichierLog = ligneFichier;
                         string posFichier = "";
                         if (ImportClasseur)
                         {
                             posFichier = "[" + feuille.Nom + "] ";
-                            OldFichierLog = " Ligne : " + OldFichier;
+                            ligneFichierLog = " Ligne : " + ligneFichier;
                         }
 
-                        if (!controledelimiteur(OldFichier))
+                        if (!controledelimiteur(ligneFichier))
                         {
-                            AjouterErreurDsControl(ref datasetRapport, "CG01", Controle.LIB_CG001, OldFichierLog, true, nbLignesFichier);
+                            AjouterErreurDsControl(ref datasetRapport, "CG01", Controle.LIB_CG001, ligneFichierLog, true, nbLignesFichier);
                             skip = true;
                         }
 
-                        var data = OldFichier.Split(';');
+                        var data = ligneFichier.Split(';');
 
                         // C002 = contrôle du nombre de champ
-                        if (!controleNombreChamp(OldFichier, ColAttenduNbCol))
+                        if (!controleNombreChamp(ligneFichier, ColAttenduNbCol))
                         {
                             if (ImportClasseur)
                             {
@@ -168,7 +168,7 @@ namespace Quatevia.ArcanhBase.Service
                             }
                             else
                             {
-                                AjouterErreurDsControl(ref datasetRapport, "CG02", Controle.LIB_CG002, posFichier + OldFichierLog, true, nbLignesFichier);
+                                AjouterErreurDsControl(ref datasetRapport, "CG02", Controle.LIB_CG002, posFichier + ligneFichierLog, true, nbLignesFichier);
                                 skip = true;
                             }
                         }
@@ -182,12 +182,12 @@ namespace Quatevia.ArcanhBase.Service
 
 
                             // compte
-                            if (OldFichier.Contains("CODE_LIBRE"))
+                            if (ligneFichier.Contains("CODE_LIBRE"))
                             {
                                 DataRow rowcodelibre = null;
                                 rowcodelibre = dataFichier.NewRow();
                                 string Code = data[ColSA];
-                                if (!OldFichier.StartsWith("CODE_LIBRE"))
+                                if (!ligneFichier.StartsWith("CODE_LIBRE"))
                                 {
                                     Code = data[ColCompte];
                                 }
@@ -214,7 +214,7 @@ namespace Quatevia.ArcanhBase.Service
                                             filtreCleCorresp = key.Split('|')[1];
                                         }
 
-                                        if (OldFichier.Contains(filtreCleCorresp + ";") || OldFichier.Contains(filtreCleCorresp + "_"))
+                                        if (ligneFichier.Contains(filtreCleCorresp + ";") || ligneFichier.Contains(filtreCleCorresp + "_"))
                                         {
                                             for (int i = 0; i < data.Length - 1; i++)
                                             {
@@ -229,12 +229,12 @@ namespace Quatevia.ArcanhBase.Service
                                 colLigne = data[ColCompte].Trim();
                                 if (colLigne == string.Empty)
                                 {
-                                    AjouterErreurDsControl(ref datasetRapport, "C101", "Le code pour la ligne n'est pas renseigné dans votre fichier", posFichier + OldFichierLog, false, nbLignesFichier);
+                                    AjouterErreurDsControl(ref datasetRapport, "C101", "Le code pour la ligne n'est pas renseigné dans votre fichier", posFichier + ligneFichierLog, false, nbLignesFichier);
                                     skip = true;
                                 }
                                 else if (!listeComptes.ContainsKey(colLigne.ToUpper()))
                                 {
-                                    AjouterErreurDsControl(ref datasetRapport, "C102", "Le code pour la ligne est introuvable dans ARCAnH", posFichier + "Code « " + colLigne + " » -" + OldFichierLog, false, nbLignesFichier);
+                                    AjouterErreurDsControl(ref datasetRapport, "C102", "Le code pour la ligne est introuvable dans ARCAnH", posFichier + "Code « " + colLigne + " » -" + ligneFichierLog, false, nbLignesFichier);
                                     skip = true;
                                 }
 
@@ -245,12 +245,12 @@ namespace Quatevia.ArcanhBase.Service
                                     colSA = data[ColSA].Trim();
                                     if (colSA == string.Empty)
                                     {
-                                        AjouterErreurDsControl(ref datasetRapport, "C103", "Le code pour la colonne n'est pas renseigné dans votre fichier", posFichier + OldFichierLog, false, nbLignesFichier);
+                                        AjouterErreurDsControl(ref datasetRapport, "C103", "Le code pour la colonne n'est pas renseigné dans votre fichier", posFichier + ligneFichierLog, false, nbLignesFichier);
                                         skip = true;
                                     }
                                     else if (!listeSA.ContainsKey(colSA.ToUpper()))
                                     {
-                                        AjouterErreurDsControl(ref datasetRapport, "C104", "Le code pour la colonne est introuvable dans ARCAnH", posFichier + "Code « " + colSA + " » -" + OldFichierLog, false, nbLignesFichier);
+                                        AjouterErreurDsControl(ref datasetRapport, "C104", "Le code pour la colonne est introuvable dans ARCAnH", posFichier + "Code « " + colSA + " » -" + ligneFichierLog, false, nbLignesFichier);
                                         skip = true;
                                     }
                                 }
@@ -258,7 +258,7 @@ namespace Quatevia.ArcanhBase.Service
                                 // C004 = Montant Vide
                                 if (data[ColMontant].Trim() == string.Empty && !CellVideAuth)
                                 {
-                                    AjouterErreurDsControl(ref datasetRapport, "C105", "Le montant ou la valeur n’est pas renseigné dans votre fichier", posFichier + OldFichierLog, false, nbLignesFichier);
+                                    AjouterErreurDsControl(ref datasetRapport, "C105", "Le montant ou la valeur n’est pas renseigné dans votre fichier", posFichier + ligneFichierLog, false, nbLignesFichier);
                                     skip = true;
                                 }
 
@@ -325,19 +325,19 @@ namespace Quatevia.ArcanhBase.Service
                                     {
                                         SAArc = listeSA["COL_FIXE"];
                                     }
-                                    var createur = feuille.Sheet.Cells[LigneArc, SAArc];
+                                    var cellule = feuille.Sheet.Cells[LigneArc, SAArc];
 
                                     //C006 : Controle des cellules verrouillées 
 
-                                    if (createur.Locked)
+                                    if (cellule.Locked)
                                     {
-                                        if (Etat.TypeLogicel == Etat.EnumTypeLogicel.RTC && createur.Interior.ColorIndex == 43)
+                                        if (Etat.TypeLogicel == Etat.EnumTypeLogicel.RTC && cellule.Interior.ColorIndex == 43)
                                         {
-                                            AjouterErreurDsControl(ref datasetRapport, "C111", "Valeur non importée car la cellule est remplie automatiquement par ARCAnH", posFichier + "Cellule : " + createur.Address.Replace("$", "") + " Code ligne : " + row["COMPTE"].ToString() + " / Code colonne : " + row["SA"].ToString(), false, nbLignesFichier);
+                                            AjouterErreurDsControl(ref datasetRapport, "C111", "Valeur non importée car la cellule est remplie automatiquement par ARCAnH", posFichier + "Cellule : " + cellule.Address.Replace("$", "") + " Code ligne : " + row["COMPTE"].ToString() + " / Code colonne : " + row["SA"].ToString(), false, nbLignesFichier);
                                         }
                                         else
                                         {
-                                            AjouterErreurDsControl(ref datasetRapport, "C110", "Valeur non importée car la cellule est verrouillée", posFichier + "Cellule : " + createur.Address.Replace("$", "") + " Code ligne : " + row["COMPTE"].ToString() + " / Code colonne : " + row["SA"].ToString(), false, nbLignesFichier);
+                                            AjouterErreurDsControl(ref datasetRapport, "C110", "Valeur non importée car la cellule est verrouillée", posFichier + "Cellule : " + cellule.Address.Replace("$", "") + " Code ligne : " + row["COMPTE"].ToString() + " / Code colonne : " + row["SA"].ToString(), false, nbLignesFichier);
                                         }
                                         row["IMPORT_OK"] = false;
                                     }
@@ -346,40 +346,40 @@ namespace Quatevia.ArcanhBase.Service
                                         bool erreurFormatTexteToNum = false;
                                         // C007 : chainage de test verif numérique
                                         // chaine 1 : Valeur non numérique 
-                                        if (!ImportClasseur && createur.NumberFormatType != NumberFormatType.Text && !isok && !CellVideAuth)
+                                        if (!ImportClasseur && cellule.NumberFormatType != NumberFormatType.Text && !isok && !CellVideAuth)
                                         {
                                             erreurFormatTexteToNum = true;
                                         }
-                                        else if (ImportClasseur && !montantTexte.StartsWith("=") && createur.NumberFormatType != NumberFormatType.Text && !isok && !CellVideAuth)
+                                        else if (ImportClasseur && !montantTexte.StartsWith("=") && cellule.NumberFormatType != NumberFormatType.Text && !isok && !CellVideAuth)
                                         {
                                             erreurFormatTexteToNum = true;
                                         }
 
                                         if (erreurFormatTexteToNum)
                                         {
-                                            AjouterErreurDsControl(ref datasetRapport, "C106", "Valeur numérique attendue avec un point comme séparateur de décimale", posFichier + OldFichierLog, false, nbLignesFichier);
+                                            AjouterErreurDsControl(ref datasetRapport, "C106", "Valeur numérique attendue avec un point comme séparateur de décimale", posFichier + ligneFichierLog, false, nbLignesFichier);
                                             row["IMPORT_OK"] = false;
                                         }
                                         // chaine 2 : C008 = Valeur négative non authorisée
-                                        else if (createur.NumberFormatType != NumberFormatType.Text && montantDecimal < 0 && feuille.MontantNegatifInterdit)
+                                        else if (cellule.NumberFormatType != NumberFormatType.Text && montantDecimal < 0 && feuille.MontantNegatifInterdit)
                                         {
-                                            AjouterErreurDsControl(ref datasetRapport, "C107", "Le montant ne doit pas être négatif pour cette phase", posFichier + OldFichierLog, false, nbLignesFichier);
+                                            AjouterErreurDsControl(ref datasetRapport, "C107", "Le montant ne doit pas être négatif pour cette phase", posFichier + ligneFichierLog, false, nbLignesFichier);
                                             row["IMPORT_OK"] = false;
                                         }
                                         // chaine 3 : pourcentage
-                                        else if (createur.NumberFormatType == NumberFormatType.Percent)
+                                        else if (cellule.NumberFormatType == NumberFormatType.Percent)
                                         {
                                             row["MONTANT"] = decimal.Parse(row["MONTANT"].ToString()) - montantDecimal + montantDecimal / 100;
                                         }
 
                                         // validation des cellules numériques
-                                        if (createur.HasValidation && createur.NumberFormatType != NumberFormatType.Text)
+                                        if (cellule.HasValidation && cellule.NumberFormatType != NumberFormatType.Text)
                                         {
                                             object valeurSave = null;
                                             try
                                             {
-                                                var test = createur.Validation.Type;
-                                                valeurSave = createur.Value;
+                                                var test = cellule.Validation.Type;
+                                                valeurSave = cellule.Value;
                                             }
                                             catch
                                             {
@@ -387,38 +387,38 @@ namespace Quatevia.ArcanhBase.Service
 
                                             if (row["TEXTE"].ToString().StartsWith("="))
                                             {
-                                                createur.Formula = row["TEXTE"].ToString();
+                                                cellule.Formula = row["TEXTE"].ToString();
                                             }
                                             else if (row["TEXTE"].ToString() != string.Empty)
                                             {
-                                                createur.Value = row["TEXTE"].ToString().Replace(".", ",");
+                                                cellule.Value = row["TEXTE"].ToString().Replace(".", ",");
                                             }
                                             else
                                             {
-                                                createur.Value = row["MONTANT"].ToString().Replace(".", ",");
+                                                cellule.Value = row["MONTANT"].ToString().Replace(".", ",");
                                             }
 
-                                            if (!createur.Validation.Value)
+                                            if (!cellule.Validation.Value)
                                             {
-                                                AjouterErreurDsControl(ref datasetRapport, "C120", "Valeur non autorisée pour cette cellule", posFichier + "Cellule : " + createur.Address.Replace("$", "") + " - Erreur : " + createur.Validation.ErrorMessage + " Valeur : " + row["MONTANT"].ToString(), false, nbLignesFichier);
-                                                createur.Value = valeurSave;
+                                                AjouterErreurDsControl(ref datasetRapport, "C120", "Valeur non autorisée pour cette cellule", posFichier + "Cellule : " + cellule.Address.Replace("$", "") + " - Erreur : " + cellule.Validation.ErrorMessage + " Valeur : " + row["MONTANT"].ToString(), false, nbLignesFichier);
+                                                cellule.Value = valeurSave;
                                                 row["IMPORT_OK"] = false;
                                             }
                                         }
 
                                         // validation des cellules texte par liste
-                                        if (createur.HasValidation && createur.NumberFormatType == NumberFormatType.Text && row["TEXTE"].ToString() != string.Empty)
+                                        if (cellule.HasValidation && cellule.NumberFormatType == NumberFormatType.Text && row["TEXTE"].ToString() != string.Empty)
                                         {
                                             string liste = "";
                                             try
                                             {
-                                                liste = createur.Validation.Formula1;
+                                                liste = cellule.Validation.Formula1;
                                             }
                                             catch
                                             {
                                             }
 
-                                            if (createur.HasValidation && liste != "")
+                                            if (cellule.HasValidation && liste != "")
                                             {
                                                 bool ValeurOk = false;
                                                 if (liste.StartsWith("="))
@@ -438,7 +438,7 @@ namespace Quatevia.ArcanhBase.Service
                                                 }
                                                 if (!ValeurOk)
                                                 {
-                                                    AjouterErreurDsControl(ref datasetRapport, "C121", "La valeur ne fait pas partie de la liste autorisée", posFichier + "Cellule : " + createur.Address.Replace("$", "") + " Valeur : " + row["TEXTE"].ToString(), false, nbLignesFichier);
+                                                    AjouterErreurDsControl(ref datasetRapport, "C121", "La valeur ne fait pas partie de la liste autorisée", posFichier + "Cellule : " + cellule.Address.Replace("$", "") + " Valeur : " + row["TEXTE"].ToString(), false, nbLignesFichier);
                                                     row["IMPORT_OK"] = false;
                                                 }
                                             }
@@ -452,7 +452,7 @@ namespace Quatevia.ArcanhBase.Service
                 //LOG
                 if (!ImportClasseur && nbLignesFichier == 0)
                 {
-                    AjouterErreurDsControl(ref datasetRapport, "CG000", "Fichier vide.", OldFichier, false, nbLignesFichier);
+                    AjouterErreurDsControl(ref datasetRapport, "CG000", "Fichier vide.", ligneFichier, false, nbLignesFichier);
                 }
                 //End Log
 
